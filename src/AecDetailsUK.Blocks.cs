@@ -47,7 +47,7 @@ public partial class AecDtlUK {
             
             
             //Ground Floor Construction
-            acadBlockDefinition.InsertBlock(dblPoint1, AecDtlHelper.CreateBlock(acadApp, dblFloorLength, dblSlabThick, blnDoSlabHatch, "concreteblock", "concretefloor", true, true).Name, 1, 1, 1, 0);
+            acadBlockDefinition.InsertBlock(dblPoint1, AecDtlHelper.CreateBlock(acadApp, dblFloorLength, dblSlabThick, blnDoSlabHatch, "concreteblock", "concretefloor", true, true, false, true).Name, 1, 1, 1, 0);
             dblPoint1[0] = dblOffset;
             dblPoint1[1] = -dblFloorThick - dblInsThick + dblOffset;
 
@@ -68,7 +68,7 @@ public partial class AecDtlUK {
             dblPoint1[1] = -dblFloorThick;
             
             //Floor
-            acadBlockDefinition.InsertBlock(dblPoint1, AecDtlHelper.CreateBlock(acadApp, dblFloorLength - dblOffset2, dblFloorThick, false, "floor", "", true, true).Name, 1, 1, 1, 0);
+            acadBlockDefinition.InsertBlock(dblPoint1, AecDtlHelper.CreateBlock(acadApp, dblFloorLength - dblOffset2, dblFloorThick, false, "floor", "", true, true, false, true).Name, 1, 1, 1, 0);
 
             dblPoint1[0] = -dblWallThick * 0.5 + dblFootingWidth*0.5;
             dblPoint1[1] = - dblDPCHeight - dblDTOF;
@@ -175,7 +175,7 @@ public partial class AecDtlUK {
             acadBlockDefinition.InsertBlock(dblPoint1, AecDtlHelper.CreateInsulation(acadApp, dblSlabThick, dblFloorThick - dblOffset, "insulation", "dpc", true, false).Name, 1, 1, 1, 0);
 
             //Ground floor construction
-            acadBlockDefinition.InsertBlock(dblPoint1, AecDtlHelper.CreateBlock(acadApp, dblFloorLength - dblFloorThick, dblSlabThick, blnDoSlabHatch, "concreteblock", "concretefloor", true, true).Name, 1, 1, 1, 0);
+            acadBlockDefinition.InsertBlock(dblPoint1, AecDtlHelper.CreateBlock(acadApp, dblFloorLength - dblFloorThick, dblSlabThick, blnDoSlabHatch, "concreteblock", "concretefloor", true, true, false, true).Name, 1, 1, 1, 0);
             
             dblPoint1[0] = dblOffset;
             dblPoint1[1] = - dblSlabThick - dblInsThick + dblOffset;
@@ -196,7 +196,7 @@ public partial class AecDtlUK {
             dblPoint1[1] = - dblSlabThick - dblInsThick - dblSandThick;
             
             //Sand
-            acadBlockDefinition.InsertBlock(dblPoint1, AecDtlHelper.CreateBlock(acadApp, dblFloorLength, dblSandThick, blnDoSandHatch, "sand", "sandfill", false, true).Name, 1, 1, 1, 0);
+            acadBlockDefinition.InsertBlock(dblPoint1, AecDtlHelper.CreateBlock(acadApp, dblFloorLength, dblSandThick, blnDoSandHatch, "sand", "sandfill", false, true, false, true).Name, 1, 1, 1, 0);
             
             //Hardcore work
             dblPoint1[0] = -dblWallThick * 0.5 + dblFootingWidth * 0.5;

@@ -4,7 +4,7 @@ using Autodesk.AutoCAD.Interop;
 using Autodesk.AutoCAD.Interop.Common;
 using System;
 
-public class AecDtlUK
+public partial class AecDtlUK
 {
 	/// <summary>
 	/// Builds three tile-section blocks from palette and recipe settings and hands them to the

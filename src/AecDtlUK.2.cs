@@ -4,7 +4,7 @@ using Autodesk.AutoCAD.Interop.Common;
 using System;
 using System.Linq;
 
-public class AecDtlUK
+public partial class AecDtlUK
 {
     public static void AecDtlScreedFlrInsUKSection(object acadObj)
     {

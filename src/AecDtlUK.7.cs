@@ -9,7 +9,7 @@ using Autodesk.AEC.Interop.Details;
 /// block at the origin, then hands the block to the jig and reports the jig's prompt status back
 /// through the recipe.
 /// </summary>
-public class AecDtlUK
+public partial class AecDtlUK
 {
     public static void AecDtlRcpColdFormedZeeElevation(object acadObj)
     {

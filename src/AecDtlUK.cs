@@ -11,7 +11,7 @@ using AutoCADEntity = Autodesk.AutoCAD.Interop.Common.AcadEntity;
 using AutoCADBlock = Autodesk.AutoCAD.Interop.Common.AcadBlock;
 using Autodesk.AutoCAD.Interop.Common;
 
-public class AecDtlUK
+public partial class AecDtlUK
 {
     /// <summary>
     /// Builds the C variant as three block definitions (column end, repeating middle, closing end)

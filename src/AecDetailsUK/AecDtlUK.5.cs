@@ -263,15 +263,15 @@ namespace AecDetailsUK
 				double[] dLeftInsertPoint = (double[])dInsertPoint.Clone();
 				acadBlkStampBlock.InsertBlock(dLeftInsertPoint, AecDtlHelper.CreateMortar(acadApp, dStoneThick, dJoint).Name, 1, 1, 1, 0, null);
 				dLeftInsertPoint[1] = dLeftInsertPoint[1] + dJoint;
-				acadBlkStampBlock.InsertBlock(dLeftInsertPoint, AecDtlHelper.CreateBlock(acadApp, dStoneThick, dHeight, doStoneHatch, "block", "infill", isStampBlock: true, isRecipe: true, isHatch: true, isPolylines: true).Name, 1, 1, 1, 0, null);
+				acadBlkStampBlock.InsertBlock(dLeftInsertPoint, AecDtlHelper.CreateBlock(acadApp, dStoneThick, dHeight, doStoneHatch, "block", "infill", doLeftLine: true, doTopLine: true, doRightLine: true, doBottomLine: true).Name, 1, 1, 1, 0, null);
 				dLeftInsertPoint[1] = dLeftInsertPoint[1] + dHeight;
 				acadBlkStampBlock.InsertBlock(dLeftInsertPoint, AecDtlHelper.CreateMortar(acadApp, dStoneThick, dJoint).Name, 1, 1, 1, 0, null);
 				dLeftInsertPoint[1] = dLeftInsertPoint[1] + dJoint;
-				acadBlkStampBlock.InsertBlock(dLeftInsertPoint, AecDtlHelper.CreateBlock(acadApp, dStoneThick, dHeight, doStoneHatch, "block", "infill", isStampBlock: true, isRecipe: true, isHatch: true, isPolylines: true).Name, 1, 1, 1, 0, null);
+				acadBlkStampBlock.InsertBlock(dLeftInsertPoint, AecDtlHelper.CreateBlock(acadApp, dStoneThick, dHeight, doStoneHatch, "block", "infill", doLeftLine: true, doTopLine: true, doRightLine: true, doBottomLine: true).Name, 1, 1, 1, 0, null);
 				dLeftInsertPoint[1] = dLeftInsertPoint[1] + dHeight;
 				acadBlkStampBlock.InsertBlock(dLeftInsertPoint, AecDtlHelper.CreateMortar(acadApp, dStoneThick, dJoint).Name, 1, 1, 1, 0, null);
 				dLeftInsertPoint[1] = dLeftInsertPoint[1] + dJoint;
-				acadBlkStampBlock.InsertBlock(dLeftInsertPoint, AecDtlHelper.CreateBlock(acadApp, dStoneThick, dHeight, doStoneHatch, "block", "infill", isStampBlock: true, isRecipe: true, isHatch: true, isPolylines: true).Name, 1, 1, 1, 0, null);
+				acadBlkStampBlock.InsertBlock(dLeftInsertPoint, AecDtlHelper.CreateBlock(acadApp, dStoneThick, dHeight, doStoneHatch, "block", "infill", doLeftLine: true, doTopLine: true, doRightLine: true, doBottomLine: true).Name, 1, 1, 1, 0, null);
 				double[] dRightInsertPoint = (double[])dInsertPoint.Clone();
 				// The block leaf starts one stone thickness plus the cavity width to the right.
 				dRightInsertPoint[0] = dStoneThick + dCavityThick;
@@ -279,11 +279,11 @@ namespace AecDetailsUK
 				dRightInsertPoint[1] = dRightInsertPoint[1] + dJoint;
 				// Block height 1.5H + 0.5J makes two blocks with their joints match three stone
 				// courses. Example: H=65, J=10 gives 102.5; 10+102.5+10+102.5 = 225 = 3×(65+10).
-				acadBlkStampBlock.InsertBlock(dRightInsertPoint, AecDtlHelper.CreateBlock(acadApp, dBlockThick, dHeight * 1.5 + dJoint * 0.5, doBlockHatch, "block", "blockinfill", isStampBlock: true, isRecipe: true, isHatch: true, isPolylines: true).Name, 1, 1, 1, 0, null);
+				acadBlkStampBlock.InsertBlock(dRightInsertPoint, AecDtlHelper.CreateBlock(acadApp, dBlockThick, dHeight * 1.5 + dJoint * 0.5, doBlockHatch, "block", "blockinfill", doLeftLine: true, doTopLine: true, doRightLine: true, doBottomLine: true).Name, 1, 1, 1, 0, null);
 				dRightInsertPoint[1] = dRightInsertPoint[1] + dHeight * 1.5 + dJoint * 0.5;
 				acadBlkStampBlock.InsertBlock(dRightInsertPoint, AecDtlHelper.CreateMortar(acadApp, dBlockThick, dJoint).Name, 1, 1, 1, 0, null);
 				dRightInsertPoint[1] = dRightInsertPoint[1] + dJoint;
-				acadBlkStampBlock.InsertBlock(dRightInsertPoint, AecDtlHelper.CreateBlock(acadApp, dBlockThick, dHeight * 1.5 + dJoint * 0.5, doBlockHatch, "block", "blockinfill", isStampBlock: true, isRecipe: true, isHatch: true, isPolylines: true).Name, 1, 1, 1, 0, null);
+				acadBlkStampBlock.InsertBlock(dRightInsertPoint, AecDtlHelper.CreateBlock(acadApp, dBlockThick, dHeight * 1.5 + dJoint * 0.5, doBlockHatch, "block", "blockinfill", doLeftLine: true, doTopLine: true, doRightLine: true, doBottomLine: true).Name, 1, 1, 1, 0, null);
 				if (bShowInsulation)
 				{
 					// Insulation starts back at Y=0 against the inner leaf face, running the full
