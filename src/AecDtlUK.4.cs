@@ -232,11 +232,11 @@ public partial class AecDtlUK
                   Pt3, Pt4, ref _p1);
 
                 //cut line2
-                Pt3 = new double[3] { 0, -dblCAT_F, 0 };
-                Pt4 = new double[3] { 10, -dblCAT_F, 0 };
+                Pt3 = new double[3] { 0, dblOfsY - dblCAT_F, 0 };
+                Pt4 = new double[3] { 10, dblOfsY - dblCAT_F, 0 };
 
                 // The second cut runs back from _p1 parallel to the diagonal, in the Pt2 to Pt1
-                // direction, until it meets the horizontal line at y = -CAT_F. This makes the
+                // direction, until it meets the horizontal line through Pt1. This makes the
                 // infill a four-sided shape.
                 AecDetailsUK.AecDtlHelper.CDLIntLineLine(_p1,
                   AecDetailsUK.AecDtlHelper.CDLPolar(_p1, AecDetailsUK.AecDtlHelper.CDLAngle(Pt2, Pt1), 10),
@@ -595,11 +595,9 @@ public partial class AecDtlUK
                   Pt4, Pt6, ref Pt3);
 
                 //cut line2
-                Pt4 = new double[3] { 0, dblCAT_E - dblCAT_F, 0 };
-                // The horizontal cut sits at y = CAT_E - CAT_F in absolute coordinates, not offset
-                // by dblOfsY. That matches the local CAT_F level below the plate line only because
-                // dblOfsY is -CAT_E.
-                Pt6 = new double[3] { 10, dblCAT_E - dblCAT_F, 0 };
+                Pt4 = new double[3] { 0, dblOfsY + dblCAT_E - dblCAT_F, 0 };
+                // The horizontal cut sits at Pt1's level, CAT_F below the plate line.
+                Pt6 = new double[3] { 10, dblOfsY + dblCAT_E - dblCAT_F, 0 };
 
                 AecDetailsUK.AecDtlHelper.CDLIntLineLine(Pt3,
                   AecDetailsUK.AecDtlHelper.CDLPolar(Pt3, AecDetailsUK.AecDtlHelper.CDLAngle(Pt2, Pt1), 10),
