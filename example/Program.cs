@@ -108,30 +108,37 @@ public static class Start
         AecDtlRecipe recipe = (AecDtlRecipe)details.Recipe;
         StringBuilder sb = new StringBuilder();
         sb.AppendLine(recipe.ReturnStatusSet ? "status " + recipe.ReturnStatus : "status unset");
-        List<AcadBlock> blocks = new List<AcadBlock>();
         foreach (KeyValuePair<string, AcadBlock[]> placement in ((AecDtlJig)details.Jig).Placements)
         {
             sb.AppendLine("jig " + placement.Key + " " + string.Join(" ", placement.Value.Select(b => b == null ? "-" : b.Name)));
-            blocks.AddRange(placement.Value.Where(b => b != null));
         }
-        HashSet<string> printed = new HashSet<string>();
-        for (int i = 0; i < blocks.Count; i++)
+        foreach (AcadBlock block in Reachable(app))
         {
-            if (!printed.Add(blocks[i].Name))
-            {
-                continue;
-            }
-            sb.AppendLine("block " + blocks[i].Name);
-            foreach (AcadEntity entity in blocks[i].Entities)
+            sb.AppendLine("block " + block.Name);
+            foreach (AcadEntity entity in block.Entities)
             {
                 PrintEntity(sb, entity, "");
-                if (entity is AcadBlockReference insert)
-                {
-                    blocks.Add(app.ActiveDocument.Blocks.Item(insert.Name));
-                }
             }
         }
         return sb.ToString();
+    }
+
+    // Every block reachable from the placements, through inserts, each once, in the order found.
+    public static List<AcadBlock> Reachable(AcadApplication app)
+    {
+        List<AcadBlock> blocks = ((AecDtlJig)Details(app).Jig).Placements.SelectMany(p => p.Value).Where(b => b != null).Distinct().ToList();
+        for (int i = 0; i < blocks.Count; i++)
+        {
+            foreach (AcadBlockReference insert in blocks[i].Entities.OfType<AcadBlockReference>())
+            {
+                AcadBlock block = app.ActiveDocument.Blocks.Item(insert.Name);
+                if (!blocks.Contains(block))
+                {
+                    blocks.Add(block);
+                }
+            }
+        }
+        return blocks;
     }
 
     private static void PrintEntity(StringBuilder sb, AcadEntity entity, string indent)
@@ -175,7 +182,7 @@ public static class Start
         return (value == 0 ? 0 : value).ToString("0.####", CultureInfo.InvariantCulture);
     }
 
-    private static string Pt(object point)
+    public static string Pt(object point)
     {
         return string.Join(",", ((double[])point).Select(Num));
     }

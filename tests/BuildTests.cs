@@ -11,7 +11,7 @@ public class BuildTests
         AcadBlock[] blocks = h.Placed("BookendsBlock");
         Assert.Equal(3, blocks.Length);
         string[] dpc = blocks[0].Entities.OfType<AcadLine>().Where(l => l.Properties == "dpc")
-            .Select(l => string.Join(",", ((double[])l.StartPoint).Select(Start.Num)) + " " + string.Join(",", ((double[])l.EndPoint).Select(Start.Num)))
+            .Select(l => Start.Pt(l.StartPoint) + " " + Start.Pt(l.EndPoint))
             .ToArray();
         Assert.Equal(new[] { "0,105,0 20,105,0", "20,105,0 25,110,0", "25,110,0 79,110,0", "25,105,0 79,105,0" }, dpc);
     }

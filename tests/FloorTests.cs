@@ -261,13 +261,13 @@ public class FloorTests
 
     private static string P(double x, double y) => Start.Num(x) + "," + Start.Num(y);
 
-    private static string Pts(AcadPolyline p) => string.Join(" ", Enumerable.Range(0, p.Count).Select(i => (double[])p.get_Coordinate(i)).Select(c => P(c[0], c[1])));
+    private static string Pts(AcadPolyline p) => string.Join(" ", Enumerable.Range(0, p.Count).Select(i => Host.P(p.get_Coordinate(i))));
 
     private static string[] Lines(AcadBlock b) => b.Entities.OfType<AcadLine>()
-        .Select(l => P(((double[])l.StartPoint)[0], ((double[])l.StartPoint)[1]) + " " + P(((double[])l.EndPoint)[0], ((double[])l.EndPoint)[1]) + " " + l.Properties).ToArray();
+        .Select(l => Host.P(l.StartPoint) + " " + Host.P(l.EndPoint) + " " + l.Properties).ToArray();
 
     private static string[] Inserts(AcadBlock b) => b.Entities.OfType<AcadBlockReference>()
-        .Select(r => P(r.InsertionPoint[0], r.InsertionPoint[1]) + " " + Start.Num(r.Scale[0]) + " " + Start.Num(r.Rotation)).ToArray();
+        .Select(r => Host.P(r.InsertionPoint) + " " + Start.Num(r.Scale[0]) + " " + Start.Num(r.Rotation)).ToArray();
 
     // The lines of the block that the n-th insert of b places, where that insert puts them in b.
     private static string[] World(Host h, AcadBlock b, int n)
@@ -284,13 +284,5 @@ public class FloorTests
     }
 
     // Every entity of the placed blocks and of the blocks they insert, each block once.
-    private static List<AcadEntity> All(Host h)
-    {
-        List<AcadBlock> blocks = h.Jig.Placements.SelectMany(p => p.Value).Distinct().ToList();
-        for (int i = 0; i < blocks.Count; i++)
-        {
-            blocks.AddRange(blocks[i].Entities.OfType<AcadBlockReference>().Select(r => h.Block(r.Name)).Where(x => !blocks.Contains(x)));
-        }
-        return blocks.SelectMany(x => x.Entities).ToList();
-    }
+    private static List<AcadEntity> All(Host h) => Start.Reachable(h.App).SelectMany(x => x.Entities).ToList();
 }

@@ -1,6 +1,7 @@
 using System.Linq;
 using Autodesk.AutoCAD.Interop.Common;
 using Xunit;
+using static Host;
 
 public class HangerTests
 {
@@ -9,8 +10,6 @@ public class HangerTests
     private const string Zee = "[Database]\nDEPTH=200\nTOPFLANGE=65\nBOTTOMFLANGE=60\nTHICKNESS=2\nTOPLIP=20\nBOTTOMLIP=15\n";
     private const string Joist = "[Database]\nDEPTH=300\nDIM_A=100\nDIM_B=30\nDIM_C=40\nDIM_D=50\nDIM_T=2\n";
     private const string Channel = "[Database]\nDEPTH=200\nTW=6\nBF=75\nTF=9\nRI=12\nXBAR=22\n[Palette]\n";
-
-    private static string P(object point) => string.Join(",", ((double[])point).Take(2).Select(Start.Num));
 
     private static string[] Circles(AcadBlock b) =>
         b.Entities.OfType<AcadCircle>().Select(c => P(c.Center) + " " + Start.Num(c.Radius)).ToArray();

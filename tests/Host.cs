@@ -38,5 +38,8 @@ internal sealed class Host
         return Jig.Placements[0].Value;
     }
 
+    // A point as "x,y", numbers as the start prints them.
+    public static string P(object point) => string.Join(",", ((double[])point).Take(2).Select(Start.Num));
+
     public bool Prints(string line) => Output.Split('\n').Any(l => l.TrimEnd('\r') == line);
 }

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Autodesk.AutoCAD.Interop.Common;
 using Xunit;
+using static Host;
 
 public class RoofTests
 {
@@ -16,8 +17,6 @@ public class RoofTests
         + "[Values]\nFactor=1\nWallTopClear=20\nWallBottomClear=50\nSheetRailThick=3\nFlashingClear=10\nInsLeftOffset=5\n"
         + "InsRightOffset=5\nInsBottomOffset=5\nFlashExtension=40\nHeadExtension=100\nFlashRad=5\nFlashUnder=30\n";
     private const string Hatches = "[Palette]\ndoRigidHatch=true\ndoInsulationHatch=true\n";
-
-    private static string P(object point) => string.Join(",", ((double[])point).Take(2).Select(Start.Num));
 
     private static string L(AcadLine l) => P(l.StartPoint) + " " + P(l.EndPoint);
 

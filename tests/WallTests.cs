@@ -19,7 +19,7 @@ public class WallTests
     // The insertion points (x,y) of the blocks that b inserts, in order.
     private static string[] Ins(AcadBlock b)
     {
-        return b.Entities.OfType<AcadBlockReference>().Select(r => Start.Num(r.InsertionPoint[0]) + "," + Start.Num(r.InsertionPoint[1])).ToArray();
+        return b.Entities.OfType<AcadBlockReference>().Select(r => Host.P(r.InsertionPoint)).ToArray();
     }
 
     // What the start prints for block b, one line per entity (a hatch's loop indented).
