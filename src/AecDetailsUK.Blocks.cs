@@ -130,6 +130,7 @@ public partial class AecDtlUK {
         }
         catch
         {
+            throw;
         }
     }
 
@@ -251,6 +252,7 @@ public partial class AecDtlUK {
         }
         catch
         {
+            throw;
         }
     }
     
@@ -479,6 +481,7 @@ public partial class AecDtlUK {
         }
         catch
         {
+            throw;
         }
     }
 }

@@ -533,7 +533,7 @@ public partial class AecDtlUK
                 case "E":
 
                     //inner tie
-                    st = AecDtlHelper.CDLPolar((double[])rrafter.EndPoint, Math.PI, strutOfs);
+                    st = AecDtlHelper.CDLPolar((double[])rrafter.EndPoint, Math.PI, strutOfs + strutSize);
                     en = (double[])st.Clone();
                     en[1] += HGT;
                     sleft = mRecipeBlock.AddLine(st, en);
@@ -789,6 +789,7 @@ public partial class AecDtlUK
         }
         catch (Autodesk.AutoCAD.Runtime.Exception)
         {
+            throw;
         }
     }
 }

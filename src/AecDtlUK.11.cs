@@ -153,12 +153,13 @@ public partial class AecDtlUK
 			acadEntity = (AcadEntity)acadBlock2.AddLine(pt3, array8);
 			aecDtlApplication.Recipe.SetEntityProperties("tile", acadEntity);
 			// The jig's result is passed to the recipe as its return status. AutoCAD runtime
-			// exceptions are swallowed, so a failure leaves the status unset.
+			// exceptions are passed on to the host.
 			AecDtlPromptStatus recipe_ReturnStatus = aecDtlApplication.Jig.BookendsBlock(acadBlock, acadBlock3, acadBlock2);
 			aecDtlApplication.Recipe.ReturnStatus = recipe_ReturnStatus;
 		}
 		catch (Autodesk.AutoCAD.Runtime.Exception)
 		{
+			throw;
 		}
 	}
 }

@@ -69,6 +69,7 @@ public partial class AecDtlUK
         catch
         {
             // User cancellation or some other Exception
+            throw;
         }
     }
 
@@ -170,6 +171,7 @@ public partial class AecDtlUK
         catch
         {
             // User cancellation or some other Exception
+            throw;
         }
     }
 
@@ -300,6 +302,7 @@ public partial class AecDtlUK
         catch
         {
             // User cancellation or some other Exception
+            throw;
         }
     }
 
@@ -416,6 +419,7 @@ public partial class AecDtlUK
         catch
         {
             // User cancellation or some other Exception
+            throw;
         }
     }
 }

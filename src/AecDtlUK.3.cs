@@ -13,8 +13,7 @@ public partial class AecDtlUK
         object acadObj
     )
     {
-        // Any exception here is swallowed. Block definitions made before the failure stay in the
-        // drawing, and ReturnStatus is left unassigned.
+        // Any exception here is passed on to the host, and ReturnStatus is left unassigned.
         try
         {
             //get current document in AutoCAD application (note: it cannot be a closed drawing)
@@ -81,7 +80,7 @@ public partial class AecDtlUK
             DtlApp.Recipe.ReturnStatus = dpr;
         }
         catch
-        { }//do nothing
+        { throw; }
     }
 
     /// <summary>
@@ -92,8 +91,7 @@ public partial class AecDtlUK
         object acadObj
     )
     {
-        // Any exception here is swallowed. Block definitions made before the failure stay in the
-        // drawing, and ReturnStatus is left unassigned.
+        // Any exception here is passed on to the host, and ReturnStatus is left unassigned.
         try
         {
             //get current document in AutoCAD application (note: it cannot be a closed drawing)
@@ -118,8 +116,8 @@ public partial class AecDtlUK
             bool showInsulation = (bool)DtlApp.Palette.GetPropertyValueBool("showInsulation");
             double cavity = (double)DtlApp.Palette.GetPropertyValueDoubleUnitDep("CavityThick");
             double stud = (double)DtlApp.Palette.GetPropertyValueDoubleUnitDep("StudSize");
-            // Convert.ToInt32 throws on text that is not a whole number; that exception falls into
-            // the empty catch below, so nothing is placed and ReturnStatus is never assigned.
+            // Convert.ToInt32 throws on text that is not a whole number; the catch below passes
+            // that exception on, so nothing is placed and ReturnStatus is never assigned.
             int nStudTop = System.Convert.ToInt32(DtlApp.Palette.GetPropertyValueStr("NoStudsTop"));
             bool showPlywood = (bool)DtlApp.Palette.GetPropertyValueBool("showPlywood");
             bool showDry = (bool)DtlApp.Palette.GetPropertyValueBool("showDry");
@@ -254,15 +252,17 @@ public partial class AecDtlUK
             // The first top stud is anchored at the course top, height + joint, so the timber
             // lining in this end piece ends level with the masonry course.
             blkPnt[1] = height + joint;
-            MyNewBlockDef2.InsertBlock(blkPnt,
-                (AecDetailsUK.AecDtlHelper.CreateTimberSection(AcadApp, stud_thick, stud, "stud")).Name,
-                1, 1, 1, 0, null);
-            // Only values above 1 add a second stud, and it is the only extra one drawn. It sits
-            // one stud depth below the first, which keeps the stack flush with the course top at
-            // height + joint.
-            if (nStudTop > 1)
+            if (nStudTop > 0)
             {
-                //move pnt y, and insert second stud
+                MyNewBlockDef2.InsertBlock(blkPnt,
+                    (AecDetailsUK.AecDtlHelper.CreateTimberSection(AcadApp, stud_thick, stud, "stud")).Name,
+                    1, 1, 1, 0, null);
+            }
+            // Each further stud sits one stud depth below the last, which keeps the stack flush
+            // with the course top at height + joint.
+            for (int n = 1; n < nStudTop; n++)
+            {
+                //move pnt y, and insert next stud
                 blkPnt[1] = blkPnt[1] - stud;
                 MyNewBlockDef2.InsertBlock(blkPnt,
                     (AecDetailsUK.AecDtlHelper.CreateTimberSection(AcadApp, stud_thick, stud, "stud")).Name,
@@ -308,7 +308,7 @@ public partial class AecDtlUK
             DtlApp.Recipe.ReturnStatus = dpr;
         }
         catch
-        { }//do nothing
+        { throw; }
     }
 
     /// <summary>
@@ -319,8 +319,7 @@ public partial class AecDtlUK
         object acadObj
     )
     {
-        // Any exception here is swallowed. Block definitions made before the failure stay in the
-        // drawing, and ReturnStatus is left unassigned.
+        // Any exception here is passed on to the host, and ReturnStatus is left unassigned.
         try
         {
             //get current document in AutoCAD application (note: it cannot be a closed drawing)
@@ -399,7 +398,7 @@ public partial class AecDtlUK
             DtlApp.Recipe.ReturnStatus = dpr;
         }
         catch
-        { }//do nothing
+        { throw; }
     }
 
     /// <summary>
@@ -409,8 +408,7 @@ public partial class AecDtlUK
         object acadObj
     )
     {
-        // Any exception here is swallowed. Block definitions made before the failure stay in the
-        // drawing, and ReturnStatus is left unassigned.
+        // Any exception here is passed on to the host, and ReturnStatus is left unassigned.
         try
         {
             //get current document in AutoCAD application (note: it cannot be a closed drawing)
@@ -468,6 +466,6 @@ public partial class AecDtlUK
             DtlApp.Recipe.ReturnStatus = dpr;
         }
         catch
-        { }//do nothing
+        { throw; }
     }
 }

@@ -15,8 +15,8 @@ public partial class AecDtlUK
     //------------------------------------------------
     public static void AecDtlRcpSteelCNELintelSection(object acadObj)
     {
-        // Any exception from the COM calls, the catalogue lookups or the geometry is swallowed
-        // here, so a failure leaves Recipe.ReturnStatus unset and no block is stamped.
+        // Any exception from the COM calls, the catalogue lookups or the geometry is passed on
+        // to the host, so a failure leaves Recipe.ReturnStatus unset and no block is stamped.
         try
         {
             AcadApplication acadApp;
@@ -304,6 +304,7 @@ public partial class AecDtlUK
         }
         catch
         {
+            throw;
         }
     }
 
@@ -656,6 +657,7 @@ public partial class AecDtlUK
         }
         catch //<-DC
         {
+            throw;
         }
     }
 
@@ -766,6 +768,7 @@ public partial class AecDtlUK
         }
         catch //<-DC
         {
+            throw;
         }
     }
 

@@ -129,6 +129,7 @@ public partial class AecDtlUK
                 endDist = extCav;
                 insPt1[0] = -cladOffset;
                 insPt1[1] = insPt1[1] + sheetRailSpacing;
+                if (sheetRailSpacing <= 0.0) break;
             }
 
             insPt1 = (double[])pt0.Clone();
@@ -312,6 +313,7 @@ public partial class AecDtlUK
                 4.71238898038469);
 
             app.Recipe.SetEntityProperties("soffit", (_AcadEntity)arcCad);
+            insPt2[1] = insPt2[1] - flashRad;
             insPt1 = (double[])insPt2.Clone();
             // The underside returns toward the wall over overhang + cladThk + cladOffset, less the
             // three radii taken by the bends.
@@ -320,7 +322,6 @@ public partial class AecDtlUK
 
             lineCad = blkDef.AddLine(insPt1, insPt2);
             app.Recipe.SetEntityProperties("soffit", (_AcadEntity)lineCad);
-            insPt2[1] = insPt2[1] - flashRad;
 
             insPt1 = (double[])insPt2.Clone();
             // The short lip runs flashUnder, less one radius, past the underside's end.
@@ -408,6 +409,7 @@ public partial class AecDtlUK
 
         catch (Autodesk.AutoCAD.Runtime.Exception)
         {
+            throw;
         }
     }
 }

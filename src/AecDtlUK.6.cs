@@ -74,8 +74,8 @@ public partial class AecDtlUK {
             double width = dblInnerOffset+dblInnerThk+dblCavityThk-dblStancionClear;
             double width2 = width-dblFlashingClear;
             // Rails are placed only while the next one leaves two rail depths below the wall top,
-            // so none collides with the mirrored top rail; a zero or negative spacing never ends
-            // this loop.
+            // so none collides with the mirrored top rail; a zero or negative spacing places only
+            // the first rail.
             while (block_ins_pt[1] <= dblWallHeight-2*dblSheetRailDepth) {
                 blk.InsertBlock(block_ins_pt, AecDetailsUK.AecDtlHelper.CreateUBeam(acadApp, 
                     width2, dblSheetRailDepth, dblSheetRailThick, dblSheetRailThick, "braces").Name, 1.0,1.0,1.0,0,null);
@@ -83,6 +83,7 @@ public partial class AecDtlUK {
                 width2 = width;
                 block_ins_pt[0] = -dblInnerOffset;
                 block_ins_pt[1] += dblSheetRailSpacing;
+                if (dblSheetRailSpacing <= 0) break;
             }
 
             //Rigid Insulation
@@ -161,6 +162,7 @@ public partial class AecDtlUK {
             aArc = blk.AddArc(pt2, dblFlashRad, (180*AecDtlHelper.DegToRad), 270*AecDtlHelper.DegToRad);
             aecDtlApp.Recipe.SetEntityProperties("soffit", (AcadEntity) aArc);
 
+            pt2[1] -= dblFlashRad;
             block_ins_pt = (double[]) pt2.Clone();
             // The underside run spans overhang plus cladding plus offset less three radii, one for
             // each corner it leaves out along its length.
@@ -168,9 +170,7 @@ public partial class AecDtlUK {
             aLine = blk.AddLine(block_ins_pt, pt2);
             aecDtlApp.Recipe.SetEntityProperties("soffit", (AcadEntity) aLine);
             
-            // A short return lip of flash-under length is drawn one radius lower, below the soffit
-            // underside.
-            pt2[1] -= dblFlashRad;
+            // A short return lip of flash-under length runs back along the soffit underside.
             block_ins_pt = (double[]) pt2.Clone();
             block_ins_pt[0] += dblFlashUnder-dblFlashRad;
             aLine = blk.AddLine(block_ins_pt, pt2);
@@ -205,6 +205,7 @@ public partial class AecDtlUK {
             // or was cancelled.
             aecDtlApp.Recipe.ReturnStatus = status;
         } catch (Autodesk.AutoCAD.Runtime.Exception) {
+            throw;
         }
     }
 
@@ -318,6 +319,7 @@ public partial class AecDtlUK {
             AecDtlPromptStatus status = aecDtlApp.Jig.StampBlock(blk);
             aecDtlApp.Recipe.ReturnStatus = status;
         } catch (Autodesk.AutoCAD.Runtime.Exception) {
+            throw;
         }
     }
     
@@ -402,6 +404,7 @@ public partial class AecDtlUK {
             AecDtlPromptStatus status = aecDtlApp.Jig.StretchBlock(blk);
             aecDtlApp.Recipe.ReturnStatus = status;
         } catch (Autodesk.AutoCAD.Runtime.Exception) {
+            throw;
         }
     }
 }

@@ -112,6 +112,7 @@ public partial class AecDtlUK
         }
         catch (Autodesk.AutoCAD.Runtime.Exception)
         {
+            throw;
         }
     }
 
@@ -211,7 +212,7 @@ public partial class AecDtlUK
             // DGAGE. NUM_NAILS of zero or less draws no nails.
             for (long index = 0; index < numNails; index++)
             {
-                blkDef.AddCircle(dStartPt, dNailDia);
+                blkDef.AddCircle(dStartPt, dNailDia * 0.5);
                 dStartPt[1] += dNailSpace;
                 dStartPt[0] += dBase * 0.15 * signed;
                 signed = -signed;
@@ -225,6 +226,7 @@ public partial class AecDtlUK
         }
         catch (Autodesk.AutoCAD.Runtime.Exception)
         {
+            throw;
         }
     }
 
@@ -345,25 +347,25 @@ public partial class AecDtlUK
                         dStartPt = (double[])dPt.Clone();
                         dStartPt[0] = dDGauge + dBase * 0.5;
                         dStartPt[1] = -dHeight * 0.85 - dNailDia * 3;
-                        blkDef.AddCircle(dStartPt, dNailDia);
+                        blkDef.AddCircle(dStartPt, dNailDia * 0.5);
                         break;
                     case 2:
                         dStartPt = (double[])dPt.Clone();
                         dStartPt[0] = dDGauge + dBase * 0.5;
                         dStartPt[1] = -dHeight * 0.85 + dNailDia * 3;
-                        blkDef.AddCircle(dStartPt, dNailDia);
+                        blkDef.AddCircle(dStartPt, dNailDia * 0.5);
                         break;
                     case 3:
                         dStartPt = (double[])dPt.Clone();
                         dStartPt[0] = dDGauge + dBase * 0.5 - dNailDia * 3;
                         dStartPt[1] = -dHeight * 0.85;
-                        blkDef.AddCircle(dStartPt, dNailDia);
+                        blkDef.AddCircle(dStartPt, dNailDia * 0.5);
                         break;
                     case 4:
                         dStartPt = (double[])dPt.Clone();
                         dStartPt[0] = dDGauge + dBase * 0.5 + dNailDia * 3;
                         dStartPt[1] = -dHeight * 0.85;
-                        blkDef.AddCircle(dStartPt, dNailDia);
+                        blkDef.AddCircle(dStartPt, dNailDia * 0.5);
                         break;
                     // Nails 5 to 8 form a second cross higher and further left, at 35% of the base
                     // and 60% of the height down.
@@ -371,25 +373,25 @@ public partial class AecDtlUK
                         dStartPt = (double[])dPt.Clone();
                         dStartPt[0] = dDGauge + dBase * 0.35;
                         dStartPt[1] = -dHeight * 0.6 - dNailDia * 3;
-                        blkDef.AddCircle(dStartPt, dNailDia);
+                        blkDef.AddCircle(dStartPt, dNailDia * 0.5);
                         break;
                     case 6:
                         dStartPt = (double[])dPt.Clone();
                         dStartPt[0] = dDGauge + dBase * 0.35;
                         dStartPt[1] = -dHeight * 0.6 + dNailDia * 3;
-                        blkDef.AddCircle(dStartPt, dNailDia);
+                        blkDef.AddCircle(dStartPt, dNailDia * 0.5);
                         break;
                     case 7:
                         dStartPt = (double[])dPt.Clone();
                         dStartPt[0] = dDGauge + dBase * 0.35 - dNailDia * 3;
                         dStartPt[1] = -dHeight * 0.6;
-                        blkDef.AddCircle(dStartPt, dNailDia);
+                        blkDef.AddCircle(dStartPt, dNailDia * 0.5);
                         break;
                     case 8:
                         dStartPt = (double[])dPt.Clone();
                         dStartPt[0] = dDGauge + dBase * 0.35 + dNailDia * 3;
                         dStartPt[1] = -dHeight * 0.6;
-                        blkDef.AddCircle(dStartPt, dNailDia);
+                        blkDef.AddCircle(dStartPt, dNailDia * 0.5);
                         break;
                 }
             }
@@ -402,6 +404,7 @@ public partial class AecDtlUK
         }
         catch (Autodesk.AutoCAD.Runtime.Exception)
         {
+            throw;
         }
     }
 
@@ -544,13 +547,13 @@ public partial class AecDtlUK
                         dStartPt = (double[])dPt.Clone();
                         dStartPt[0] = dDGauge + dBase * 0.65;
                         dStartPt[1] = -dHeight + dDepth * 0.45;
-                        blkDef.AddCircle(dStartPt, dNailDia);
+                        blkDef.AddCircle(dStartPt, dNailDia * 0.5);
                         break;
                     case 2:
                         dStartPt = (double[])dPt.Clone();
                         dStartPt[0] = dDGauge + dDepth * 0.5;
                         dStartPt[1] = -dHeight + dDepth * 1;
-                        blkDef.AddCircle(dStartPt, dNailDia);
+                        blkDef.AddCircle(dStartPt, dNailDia * 0.5);
                         break;
                 }
             }
@@ -563,6 +566,7 @@ public partial class AecDtlUK
         }
         catch (Autodesk.AutoCAD.Runtime.Exception)
         {
+            throw;
         }
     }
 }

@@ -9,7 +9,7 @@ public partial class AecDtlUK
 {
     /// <summary>
     /// Draws a joist hanger in section from catalogue sizes, then lets the user place it as a
-    /// block. A failure inside the try leaves Recipe.ReturnStatus unset.
+    /// block. A failure inside the try is passed on to the host.
     /// </summary>
     public static void AecDtlRcpLBVJoistHangerSection(object acadObj)
     {
@@ -129,7 +129,7 @@ public partial class AecDtlUK
         }
         catch (Autodesk.AutoCAD.Runtime.Exception)
         {
-
+            throw;
         }
         return;
     }
@@ -360,7 +360,7 @@ public partial class AecDtlUK
         }
         catch (Autodesk.AutoCAD.Runtime.Exception)
         {
-
+            throw;
         }
         return;
     }
@@ -481,7 +481,7 @@ public partial class AecDtlUK
         }
         catch (Autodesk.AutoCAD.Runtime.Exception)
         {
-
+            throw;
         }
         return;
     }

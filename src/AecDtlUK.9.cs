@@ -10,8 +10,7 @@ public partial class AecDtlUK
 {
     /// <summary>
     /// Draws the channel cross-section as a filleted closed polyline, optionally hatches it, and
-    /// hands the block to the stamp jig. Runtime exceptions are swallowed, so on failure no
-    /// ReturnStatus is set.
+    /// hands the block to the stamp jig. Runtime exceptions are passed on to the host.
     /// </summary>
     public static void AecDtlRcpSteelPFChannelSection(object acadObj)
 {
@@ -98,6 +97,7 @@ public partial class AecDtlUK
     }
     catch (Autodesk.AutoCAD.Runtime.Exception e)
     {
+        throw;
     }
 }
 
@@ -177,6 +177,7 @@ public static void AecDtlRcpSteelPFChannelPlan(object acadObj)
     }
     catch (Autodesk.AutoCAD.Runtime.Exception e)
     {
+        throw;
     }
 }
 
@@ -266,6 +267,7 @@ public static void AecDtlRcpSteelPFChannelElev(object acadObj)
     }
     catch (Autodesk.AutoCAD.Runtime.Exception e)
     {
+        throw;
     }
 }
 
@@ -408,6 +410,7 @@ public static void AecDtlRcpSteelPFChannelElev(object acadObj)
         }
         catch (Autodesk.AutoCAD.Runtime.Exception e)
         {
+            throw;
         }
     }
 }

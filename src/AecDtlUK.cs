@@ -34,8 +34,8 @@ public partial class AecDtlUK
             bool _bHatchBlock = _aecApp.Palette.GetPropertyValueBool("doBlockHatch");
             bool _bHatchFloor = _aecApp.Palette.GetPropertyValueBool("doFloorHatch");
             String tmpBeam = _aecApp.Palette.GetPropertyValueStr("BeamType");
-            // A non-numeric BeamType throws here. The catch below then ends the command without
-            // setting ReturnStatus.
+            // A non-numeric BeamType throws here. The catch below passes it on to the host
+            // without setting ReturnStatus.
             int beamType = System.Convert.ToInt32(tmpBeam);
             double _FlrThick = _aecApp.Palette.GetPropertyValueDouble("FloorThick");
             double _InsThick = _aecApp.Palette.GetPropertyValueDouble("InsThick"); 
@@ -248,7 +248,7 @@ public partial class AecDtlUK
             // Passes the jig result (accepted or cancelled) back to the recipe caller.
             _aecApp.Recipe.ReturnStatus = dtlPromptStatus;
         }
-        catch { }
+        catch { throw; }
 
     }
  
@@ -466,7 +466,7 @@ public partial class AecDtlUK
             AecDtlPromptStatus dtlPromptStatus = _aecApp.Jig.BookendsBlock(tmpDBlk1, tmpDBlk3, tmpDBlk2);
             _aecApp.Recipe.ReturnStatus = dtlPromptStatus;
         }
-        catch { }
+        catch { throw; }
 
     }
 }

@@ -206,10 +206,10 @@ public class FloorTests
     [Theory]
     [InlineData(BeamC)]
     [InlineData(BeamT)]
-    public void NonNumericBeamTypeEndsWithNothingPlacedAndStatusUnset(string recipe)
+    public void NonNumericBeamTypeEndsWithTheErrorNothingPlacedAndStatusUnset(string recipe)
     {
         Host h = new Host(recipe, BeamBlock + "[Palette]\nBeamType=x\n");
-        Assert.Null(h.Error);
+        Assert.Contains("'x'", h.Error);
         Assert.Empty(h.Jig.Placements);
         Assert.False(h.Recipe.ReturnStatusSet);
     }

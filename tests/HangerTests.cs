@@ -5,7 +5,7 @@ using static Host;
 
 public class HangerTests
 {
-    // A hanger 200 deep on a 50 seat, a 75 flange, 2 gauge and nails of 2 pitched 20 apart.
+    // A hanger 200 deep on a 50 seat, a 75 flange, 2 gauge and nails of 2 diameter (radius 1) pitched 20 apart.
     private const string Hanger = "[Database]\nHEIGHT=200\nBASE=50\nFLANGE=75\nDGAUGE=2\nDGAGE=2\nNAIL_DIA=2\n[boundary]\nNailSpace=20\n";
     private const string Zee = "[Database]\nDEPTH=200\nTOPFLANGE=65\nBOTTOMFLANGE=60\nTHICKNESS=2\nTOPLIP=20\nBOTTOMLIP=15\n";
     private const string Joist = "[Database]\nDEPTH=300\nDIM_A=100\nDIM_B=30\nDIM_C=40\nDIM_D=50\nDIM_T=2\n";
@@ -56,7 +56,7 @@ public class HangerTests
         Assert.Contains(lip, lines);
         Assert.Contains("52,0 52,-202 -", lines);
         Assert.Contains("2,-200 52,-200 hide", lines);
-        Assert.Equal(new[] { "39.5,-140 2", "39.5,-120 2", "39.5,-100 2" }, Circles(b));
+        Assert.Equal(new[] { "39.5,-140 1", "39.5,-120 1", "39.5,-100 1" }, Circles(b));
     }
 
     [Fact]
@@ -66,7 +66,7 @@ public class HangerTests
         AcadBlock b = h.Placed("StampBlock")[0];
         Assert.Contains("2,2 2,-48 -", Lines(b));
         Assert.Contains("42,-202 2,-202 -", Lines(b));
-        Assert.Equal(new[] { "32,-140 2", "26,-120 2", "32,-100 2", "26,-80 2" }, Circles(b));
+        Assert.Equal(new[] { "32,-140 1", "26,-120 1", "32,-100 1", "26,-80 1" }, Circles(b));
     }
 
     [Fact]
@@ -79,7 +79,7 @@ public class HangerTests
         Assert.Contains("0,-48 0,-168 -", lines);
         Assert.Contains("42,-48 62,-200 -", lines);
         Assert.Contains("11,-200 62,-200 hide", lines);
-        Assert.Equal(new[] { "32,-176 2", "32,-164 2", "26,-170 2", "38,-170 2", "23,-126 2", "23,-114 2", "17,-120 2", "29,-120 2" }, Circles(b));
+        Assert.Equal(new[] { "32,-176 1", "32,-164 1", "26,-170 1", "38,-170 1", "23,-126 1", "23,-114 1", "17,-120 1", "29,-120 1" }, Circles(b));
     }
 
     // No nails for a count of zero; a count past the last case of the switch places no more.
@@ -107,7 +107,7 @@ public class HangerTests
         Assert.Contains("52,-202 12,-202 -", lines);
         Assert.Contains("2.5,2.5 2.5,-18.5 -", lines);
         Assert.Contains("12,-200 52,-200 hide", lines);
-        Assert.Equal(new[] { "34.5,-182 2", "22,-160 2" }, Circles(b));
+        Assert.Equal(new[] { "34.5,-182 1", "22,-160 1" }, Circles(b));
     }
 
     [Fact]

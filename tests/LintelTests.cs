@@ -227,8 +227,8 @@ public class LintelTests
         Assert.Equal(entities, block.Entities.Count);
     }
 
-    // A recipe data value that is not in the input stops the recipe: nothing is stamped and no
-    // status is set.
+    // A recipe data value that is not in the input stops the recipe with the error naming it:
+    // nothing is stamped and no status is set.
     [Theory]
     [InlineData("CN23", "TopLip")]
     [InlineData("CN5X", "TopLen")]
@@ -241,7 +241,7 @@ public class LintelTests
     {
         string table = string.Join("\n", Table.Split('\n').Where(l => !l.StartsWith(key + "=")));
         Host h = Run(recipe, Cat + table + "\n" + Hatch);
-        Assert.Null(h.Error);
+        Assert.Equal("Recipe data boundary. not found: " + key, h.Error);
         Assert.Empty(h.Jig.Placements);
         Assert.False(h.Recipe.ReturnStatusSet);
     }

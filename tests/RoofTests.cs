@@ -91,7 +91,8 @@ public class RoofTests
         Host h = new Host("AecDtlTrussUK", Truss + TypeE + "[rafter]\nType=E\n");
         AcadLine[] r = Lines(h.Placed("StampBlock").Single(), "rafter");
         Assert.Equal("285.6296,200 5714.3704,200", L(r[1]));
-        Assert.Equal(new[] { "4214.3704,200 4214.3704,1250.3113", "4289.3704,200 4289.3704,1197.7957",
+        // the struts mirror about the span's middle, 3000
+        Assert.Equal(new[] { "4139.3704,200 4139.3704,1302.8269", "4214.3704,200 4214.3704,1250.3113",
             "1785.6296,200 1785.6296,1250.3113", "1860.6296,200 1860.6296,1302.8269",
             "1999.4072,1400 4000.5928,1400", "2142.222,1500 3857.778,1500" }, r.Skip(9).Select(L));
     }
@@ -168,6 +169,8 @@ public class RoofTests
         Assert.Equal("0,3950", P(h.Inserted(b, 6).Entities.OfType<AcadPolyline>().Single().get_Coordinate(3)));
         Assert.Equal("0,500", P(h.Inserted(b, 10).Entities.OfType<AcadPolyline>().Single().get_Coordinate(3)));
         Assert.Equal(new[] { "-350,240" }, Inserts(h, b, "insulation").Select(s => s.Split(' ')[0]));
+        // the soffit underside runs between the bottoms of its two corner arcs
+        Assert.Equal("-10,235 -345,235", L(Lines(b, "soffit")[3]));
         Assert.Equal(new[] { "140,805 -295,805", "-300,505 -300,800", "-295,500 -210,500", "-205,400 -205,495" },
             Lines(b, "soffit").Skip(7).Select(L));
     }
@@ -182,8 +185,20 @@ public class RoofTests
         Assert.Equal(new[] { "-195,305 70" }, Inserts(h, b, "rigidfill"));
         Assert.Equal("0,3700", P(h.Inserted(b, 5).Entities.OfType<AcadPolyline>().Single().get_Coordinate(3)));
         Assert.Equal(new[] { "-350,240" }, Inserts(h, b, "insulation").Select(s => s.Split(' ')[0]));
-        Assert.Equal(new[] { "-110,340 -110,300", "-345,295 -115,295", "-350,290 -350,240", "-10,240 -345,240",
+        Assert.Equal(new[] { "-110,340 -110,300", "-345,295 -115,295", "-350,290 -350,240", "-10,235 -345,235",
             "-320,235 -345,235", "-5,290 -5,240", "-35,235 -10,235" }, Lines(b, "soffit").Select(L));
+    }
+
+    // A sheet rail spacing of zero or less places the first rail only, beside the mirrored top rail.
+    [Theory]
+    [InlineData("AecDtlCladWallAboveOpen", "0", "-110,1000 250")]
+    [InlineData("AecDtlCladWallOpen", "0", "-110,1000 250")]
+    [InlineData("AecDtlAecDtlCladWall", "-100", "-110,1020 250")]
+    public void CladdingRailSpacingOfZeroOrLessPlacesOneRail(string recipe, string spacing, string rail)
+    {
+        Host h = new Host(recipe, Clad + Hatches + "SheetRailSpacing=" + spacing + "\n");
+        string[] braces = Inserts(h, h.Placed("StampBlock").Single(), "braces");
+        Assert.Equal(new[] { "-120,4000 260 down", rail }, braces.Take(2));
     }
 
     // With the hatches off the rigid layer keeps its outline unfilled and the soffit gets no insulation.

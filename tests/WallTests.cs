@@ -225,10 +225,10 @@ public class WallTests
     [InlineData("AecDtlBlockTimberSection")]
     [InlineData("AecDtlBrickTimberSection")]
     [InlineData("AecDtlStoneTimberSection")]
-    public void TopStudsThatAreNotANumberEndTheRecipeWithNothingPlaced(string recipe)
+    public void TopStudsThatAreNotANumberEndTheRecipeWithTheErrorAndNothingPlaced(string recipe)
     {
         Host h = Run(recipe, "215", "NoStudsTop=two\n");
-        Assert.Null(h.Error);
+        Assert.Contains("'two'", h.Error);
         Assert.Empty(h.Jig.Placements);
         Assert.False(h.Recipe.ReturnStatusSet);
     }

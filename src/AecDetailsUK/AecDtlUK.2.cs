@@ -179,7 +179,7 @@ namespace AecDetailsUK
 				AecDtlPromptStatus status = value.Jig.StampBlock(acadBlock);
 				value.Recipe.ReturnStatus = status;
 			}
-			catch{}
+			catch{ throw; }
 		}
 	}
 }

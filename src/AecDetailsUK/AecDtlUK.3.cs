@@ -78,7 +78,7 @@ namespace AecDetailsUK
 				value.Recipe.ReturnStatus = status;
 
 			}
-			catch{}
+			catch{ throw; }
 		}
 	}
 }

@@ -117,7 +117,7 @@ namespace AecDetailsUK
 
             catch
             {
-                return;
+                throw;
             }
         }
 
@@ -170,7 +170,7 @@ namespace AecDetailsUK
 
             catch
             {
-                return;
+                throw;
             }
         }
 
@@ -230,7 +230,7 @@ namespace AecDetailsUK
 
             catch
             {
-                return;
+                throw;
             }
         }
 
@@ -303,7 +303,7 @@ namespace AecDetailsUK
 
             catch
             {
-                return;
+                throw;
             }
         }
     }

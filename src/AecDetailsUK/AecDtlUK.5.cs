@@ -6,8 +6,8 @@ namespace AecDetailsUK
 	{
 		public static void AecDtlRcpSteelCTFLintelSection(object acadObj)
 		{
-			// Any exception is swallowed, so a failure leaves nothing placed and sets no return
-			// status.
+			// Any exception is passed on to the host, so a failure leaves nothing placed and sets
+			// no return status.
 			try
 			{
 				Autodesk.AutoCAD.Interop.AcadApplication acadApp = (Autodesk.AutoCAD.Interop.AcadApplication)acadObj;
@@ -51,6 +51,7 @@ namespace AecDetailsUK
 			}
 			catch
 			{
+				throw;
 			}
 		}
 		
@@ -193,6 +194,7 @@ namespace AecDetailsUK
 			}
 			catch
 			{
+				throw;
 			}
 		}
 		
@@ -234,6 +236,7 @@ namespace AecDetailsUK
 			}
 			catch
 			{
+				throw;
 			}
 		}
 		
@@ -298,6 +301,7 @@ namespace AecDetailsUK
 			}
 			catch
 			{
+				throw;
 			}
 		}
 	}

@@ -9,8 +9,7 @@ public partial class AecDtlUK
 {
     public static void AecDtlStoneStoneSection(object acadObj)
     {
-        // Any failure part way through is swallowed. The block built so far stays in the drawing
-        // and ReturnStatus is not set.
+        // Any failure part way through is passed on to the host, and ReturnStatus is not set.
         try
         {
             AcadApplication acadApp = (AcadApplication)acadObj;
@@ -76,6 +75,7 @@ public partial class AecDtlUK
         }
         catch
         {
+            throw;
         }
     }
     public static void AecDtlStoneTimberSection(object acadObj)
@@ -100,8 +100,8 @@ public partial class AecDtlUK
             bool showInsulation = aecDtlApp.Palette.GetPropertyValueBool("showInsulation");
             double cavityWidth = aecDtlApp.Palette.GetPropertyValueDoubleUnitDep("CavityThick");
             double studSize = aecDtlApp.Palette.GetPropertyValueDoubleUnitDep("StudSize");
-            // Convert.ToInt32 throws on non-numeric palette text. The outer catch then swallows
-            // it, so no section is drawn and ReturnStatus is left unset.
+            // Convert.ToInt32 throws on non-numeric palette text. The outer catch passes it on,
+            // so no section is drawn and ReturnStatus is left unset.
             int noStudsTop = Convert.ToInt32(aecDtlApp.Palette.GetPropertyValueStr("NoStudsTop"));
             bool showPly = aecDtlApp.Palette.GetPropertyValueBool("showPlywood");
             bool showDryLining = aecDtlApp.Palette.GetPropertyValueBool("showDry");
@@ -191,7 +191,7 @@ public partial class AecDtlUK
             insBase[0] = insBase[0] - plywoodThick;
             if (showPly)
             {
-                var showPlywood = AecDtlHelper.CreateBlock(acadApp, 0, wallHeight + mortarJoint, false, "stud", "", true, false, false, false);
+                var showPlywood = AecDtlHelper.CreateBlock(acadApp, plywoodThick, wallHeight + mortarJoint, false, "stud", "", true, false, false, false);
                 blockStuff2.InsertBlock(insBase, showPlywood.Name, 1, 1, 1, 0);
             }
             insBase[0] = insBase[0] + plywoodThick + studWidth;
@@ -230,11 +230,14 @@ public partial class AecDtlUK
             // The top stud sits at the top of the stone course, which is the joint plus the wall
             // height.
             insBase[1] = wallHeight + mortarJoint;
-            var studBigSection3 = AecDtlHelper.CreateTimberSection(acadApp, studWidth, studSize, "stud");
-            blockStuff3.InsertBlock(insBase, studBigSection3.Name, 1, 1, 1, 0);
+            if (noStudsTop > 0)
+            {
+                var studBigSection3 = AecDtlHelper.CreateTimberSection(acadApp, studWidth, studSize, "stud");
+                blockStuff3.InsertBlock(insBase, studBigSection3.Name, 1, 1, 1, 0);
+            }
 
             // fill in rest of stud
-            if (noStudsTop > 1)
+            for (int n = 1; n < noStudsTop; n++)
             {
                 insBase[1] = insBase[1] - (studSize);
                 var studTop = AecDtlHelper.CreateTimberSection(acadApp, studWidth, studSize, "stud");
@@ -282,6 +285,7 @@ public partial class AecDtlUK
         }
         catch
         {
+            throw;
         }
     }
 
@@ -357,7 +361,7 @@ public partial class AecDtlUK
             // Sheet rails start at the head and step up by sheetRailSpacing while there is still
             // room for two rail depths below the wall top. For example, head 1000, spacing 1500,
             // height 4000 and rail depth 200 give a limit of 3600, so rails go in at 1000 and
-            // 2500. sheetRailSpacing must be positive or the loop never ends.
+            // 2500. A zero or negative sheetRailSpacing places only the first rail.
             while (endBase[1] <= height - sheetRailDepth * 2)
             {
                 var steelTop = AecDtlHelper.CreateUBeam(acadApp, rightFlashGap, sheetRailDepth, sheetRailThick, sheetRailThick, "braces");
@@ -368,6 +372,7 @@ public partial class AecDtlUK
                 rightFlashGap = flashGap;
                 endBase[0] = -cladOffset;
                 endBase[1] = endBase[1] + sheetRailSpacing;
+                if (sheetRailSpacing <= 0) break;
             }
 
             // HEAD BEAM
@@ -470,6 +475,7 @@ public partial class AecDtlUK
         }
         catch (Autodesk.AutoCAD.Runtime.Exception)
         {
+            throw;
         }
     }
 }

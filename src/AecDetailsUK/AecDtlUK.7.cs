@@ -110,9 +110,8 @@ namespace AecDetailsUK
                 long i;
                 for (i = 0; i < NumNails; i++)
                 {
-                    // AddCircle takes NailDia as the radius, so the circle drawn is twice the
-                    // catalogue diameter.
-                    blockDef.AddCircle(pt1, NailDia);
+                    // AddCircle takes a radius, half the catalogue diameter.
+                    blockDef.AddCircle(pt1, NailDia * 0.5);
                     pt1[1] = pt1[1] + NailWidth;
                 }
 
@@ -125,10 +124,7 @@ namespace AecDetailsUK
             }
             catch (Autodesk.AutoCAD.Runtime.Exception aiexError)
             {
-                /* Hiding the CAD errors from message boxes !
-                    Just eating the errors for prettyness sake ! 
-                    Human intervention is needed (user interaction), 
-                    errors are useless. */
+                throw;
             }
         }
 
@@ -231,7 +227,7 @@ namespace AecDetailsUK
                 long i;
                 for (i = 0; i < NumNails; i++)
                 {
-                    blockDef.AddCircle(pt1, NailDia);
+                    blockDef.AddCircle(pt1, NailDia * 0.5);
                     pt1[1] = pt1[1] + NailWidth;
                 }
                 
@@ -243,10 +239,7 @@ namespace AecDetailsUK
             }
             catch (Autodesk.AutoCAD.Runtime.Exception aiexError)
             {
-                /* Hiding the CAD errors from message boxes !
-                    Just eating the errors for prettyness sake ! 
-                    Human intervention is needed (user interaction), 
-                    errors are useless. */
+                throw;
             }
         }
 
@@ -434,11 +427,7 @@ namespace AecDetailsUK
             }
             catch (Autodesk.AutoCAD.Runtime.Exception aiexError)
             {
-                /* Hiding the CAD errors from message boxes !
-                    Just eating the errors for prettyness sake ! 
-                    Human intervention is needed (user interaction), 
-                    errors are useless. 
-                */
+                throw;
             }
         }
 
@@ -523,11 +512,7 @@ namespace AecDetailsUK
             }
             catch (Autodesk.AutoCAD.Runtime.Exception aiexError)
             {
-                /* Hiding the CAD errors from message boxes !
-                    Just eating the errors for prettyness sake ! 
-                    Human intervention is needed (user interaction), 
-                    errors are useless. 
-                */
+                throw;
             }
         }
 

@@ -10,8 +10,8 @@ namespace AecDetailsUK
 		/// <summary>
 		/// Builds three variants of a brick and timber-frame wall section and hands them to the
 		/// bookends jig. All three share one origin at the bottom-left of the mortar bed, so their
-		/// layers line up when placed together. Any COM failure is swallowed and ReturnStatus is
-		/// left unset.
+		/// layers line up when placed together. Any COM failure is passed on to the host and
+		/// ReturnStatus is left unset.
 		/// </summary>
 		public static void AecDtlBrickTimberSection(
 			object acadObj)
@@ -49,7 +49,7 @@ namespace AecDetailsUK
 				double studSize = value.Palette.GetPropertyValueDoubleUnitDep(
 					"StudSize");
 				// NoStudsTop comes as a string. Convert.ToInt32 throws on non-numeric text, and
-				// the catch below would then end the recipe with nothing drawn.
+				// the catch below passes it on, ending the recipe with nothing drawn.
 				int noStudsTop = Convert.ToInt32(
 					value.Palette.GetPropertyValueStr("NoStudsTop"));
 				bool showPlywood = value.Palette.GetPropertyValueBool(
@@ -189,10 +189,9 @@ namespace AecDetailsUK
 					brickThick, height, brickHatch, "block", "infill",
 					true, true, true, true).Name,
 					1, 1, 1, 0);
-				// For a stack of two or more, a second mortar bed and brick are placed one course
-				// higher. No more than two courses of brick are ever drawn, even when noStudsTop
-				// is larger.
-				if(noStudsTop > 1)
+				// Each further course of the stack places a mortar bed and brick one course
+				// higher.
+				for(int n = 1; n < noStudsTop; n++)
 				{
 					baseP1[1] = baseP1[1] + height;
 					brkBlockSimpleFace.InsertBlock((object)baseP1, (AecDtlHelper.CreateMortar(
@@ -210,12 +209,15 @@ namespace AecDetailsUK
 				// The top stud section sits at the top of noStudsTop courses. For example, with a
 				// 65 brick, 10 joint and noStudsTop 2, it sits at y = 150.
 				baseP1[1] = (height + jointThick) * noStudsTop;
-				brkBlockSimpleFace.InsertBlock((object)baseP1, AecDtlHelper.CreateTimberSection(
-					acadApplication, timberThick, studSize, "stud").Name,
-					1, 1, 1, 0);
-				if(noStudsTop > 1)
+				if(noStudsTop > 0)
 				{
-					// The second stud section sits directly below the first, which doubles the top
+					brkBlockSimpleFace.InsertBlock((object)baseP1, AecDtlHelper.CreateTimberSection(
+						acadApplication, timberThick, studSize, "stud").Name,
+						1, 1, 1, 0);
+				}
+				for(int n = 1; n < noStudsTop; n++)
+				{
+					// Each further stud section sits directly below the last, building up the top
 					// plate.
 					baseP1[1] = baseP1[1] - studSize;
 					brkBlockSimpleFace.InsertBlock((object)baseP1, AecDtlHelper.CreateTimberSection(
@@ -267,7 +269,7 @@ namespace AecDetailsUK
 				status = value.Jig.BookendsBlock(brkBlock, brkBlockSimpleFace, brkBlockFace);
 				value.Recipe.ReturnStatus = status;
 			}
-			catch {}
+			catch { throw; }
 		}
 	}
 }
