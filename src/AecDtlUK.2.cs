@@ -249,10 +249,11 @@ public partial class AecDtlUK
             // Insert hardcore block using origBlock insertion point
             point[0] = innerThick - wallThick * 0.5 + footingWidth * 0.5;
             point[1] = (double)(mortarThick + slabThick - dpcHeight - dtof);
-            // The width is the absolute drop between the footing-top level and the underside of
-            // sand plus hardcore, so it is never negative. Example: mortar 10, slab 100, dpc 150,
-            // dtof 600, sand 50, hardcore 150 gives |-640 - (-190)| = 450.
-            double hardcoreWidth = Math.Abs(mortarThick + slabThick - dpcHeight - dtof - (mortarThick - sandThick - hardcoreThick));
+            // The width is the drop from the underside of sand plus hardcore to the footing-top
+            // level; it is negative where the footing top is the higher, and the slope then runs
+            // down to the hardcore underside. Example: mortar 10, slab 100, dpc 150, dtof 600,
+            // sand 50, hardcore 150 gives -(-640 - (-190)) = 450.
+            double hardcoreWidth = -(mortarThick + slabThick - dpcHeight - dtof - (mortarThick - sandThick - hardcoreThick));
             double[] outerHardcorePnt = (double[])point.Clone();
             // Both coordinates grow by the same width, so the stepped hardcore edge runs at 45
             // degrees up and inward from the footing.
@@ -376,9 +377,8 @@ public partial class AecDtlUK
             // Insert hardcore block using origBlock insertion point
             point[0] = cutblockWidth - wallThick * 0.5 + footingWidth * 0.5;
             point[1] = -dpcHeight - dtof;
-            // Unlike variant A, this width is not wrapped in Math.Abs, so it is negative when the
-            // listed layers are deeper than dpcHeight + dtof, and the outline then steps the other
-            // way.
+            // As in variant A, this width is negative when the listed layers are deeper than
+            // dpcHeight + dtof, and the outline then steps the other way.
             double hardcoreWidth = dpcHeight+ dtof - (slabThick + insThick + sandThick + hardcoreThick);
             double[] outerHardcorePnt = (double[])point.Clone();
             outerHardcorePnt[0] = (double)outerHardcorePnt[0] + hardcoreWidth;

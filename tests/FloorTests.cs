@@ -155,6 +155,17 @@ public class FloorTests
         Assert.Equal("700,-190 1100,-190 hardcore", fill[6]);
     }
 
+    // A footing top above the hardcore underside: the slope runs down to it and the fill keeps its full depth.
+    [Fact]
+    public void SuspendedAFillsTheWholeHardcoreDepthUnderAHighFootingTop()
+    {
+        Host h = new Host("AecDtlSuspGrndFlrInsAUKSection", SuspA + "[Palette]\nSlabThick=150\nDTOF=150\n");
+        AcadBlock b = h.Placed("StampBlock").Single();
+        Assert.Equal("250,-140 200,-190 hardcore", Lines(b)[0]);
+        string[] fill = World(h, b, 6);
+        Assert.Equal("200,-190 1100,-190 hardcore", fill[fill.Length - 1]);
+    }
+
     [Fact]
     public void SuspendedBFloorRunsTheDpcUnderTheSlabToTheCutBlock()
     {
