@@ -1,4 +1,4 @@
-// The steel lintel recipes (issue 5), each run as the start joins it. Every profile is one face
+// The steel lintel recipes, each run as the start joins it. Every profile is one face
 // offset by the steel thickness, so each test names both faces and the end lines that join them.
 using System.Linq;
 using Autodesk.AutoCAD.Interop.Common;
