@@ -25,7 +25,7 @@ public partial class AecDtlUK
         // intersect along.
         const double HGT = 10;
 
-        AcadLine lrafter = null, rrafter = null, ltie = null, rtie = null, lrs1 = null, rrs1 = null;
+        AcadLine lrafter = null, innerTie = null, ltie = null, rtie = null, lrs1 = null, rrs1 = null;
         AcadLine ltcg1 = null, rtcg1 = null, ltcg2 = null, rtcg2 = null;
         AcadLine ltcp = null, rtcp = null, btie = null, ctie = null, sleft = null, sright = null;
         AcadLine lrtg1 = null, rrtg1 = null, s1tie = null;
@@ -86,8 +86,8 @@ public partial class AecDtlUK
                 st[1] += flrJst;
                 en[1] += flrJst;
             }
-            rrafter = mRecipeBlock.AddLine(st, en);
-            aecDtlApp.Recipe.SetEntityProperties("rafter", (AcadEntity)rrafter);
+            innerTie = mRecipeBlock.AddLine(st, en);
+            aecDtlApp.Recipe.SetEntityProperties("rafter", (AcadEntity)innerTie);
 
             //Construction line @ inner tie
             st = (double[])org.Clone();
@@ -111,10 +111,10 @@ public partial class AecDtlUK
             rrs1.EndPoint = st.Clone();
 
             //-depth
-            st = (double[])lrs1.IntersectWith(rrafter, AcExtendOption.acExtendBoth);
-            en = (double[])rrs1.IntersectWith(rrafter, AcExtendOption.acExtendBoth);
-            rrafter.StartPoint = st.Clone();
-            rrafter.EndPoint = en.Clone();
+            st = (double[])lrs1.IntersectWith(innerTie, AcExtendOption.acExtendBoth);
+            en = (double[])rrs1.IntersectWith(innerTie, AcExtendOption.acExtendBoth);
+            innerTie.StartPoint = st.Clone();
+            innerTie.EndPoint = en.Clone();
 
             //cut rafters
             //--left plumb cut
@@ -180,7 +180,7 @@ public partial class AecDtlUK
                 // centre line.
                 case "A":
                     //bottom left     
-                    st = AecDtlHelper.CDLPolar((double[])rrafter.StartPoint, 0.0, rrafter.Length / 3);
+                    st = AecDtlHelper.CDLPolar((double[])innerTie.StartPoint, 0.0, innerTie.Length / 3);
                     // CDLPerp fills en through ref with the foot of the perpendicular from st onto
                     // the left soffit line. en must therefore be non-null going in; at this point
                     // it still holds the right eaves point.
@@ -196,7 +196,7 @@ public partial class AecDtlUK
                     aecDtlApp.Recipe.SetEntityProperties("rafter", (AcadEntity)sright);
 
                     //top left     
-                    st = AecDtlHelper.CDLPolar((double[])rrafter.StartPoint, 0.0, rrafter.Length / 3);
+                    st = AecDtlHelper.CDLPolar((double[])innerTie.StartPoint, 0.0, innerTie.Length / 3);
                     en = (double[])((double[])lrs1.EndPoint).Clone();
                     p1 = AecDtlHelper.CDLPolar(st, AecDtlHelper.CDLAngle(st, en) + Math.PI * 0.5, tieThick * 0.5);
                     p2 = AecDtlHelper.CDLPolar(en, AecDtlHelper.CDLAngle(st, en) + Math.PI * 0.5, tieThick * 0.5);
@@ -208,12 +208,12 @@ public partial class AecDtlUK
                     aecDtlApp.Recipe.SetEntityProperties("rafter", (AcadEntity)rtcg1);
 
                     //points extend to other tie members
-                    st = (double[])sleft.IntersectWith(rrafter, AcExtendOption.acExtendBoth);
+                    st = (double[])sleft.IntersectWith(innerTie, AcExtendOption.acExtendBoth);
                     sleft.StartPoint = st.Clone();
                     st = (double[])sright.IntersectWith(ltcg1, AcExtendOption.acExtendBoth);
                     sright.StartPoint = st.Clone();
                     ltcg1.StartPoint = st.Clone();
-                    st = (double[])rtcg1.IntersectWith(rrafter, AcExtendOption.acExtendBoth);
+                    st = (double[])rtcg1.IntersectWith(innerTie, AcExtendOption.acExtendBoth);
                     rtcg1.StartPoint = st.Clone();
                     st = (double[])ltcg1.IntersectWith(lrs1, AcExtendOption.acExtendBoth);
                     ltcg1.EndPoint = st.Clone();
@@ -224,7 +224,7 @@ public partial class AecDtlUK
                     aecDtlApp.Recipe.SetEntityProperties("rafter", (AcadEntity)mRecipeBlock.AddLine(rtcg1.EndPoint, lrs1.EndPoint));
 
                     //add center line
-                    st = AecDtlHelper.CDLPolar((double[])rrafter.StartPoint, 0.0, rrafter.Length / 3);
+                    st = AecDtlHelper.CDLPolar((double[])innerTie.StartPoint, 0.0, innerTie.Length / 3);
                     AecDtlHelper.CDLPerp((double[])lrs1.StartPoint, (double[])lrs1.EndPoint, st, ref en);
                     p1 = AecDtlHelper.CDLPolar(st, sleft.Angle, tieThick * 3.0);
                     aecDtlApp.Recipe.SetEntityProperties("cline", (AcadEntity)mRecipeBlock.AddLine(st, p1));
@@ -238,7 +238,7 @@ public partial class AecDtlUK
                     aecDtlApp.Recipe.SetEntityProperties("cline", (AcadEntity)mRecipeBlock.AddLine(en, p1));
 
                     //bottom right
-                    st = AecDtlHelper.CDLPolar((double[])rrafter.EndPoint, Math.PI, rrafter.Length / 3);
+                    st = AecDtlHelper.CDLPolar((double[])innerTie.EndPoint, Math.PI, innerTie.Length / 3);
                     AecDtlHelper.CDLPerp((double[])rrs1.StartPoint, (double[])rrs1.EndPoint, st, ref en);
                     p1 = AecDtlHelper.CDLPolar(st, AecDtlHelper.CDLAngle(st, en) + Math.PI * 0.5, tieThick * 0.5);
                     p2 = AecDtlHelper.CDLPolar(en, AecDtlHelper.CDLAngle(st, en) + Math.PI * 0.5, tieThick * 0.5);
@@ -250,7 +250,7 @@ public partial class AecDtlUK
                     aecDtlApp.Recipe.SetEntityProperties("rafter", (AcadEntity)sright);
 
                     //top right
-                    st = AecDtlHelper.CDLPolar((double[])rrafter.EndPoint, Math.PI, rrafter.Length / 3);
+                    st = AecDtlHelper.CDLPolar((double[])innerTie.EndPoint, Math.PI, innerTie.Length / 3);
                     en = (double[])((double[])lrs1.EndPoint).Clone();
                     p1 = AecDtlHelper.CDLPolar(st, AecDtlHelper.CDLAngle(st, en) + Math.PI * 0.5, tieThick * 0.5);
                     p2 = AecDtlHelper.CDLPolar(en, AecDtlHelper.CDLAngle(st, en) + Math.PI * 0.5, tieThick * 0.5);
@@ -262,12 +262,12 @@ public partial class AecDtlUK
                     aecDtlApp.Recipe.SetEntityProperties("rafter", (AcadEntity)rtcg1);
 
                     //points extend to other tie members
-                    st = (double[])sright.IntersectWith(rrafter, AcExtendOption.acExtendBoth);
+                    st = (double[])sright.IntersectWith(innerTie, AcExtendOption.acExtendBoth);
                     sright.StartPoint = st.Clone();
                     st = (double[])sleft.IntersectWith(rtcg1, AcExtendOption.acExtendBoth);
                     sleft.StartPoint = st.Clone();
                     rtcg1.StartPoint = st.Clone();
-                    st = (double[])ltcg1.IntersectWith(rrafter, AcExtendOption.acExtendBoth);
+                    st = (double[])ltcg1.IntersectWith(innerTie, AcExtendOption.acExtendBoth);
                     ltcg1.StartPoint = st.Clone();
                     st = (double[])rtcg1.IntersectWith(rrs1, AcExtendOption.acExtendBoth);
                     rtcg1.EndPoint = st.Clone();
@@ -275,7 +275,7 @@ public partial class AecDtlUK
                     ltcg1.EndPoint = st.Clone();
 
                     //add center line
-                    st = AecDtlHelper.CDLPolar((double[])rrafter.EndPoint, Math.PI, rrafter.Length / 3);
+                    st = AecDtlHelper.CDLPolar((double[])innerTie.EndPoint, Math.PI, innerTie.Length / 3);
                     AecDtlHelper.CDLPerp((double[])rrs1.StartPoint, (double[])rrs1.EndPoint, st, ref en);
                     p1 = AecDtlHelper.CDLPolar(st, sleft.Angle, tieThick * 3.0);
                     aecDtlApp.Recipe.SetEntityProperties("cline", (AcadEntity)mRecipeBlock.AddLine(st, p1));
@@ -327,7 +327,7 @@ public partial class AecDtlUK
                     st = (double[])((double[])s1tie.StartPoint).Clone();
                     // The right strut runs from the foot of the right post edge to the midpoint of
                     // the inner tie end to the apex along the right soffit.
-                    en = AecDtlHelper.CDLPolar((double[])rrafter.EndPoint, rrs1.Angle, AecDtlHelper.CDLDist((double[])rrafter.EndPoint, (double[])rrs1.EndPoint) * 0.5);
+                    en = AecDtlHelper.CDLPolar((double[])innerTie.EndPoint, rrs1.Angle, AecDtlHelper.CDLDist((double[])innerTie.EndPoint, (double[])rrs1.EndPoint) * 0.5);
                     p1 = AecDtlHelper.CDLPolar(st, AecDtlHelper.CDLAngle(st, en) + Math.PI * 0.5, tieThick * 0.5);
                     p2 = AecDtlHelper.CDLPolar(en, AecDtlHelper.CDLAngle(st, en) + Math.PI * 0.5, tieThick * 0.5);
                     ltcg2 = mRecipeBlock.AddLine(p1, p2);
@@ -341,7 +341,7 @@ public partial class AecDtlUK
                     ltcg2.StartPoint = st.Clone();
                     st = (double[])ltcg2.IntersectWith(rrs1, AcExtendOption.acExtendBoth);
                     ltcg2.EndPoint = st.Clone();
-                    st = (double[])rtcg2.IntersectWith(rrafter, AcExtendOption.acExtendBoth);
+                    st = (double[])rtcg2.IntersectWith(innerTie, AcExtendOption.acExtendBoth);
                     rtcg2.StartPoint = st.Clone();
                     st = (double[])rtcg2.IntersectWith(rrs1, AcExtendOption.acExtendBoth);
                     rtcg2.EndPoint = st.Clone();
@@ -355,10 +355,10 @@ public partial class AecDtlUK
 
                     //left strut
                     st = (double[])((double[])ctie.StartPoint).Clone();
-                    // This measures from rrafter.EndPoint to the apex but steps from
-                    // rrafter.StartPoint. It gives the same midpoint as the right side only while
+                    // This measures from innerTie.EndPoint to the apex but steps from
+                    // innerTie.StartPoint. It gives the same midpoint as the right side only while
                     // the truss stays symmetric.
-                    en = AecDtlHelper.CDLPolar((double[])rrafter.StartPoint, lrs1.Angle, AecDtlHelper.CDLDist((double[])rrafter.EndPoint, (double[])lrs1.EndPoint) * 0.5);
+                    en = AecDtlHelper.CDLPolar((double[])innerTie.StartPoint, lrs1.Angle, AecDtlHelper.CDLDist((double[])innerTie.EndPoint, (double[])lrs1.EndPoint) * 0.5);
                     p1 = AecDtlHelper.CDLPolar(st, AecDtlHelper.CDLAngle(st, en) + Math.PI * 0.5, tieThick * 0.5);
                     p2 = AecDtlHelper.CDLPolar(en, AecDtlHelper.CDLAngle(st, en) + Math.PI * 0.5, tieThick * 0.5);
                     ltie = mRecipeBlock.AddLine(p1, p2);
@@ -368,7 +368,7 @@ public partial class AecDtlUK
                     rtie = mRecipeBlock.AddLine(p1, p2);
                     aecDtlApp.Recipe.SetEntityProperties("rafter", (AcadEntity)rtie);
                     //points extend to other tie centre members
-                    st = (double[])ltie.IntersectWith(rrafter, AcExtendOption.acExtendBoth);
+                    st = (double[])ltie.IntersectWith(innerTie, AcExtendOption.acExtendBoth);
                     ltie.StartPoint = st.Clone();
                     st = (double[])ltie.IntersectWith(lrs1, AcExtendOption.acExtendBoth);
                     ltie.EndPoint = st.Clone();
@@ -416,7 +416,7 @@ public partial class AecDtlUK
                     aecDtlApp.Recipe.SetEntityProperties("cline", (AcadEntity)mRecipeBlock.AddLine(st, en));
 
                     //right quarter tie
-                    st = AecDtlHelper.CDLPolar((double[])rrafter.EndPoint, Math.PI, AecDtlHelper.CDLDist((double[])rrafter.EndPoint, (double[])rrafter.StartPoint) * 0.25);
+                    st = AecDtlHelper.CDLPolar((double[])innerTie.EndPoint, Math.PI, AecDtlHelper.CDLDist((double[])innerTie.EndPoint, (double[])innerTie.StartPoint) * 0.25);
                     st[0] -= tieThick * 0.5;
                     en = (double[])st.Clone();
                     en[1] += HGT;
@@ -442,7 +442,7 @@ public partial class AecDtlUK
                     aecDtlApp.Recipe.SetEntityProperties("cline", (AcadEntity)mRecipeBlock.AddLine(st, en));
 
                     //left quarter tie
-                    st = AecDtlHelper.CDLPolar((double[])rrafter.StartPoint, 0.0, AecDtlHelper.CDLDist((double[])rrafter.EndPoint, (double[])rrafter.StartPoint) * 0.25);
+                    st = AecDtlHelper.CDLPolar((double[])innerTie.StartPoint, 0.0, AecDtlHelper.CDLDist((double[])innerTie.EndPoint, (double[])innerTie.StartPoint) * 0.25);
                     st[0] -= tieThick * 0.5;
                     en = (double[])st.Clone();
                     en[1] += HGT;
@@ -485,7 +485,7 @@ public partial class AecDtlUK
                     aecDtlApp.Recipe.SetEntityProperties("rafter", (AcadEntity)rtcg2);
 
                     //points extend to other tie members
-                    st = (double[])ltcg2.IntersectWith(rrafter, AcExtendOption.acExtendBoth);
+                    st = (double[])ltcg2.IntersectWith(innerTie, AcExtendOption.acExtendBoth);
                     ltcg2.StartPoint = st.Clone();
                     st = (double[])ltcg2.IntersectWith(rtcg1, AcExtendOption.acExtendBoth);
                     ltcg2.EndPoint = st.Clone();
@@ -518,7 +518,7 @@ public partial class AecDtlUK
                     ltie.StartPoint = st.Clone();
                     st = (double[])ltie.IntersectWith(rrs1, AcExtendOption.acExtendBoth);
                     ltie.EndPoint = st.Clone();
-                    st = (double[])rtie.IntersectWith(rrafter, AcExtendOption.acExtendBoth);
+                    st = (double[])rtie.IntersectWith(innerTie, AcExtendOption.acExtendBoth);
                     rtie.StartPoint = st.Clone();
                     st = (double[])rtie.IntersectWith(sleft, AcExtendOption.acExtendBoth);
                     rtie.EndPoint = st.Clone();
@@ -533,7 +533,7 @@ public partial class AecDtlUK
                 case "E":
 
                     //inner tie
-                    st = AecDtlHelper.CDLPolar((double[])rrafter.EndPoint, Math.PI, strutOfs + strutSize);
+                    st = AecDtlHelper.CDLPolar((double[])innerTie.EndPoint, Math.PI, strutOfs + strutSize);
                     en = (double[])st.Clone();
                     en[1] += HGT;
                     sleft = mRecipeBlock.AddLine(st, en);
@@ -556,7 +556,7 @@ public partial class AecDtlUK
                     en[1] -= strutSize * 3;
                     aecDtlApp.Recipe.SetEntityProperties("cline", (AcadEntity)mRecipeBlock.AddLine(st, en));
 
-                    st = AecDtlHelper.CDLPolar((double[])rrafter.StartPoint, 0.0, strutOfs);
+                    st = AecDtlHelper.CDLPolar((double[])innerTie.StartPoint, 0.0, strutOfs);
                     en = (double[])st.Clone();
                     en[1] += HGT;
                     ltcg1 = mRecipeBlock.AddLine(st, en);
@@ -581,12 +581,12 @@ public partial class AecDtlUK
                     aecDtlApp.Recipe.SetEntityProperties("cline", (AcadEntity)mRecipeBlock.AddLine(st, en));
 
                     //ceiling tie
-                    st = (double[])((double[])rrafter.StartPoint).Clone();
+                    st = (double[])((double[])innerTie.StartPoint).Clone();
                     // The ceiling tie is seeded at the inner tie ends and then extended to both
                     // soffits. With a tieHght above the apex height, the lines would meet the
                     // soffit lines extended beyond the apex.
                     st[1] += tieHght;
-                    en = (double[])((double[])rrafter.EndPoint).Clone();
+                    en = (double[])((double[])innerTie.EndPoint).Clone();
                     en[1] += tieHght;
                     ltcg2 = mRecipeBlock.AddLine(st, en);
                     aecDtlApp.Recipe.SetEntityProperties("rafter", (AcadEntity)ltcg2);
@@ -595,9 +595,9 @@ public partial class AecDtlUK
                     en = (double[])ltcg2.IntersectWith(rrs1, AcExtendOption.acExtendBoth);
                     ltcg2.EndPoint = en.Clone();
 
-                    st = (double[])((double[])rrafter.StartPoint).Clone();
+                    st = (double[])((double[])innerTie.StartPoint).Clone();
                     st[1] += tieHght + tieSize;
-                    en = (double[])((double[])rrafter.EndPoint).Clone();
+                    en = (double[])((double[])innerTie.EndPoint).Clone();
                     en[1] += tieHght + tieSize;
                     rtcg2 = mRecipeBlock.AddLine(st, en);
                     aecDtlApp.Recipe.SetEntityProperties("rafter", (AcadEntity)rtcg2);
@@ -621,8 +621,8 @@ public partial class AecDtlUK
                 case "F":
                     //cont tie
                     //left cut
-                    st = AecDtlHelper.CDLPolar((double[])rrafter.StartPoint, 0.0, rrafter.Length / 3.0);
-                    en = AecDtlHelper.CDLPolar((double[])rrafter.StartPoint, AecDtlHelper.CDLAngle((double[])rrafter.StartPoint, (double[])lrs1.EndPoint), AecDtlHelper.CDLDist((double[])rrafter.StartPoint, (double[])lrs1.EndPoint) / 3.0);
+                    st = AecDtlHelper.CDLPolar((double[])innerTie.StartPoint, 0.0, innerTie.Length / 3.0);
+                    en = AecDtlHelper.CDLPolar((double[])innerTie.StartPoint, AecDtlHelper.CDLAngle((double[])innerTie.StartPoint, (double[])lrs1.EndPoint), AecDtlHelper.CDLDist((double[])innerTie.StartPoint, (double[])lrs1.EndPoint) / 3.0);
                     p1 = AecDtlHelper.CDLPolar(st, AecDtlHelper.CDLAngle(st, en) + Math.PI * 0.5, tieThick * 0.5);
                     p2 = AecDtlHelper.CDLPolar(en, AecDtlHelper.CDLAngle(st, en) + Math.PI * 0.5, tieThick * 0.5);
                     sleft = mRecipeBlock.AddLine(p1, p2);
@@ -632,7 +632,7 @@ public partial class AecDtlUK
                     sright = mRecipeBlock.AddLine(p1, p2);
                     aecDtlApp.Recipe.SetEntityProperties("rafter", (AcadEntity)sright);
 
-                    st = AecDtlHelper.CDLPolar((double[])rrafter.StartPoint, 0.0, rrafter.Length / 3.0);
+                    st = AecDtlHelper.CDLPolar((double[])innerTie.StartPoint, 0.0, innerTie.Length / 3.0);
                     en = (double[])st.Clone();
                     // The vertical seed is span tall only to give it a direction. Its top is
                     // immediately replaced by the soffit intersection.
@@ -646,7 +646,7 @@ public partial class AecDtlUK
                     rtcg1 = mRecipeBlock.AddLine(p1, p2);
                     aecDtlApp.Recipe.SetEntityProperties("rafter", (AcadEntity)rtcg1);
 
-                    st = AecDtlHelper.CDLPolar((double[])rrafter.StartPoint, 0.0, rrafter.Length / 3.0);
+                    st = AecDtlHelper.CDLPolar((double[])innerTie.StartPoint, 0.0, innerTie.Length / 3.0);
                     en = (double[])((double[])lrs1.EndPoint).Clone();
                     p1 = AecDtlHelper.CDLPolar(st, AecDtlHelper.CDLAngle(st, en) + Math.PI * 0.5, tieThick * 0.5);
                     p2 = AecDtlHelper.CDLPolar(en, AecDtlHelper.CDLAngle(st, en) + Math.PI * 0.5, tieThick * 0.5);
@@ -658,13 +658,13 @@ public partial class AecDtlUK
                     aecDtlApp.Recipe.SetEntityProperties("rafter", (AcadEntity)rtcg2);
 
                     //points extend to other tie members
-                    st = (double[])sleft.IntersectWith(rrafter, AcExtendOption.acExtendBoth);
+                    st = (double[])sleft.IntersectWith(innerTie, AcExtendOption.acExtendBoth);
                     sleft.StartPoint = st.Clone();
                     st = (double[])sright.IntersectWith(ltcg1, AcExtendOption.acExtendBoth);
                     sright.StartPoint = st.Clone();
                     st = (double[])ltcg2.IntersectWith(rtcg1, AcExtendOption.acExtendBoth);
                     ltcg2.StartPoint = st.Clone();
-                    st = (double[])rtcg2.IntersectWith(rrafter, AcExtendOption.acExtendBoth);
+                    st = (double[])rtcg2.IntersectWith(innerTie, AcExtendOption.acExtendBoth);
                     rtcg2.StartPoint = st.Clone();
                     st = (double[])sleft.IntersectWith(lrs1, AcExtendOption.acExtendBoth);
                     sleft.EndPoint = st.Clone();
@@ -681,8 +681,8 @@ public partial class AecDtlUK
                     aecDtlApp.Recipe.SetEntityProperties("rafter", (AcadEntity)mRecipeBlock.AddLine(rtcg2.EndPoint, lrs1.EndPoint));
 
                     //add center line
-                    st = AecDtlHelper.CDLPolar((double[])rrafter.StartPoint, 0.0, rrafter.Length / 3.0);
-                    en = AecDtlHelper.CDLPolar((double[])rrafter.StartPoint, AecDtlHelper.CDLAngle((double[])rrafter.StartPoint, (double[])lrs1.EndPoint), AecDtlHelper.CDLDist((double[])rrafter.StartPoint, (double[])lrs1.EndPoint) / 3.0);
+                    st = AecDtlHelper.CDLPolar((double[])innerTie.StartPoint, 0.0, innerTie.Length / 3.0);
+                    en = AecDtlHelper.CDLPolar((double[])innerTie.StartPoint, AecDtlHelper.CDLAngle((double[])innerTie.StartPoint, (double[])lrs1.EndPoint), AecDtlHelper.CDLDist((double[])innerTie.StartPoint, (double[])lrs1.EndPoint) / 3.0);
                     p1 = AecDtlHelper.CDLPolar(st, sleft.Angle, tieThick * 3.0);
                     aecDtlApp.Recipe.SetEntityProperties("cline", (AcadEntity)mRecipeBlock.AddLine(st, p1));
                     p1 = AecDtlHelper.CDLPolar(st, ltcg2.Angle, tieThick * 3.0);
@@ -701,8 +701,8 @@ public partial class AecDtlUK
                     aecDtlApp.Recipe.SetEntityProperties("cline", (AcadEntity)mRecipeBlock.AddLine(en, p1));
 
                     //right cut
-                    st = AecDtlHelper.CDLPolar((double[])rrafter.EndPoint, Math.PI, rrafter.Length / 3.0);
-                    en = AecDtlHelper.CDLPolar((double[])rrafter.EndPoint, AecDtlHelper.CDLAngle((double[])rrafter.EndPoint, (double[])lrs1.EndPoint), AecDtlHelper.CDLDist((double[])rrafter.EndPoint, (double[])lrs1.EndPoint) / 3.0);
+                    st = AecDtlHelper.CDLPolar((double[])innerTie.EndPoint, Math.PI, innerTie.Length / 3.0);
+                    en = AecDtlHelper.CDLPolar((double[])innerTie.EndPoint, AecDtlHelper.CDLAngle((double[])innerTie.EndPoint, (double[])lrs1.EndPoint), AecDtlHelper.CDLDist((double[])innerTie.EndPoint, (double[])lrs1.EndPoint) / 3.0);
                     // On the right, the ± offsets are swapped relative to the left so that the
                     // sleft/sright and ltcg/rtcg names keep the same inner and outer roles after
                     // mirroring.
@@ -715,7 +715,7 @@ public partial class AecDtlUK
                     sright = mRecipeBlock.AddLine(p1, p2);
                     aecDtlApp.Recipe.SetEntityProperties("rafter", (AcadEntity)sright);
 
-                    st = AecDtlHelper.CDLPolar((double[])rrafter.EndPoint, Math.PI, rrafter.Length / 3.0);
+                    st = AecDtlHelper.CDLPolar((double[])innerTie.EndPoint, Math.PI, innerTie.Length / 3.0);
                     en = (double[])st.Clone();
                     en[1] += span;
                     p1 = AecDtlHelper.CDLPolar(st, AecDtlHelper.CDLAngle(st, en) - Math.PI * 0.5, tieThick * 0.5);
@@ -727,7 +727,7 @@ public partial class AecDtlUK
                     rtcg1 = mRecipeBlock.AddLine(p1, p2);
                     aecDtlApp.Recipe.SetEntityProperties("rafter", (AcadEntity)rtcg1);
 
-                    st = AecDtlHelper.CDLPolar((double[])rrafter.EndPoint, Math.PI, rrafter.Length / 3.0);
+                    st = AecDtlHelper.CDLPolar((double[])innerTie.EndPoint, Math.PI, innerTie.Length / 3.0);
                     en = (double[])((double[])lrs1.EndPoint).Clone();
                     p1 = AecDtlHelper.CDLPolar(st, AecDtlHelper.CDLAngle(st, en) - Math.PI * 0.5, tieThick * 0.5);
                     p2 = AecDtlHelper.CDLPolar(en, AecDtlHelper.CDLAngle(st, en) - Math.PI * 0.5, tieThick * 0.5);
@@ -739,13 +739,13 @@ public partial class AecDtlUK
                     aecDtlApp.Recipe.SetEntityProperties("rafter", (AcadEntity)rtcg2);
 
                     //points extend to other tie members
-                    st = (double[])sleft.IntersectWith(rrafter, AcExtendOption.acExtendBoth);
+                    st = (double[])sleft.IntersectWith(innerTie, AcExtendOption.acExtendBoth);
                     sleft.StartPoint = st.Clone();
                     st = (double[])sright.IntersectWith(ltcg1, AcExtendOption.acExtendBoth);
                     sright.StartPoint = st.Clone();
                     st = (double[])ltcg2.IntersectWith(rtcg1, AcExtendOption.acExtendBoth);
                     ltcg2.StartPoint = st.Clone();
-                    st = (double[])rtcg2.IntersectWith(rrafter, AcExtendOption.acExtendBoth);
+                    st = (double[])rtcg2.IntersectWith(innerTie, AcExtendOption.acExtendBoth);
                     rtcg2.StartPoint = st.Clone();
                     st = (double[])sleft.IntersectWith(rrs1, AcExtendOption.acExtendBoth);
                     sleft.EndPoint = st.Clone();
@@ -761,8 +761,8 @@ public partial class AecDtlUK
                     rtcg2.EndPoint = st.Clone();
 
                     //add center line
-                    st = AecDtlHelper.CDLPolar((double[])rrafter.EndPoint, Math.PI, rrafter.Length / 3.0);
-                    en = AecDtlHelper.CDLPolar((double[])rrafter.EndPoint, AecDtlHelper.CDLAngle((double[])rrafter.EndPoint, (double[])lrs1.EndPoint), AecDtlHelper.CDLDist((double[])rrafter.EndPoint, (double[])lrs1.EndPoint) / 3.0);
+                    st = AecDtlHelper.CDLPolar((double[])innerTie.EndPoint, Math.PI, innerTie.Length / 3.0);
+                    en = AecDtlHelper.CDLPolar((double[])innerTie.EndPoint, AecDtlHelper.CDLAngle((double[])innerTie.EndPoint, (double[])lrs1.EndPoint), AecDtlHelper.CDLDist((double[])innerTie.EndPoint, (double[])lrs1.EndPoint) / 3.0);
                     p1 = AecDtlHelper.CDLPolar(st, sleft.Angle, tieThick * 3.0);
                     aecDtlApp.Recipe.SetEntityProperties("cline", (AcadEntity)mRecipeBlock.AddLine(st, p1));
                     p1 = AecDtlHelper.CDLPolar(st, ltcg2.Angle, tieThick * 3.0);
