@@ -784,8 +784,7 @@ public partial class AecDtlUK
 
             // The block is only placed once the jig returns. The prompt status, including a
             // cancel, is passed back through the recipe.
-            AecDtlPromptStatus promptStatus = aecDtlApp.Jig.StampBlock(mRecipeBlock);
-            aecDtlApp.Recipe.ReturnStatus = promptStatus;
+            aecDtlApp.Recipe.ReturnStatus = aecDtlApp.Jig.StampBlock(mRecipeBlock);
         }
         catch (Autodesk.AutoCAD.Runtime.Exception)
         {
