@@ -271,16 +271,16 @@ public partial class AecDtlUK
             // The inner hardcore points sit on the underside of the sand layer, so the outline
             // closes against the sand block above it.
             innerHardcorePnt[1] = (mortarThick - sandThick);
-            double[] outerHardcoerPnt = innerHardcorePnt.Clone() as double[];
-            outerHardcoerPnt[0] = innerHardcorePnt2[0] + ((double)outerHardcorePnt[0] - (double)innerHardcorePnt2[0]) * 0.5;
+            double[] outerHardcoreTopPnt = innerHardcorePnt.Clone() as double[];
+            outerHardcoreTopPnt[0] = innerHardcorePnt2[0] + ((double)outerHardcorePnt[0] - (double)innerHardcorePnt2[0]) * 0.5;
 
             // The five lines must be added in this order to trace one continuous outline from the
             // footing up the slope, across the top and back to the wall face.
             AcadLine aecLine = OrigBlock.AddLine(point, outerHardcorePnt);
             ((IAecDtlRecipe)AecDtlApp.Recipe).SetEntityProperties("hardcore", aecLine as AcadEntity);
-            aecLine = OrigBlock.AddLine(outerHardcorePnt, outerHardcoerPnt);
+            aecLine = OrigBlock.AddLine(outerHardcorePnt, outerHardcoreTopPnt);
             ((IAecDtlRecipe)AecDtlApp.Recipe).SetEntityProperties("hardcore", aecLine as AcadEntity);
-            aecLine = OrigBlock.AddLine(outerHardcoerPnt, innerHardcorePnt2);
+            aecLine = OrigBlock.AddLine(outerHardcoreTopPnt, innerHardcorePnt2);
             ((IAecDtlRecipe)AecDtlApp.Recipe).SetEntityProperties("hardcore", aecLine as AcadEntity);
             aecLine = OrigBlock.AddLine(innerHardcorePnt2, innerHardcorePnt);
             ((IAecDtlRecipe)AecDtlApp.Recipe).SetEntityProperties("hardcore", aecLine as AcadEntity);
@@ -391,14 +391,14 @@ public partial class AecDtlUK
             double[] innerHardcorePnt = (double[])innerHardcorePnt1.Clone();
             innerHardcorePnt[0] = (double)innerHardcorePnt[0] + ((double)innerHardcorePnt2[0] - (double)innerHardcorePnt1[0]) * 0.5;
             innerHardcorePnt[1] = (-slabThick- insThick - sandThick);
-            double[] outerHardcoerPnt = innerHardcorePnt.Clone() as double[];
-            outerHardcoerPnt[0] = innerHardcorePnt2[0] + ((double)outerHardcorePnt[0] - (double)innerHardcorePnt2[0]) * 0.5;
+            double[] outerHardcoreTopPnt = innerHardcorePnt.Clone() as double[];
+            outerHardcoreTopPnt[0] = innerHardcorePnt2[0] + ((double)outerHardcorePnt[0] - (double)innerHardcorePnt2[0]) * 0.5;
 
             aecLine = OrigBlock.AddLine(point, outerHardcorePnt);
             ((IAecDtlRecipe)AecDtlApp.Recipe).SetEntityProperties("hardcore", aecLine as AcadEntity);
-            aecLine = OrigBlock.AddLine(outerHardcorePnt, outerHardcoerPnt);
+            aecLine = OrigBlock.AddLine(outerHardcorePnt, outerHardcoreTopPnt);
             ((IAecDtlRecipe)AecDtlApp.Recipe).SetEntityProperties("hardcore", aecLine as AcadEntity);
-            aecLine = OrigBlock.AddLine(outerHardcoerPnt, innerHardcorePnt2);
+            aecLine = OrigBlock.AddLine(outerHardcoreTopPnt, innerHardcorePnt2);
             ((IAecDtlRecipe)AecDtlApp.Recipe).SetEntityProperties("hardcore", aecLine as AcadEntity);
             aecLine = OrigBlock.AddLine(innerHardcorePnt2, innerHardcorePnt);
             ((IAecDtlRecipe)AecDtlApp.Recipe).SetEntityProperties("hardcore", aecLine as AcadEntity);
