@@ -63,8 +63,7 @@ public partial class AecDtlUK
             ((IAecDtlRecipe)AecDtlApp.Recipe).SetEntityProperties("dpc", aecLine as AcadEntity);
 
             // Stamp block into drawing
-            AecDtlPromptStatus pStatus = ((IAecDtlJig)AecDtlApp.Jig).StampBlock(OrigBlock);
-            ((IAecDtlRecipe)AecDtlApp.Recipe).ReturnStatus = pStatus;
+            ((IAecDtlRecipe)AecDtlApp.Recipe).ReturnStatus = ((IAecDtlJig)AecDtlApp.Jig).StampBlock(OrigBlock);
         }
         catch
         {
@@ -165,8 +164,7 @@ public partial class AecDtlUK
                 hatchBdry.Delete();
             }
             // Stamp block into drawing
-            AecDtlPromptStatus pStatus = ((IAecDtlJig)AecDtlApp.Jig).StampBlock(OrigBlock);
-            ((IAecDtlRecipe)AecDtlApp.Recipe).ReturnStatus = pStatus;
+            ((IAecDtlRecipe)AecDtlApp.Recipe).ReturnStatus = ((IAecDtlJig)AecDtlApp.Jig).StampBlock(OrigBlock);
         }
         catch
         {
@@ -297,8 +295,7 @@ public partial class AecDtlUK
             }
             
             // Stamp block into drawing
-            AecDtlPromptStatus pStatus = ((IAecDtlJig)AecDtlApp.Jig).StampBlock(OrigBlock);
-            ((IAecDtlRecipe)AecDtlApp.Recipe).ReturnStatus = pStatus;
+            ((IAecDtlRecipe)AecDtlApp.Recipe).ReturnStatus = ((IAecDtlJig)AecDtlApp.Jig).StampBlock(OrigBlock);
         }
         catch
         {
@@ -413,8 +410,7 @@ public partial class AecDtlUK
                 "hardcore", "hardcore", false, true).Name, 1.0, 1.0, 1.0, -Math.PI / 2.0);
             }
             // Stamp block into drawing
-            AecDtlPromptStatus pStatus = ((IAecDtlJig)AecDtlApp.Jig).StampBlock(OrigBlock);
-            ((IAecDtlRecipe)AecDtlApp.Recipe).ReturnStatus = pStatus;
+            ((IAecDtlRecipe)AecDtlApp.Recipe).ReturnStatus = ((IAecDtlJig)AecDtlApp.Jig).StampBlock(OrigBlock);
         }
         catch
         {
