@@ -146,7 +146,7 @@ public partial class AecDtlUK {
 
             // The edge insulation width comes from the database field, not the palette. It also
             // sets how far in the slab starts.
-            double dblFloorThick = AecDtlApp.Database.GetFieldValueDoubleUnitDep("PINS_THICK");
+            double dblPinsThick = AecDtlApp.Database.GetFieldValueDoubleUnitDep("PINS_THICK");
             double dblInsThick = AecDtlApp.Palette.GetPropertyValueDouble("InsThick");
             double dblSlabThick = AecDtlApp.Palette.GetPropertyValueDouble("SlabThick");
             double dblFloorLength = AecDtlApp.Palette.GetPropertyValueDouble("FloorLength");
@@ -168,15 +168,15 @@ public partial class AecDtlUK {
             double[] dblPoint2 = (double[])dblBlockPosition.Clone();
 
             // The edge insulation and the slab share this insertion point. The slab length is cut
-            // by dblFloorThick so the overall length stays dblFloorLength.
-            dblPoint1[0] = dblFloorThick;
+            // by dblPinsThick so the overall length stays dblFloorLength.
+            dblPoint1[0] = dblPinsThick;
             dblPoint1[1] = - dblSlabThick;
 
             //Insulation
-            acadBlockDefinition.InsertBlock(dblPoint1, AecDtlHelper.CreateInsulation(acadApp, dblSlabThick, dblFloorThick - dblOffset, "insulation", "dpc", true, false).Name, 1, 1, 1, 0);
+            acadBlockDefinition.InsertBlock(dblPoint1, AecDtlHelper.CreateInsulation(acadApp, dblSlabThick, dblPinsThick - dblOffset, "insulation", "dpc", true, false).Name, 1, 1, 1, 0);
 
             //Ground floor construction
-            acadBlockDefinition.InsertBlock(dblPoint1, AecDtlHelper.CreateBlock(acadApp, dblFloorLength - dblFloorThick, dblSlabThick, blnDoSlabHatch, "concreteblock", "concretefloor", true, true, false, true).Name, 1, 1, 1, 0);
+            acadBlockDefinition.InsertBlock(dblPoint1, AecDtlHelper.CreateBlock(acadApp, dblFloorLength - dblPinsThick, dblSlabThick, blnDoSlabHatch, "concreteblock", "concretefloor", true, true, false, true).Name, 1, 1, 1, 0);
             
             dblPoint1[0] = dblOffset;
             dblPoint1[1] = - dblSlabThick - dblInsThick + dblOffset;
