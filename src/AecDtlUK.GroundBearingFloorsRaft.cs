@@ -297,7 +297,7 @@ public partial class AecDtlUK {
 
             double[] dblVertices = null;
             AcadPolyline acadPline = null;
-            AcadEntity[] acadATBE = new AcadEntity[1];
+            AcadEntity[] acadOuterLoop = new AcadEntity[1];
             AcadHatch acadHatch = null;
 
             if (blnEarth)
@@ -349,8 +349,8 @@ public partial class AecDtlUK {
                 // Hatch properties are applied before the loop is appended and evaluated.
                 AecDtlApp.Recipe.SetHatchProperties("earth", acadHatch);
                 AecDtlApp.Recipe.SetEntityProperties("earth", acadHatch as AcadEntity);
-                acadATBE[0] = (AcadEntity)acadPline;
-                acadHatch.AppendOuterLoop(acadATBE);
+                acadOuterLoop[0] = (AcadEntity)acadPline;
+                acadHatch.AppendOuterLoop(acadOuterLoop);
                 acadHatch.Evaluate();
                 // The boundary is only a guide for the hatch. It is deleted after Evaluate has
                 // computed the hatch geometry, and must stay before the Delete.
@@ -403,8 +403,8 @@ public partial class AecDtlUK {
                 acadHatch = acadBlockDefinition.AddHatch(0, "ANSI31", true, 0);
                 AecDtlApp.Recipe.SetHatchProperties("block", acadHatch);
                 AecDtlApp.Recipe.SetEntityProperties("concrete", acadHatch as AcadEntity);
-                acadATBE[0] = (AcadEntity)acadPline;
-                acadHatch.AppendOuterLoop(acadATBE);
+                acadOuterLoop[0] = (AcadEntity)acadPline;
+                acadHatch.AppendOuterLoop(acadOuterLoop);
                 acadHatch.Evaluate();
                 acadPline.Closed = false;
             }
@@ -433,8 +433,8 @@ public partial class AecDtlUK {
             acadHatch = acadBlockDefinition.AddHatch(0, "ANSI31", true, 0);
             AecDtlApp.Recipe.SetHatchProperties("sandfill", acadHatch);
             AecDtlApp.Recipe.SetEntityProperties("sand", acadHatch as AcadEntity);
-            acadATBE[0] = (AcadEntity)acadPline;
-            acadHatch.AppendOuterLoop(acadATBE);
+            acadOuterLoop[0] = (AcadEntity)acadPline;
+            acadHatch.AppendOuterLoop(acadOuterLoop);
             acadHatch.Evaluate();
             // As with the earth hatch, the temporary sand boundary is removed once the hatch is
             // evaluated.
