@@ -124,9 +124,8 @@ public partial class AecDtlUK {
             
             // Placement is left to the user. Its prompt result is passed back through
             // ReturnStatus.
-            AecDtlPromptStatus intStampStatus = AecDtlApp.Jig.StampBlock(acadBlockDefinition);
             //set internal palette return status
-            AecDtlApp.Recipe.ReturnStatus = intStampStatus;
+            AecDtlApp.Recipe.ReturnStatus = AecDtlApp.Jig.StampBlock(acadBlockDefinition);
         }
         catch
         {
@@ -246,9 +245,8 @@ public partial class AecDtlUK {
                 acadBlockDefinition.InsertBlock(dblPoint2, AecDtlHelper.CreateHardcore(acadApp, dblFloorLength - dblPoint2[0], dblHardcoreThick, "hardcore", "hardcore", false, true).Name, 1, 1, 1, -Math.PI / 2d);
             }
             
-            AecDtlPromptStatus intStampStatus = AecDtlApp.Jig.StampBlock(acadBlockDefinition);
             //set internal palette return status
-            AecDtlApp.Recipe.ReturnStatus = intStampStatus;
+            AecDtlApp.Recipe.ReturnStatus = AecDtlApp.Jig.StampBlock(acadBlockDefinition);
         }
         catch
         {
@@ -475,9 +473,8 @@ public partial class AecDtlUK {
             acadLine = acadBlockDefinition.AddLine(dblPoint1, dblPoint4);
             AecDtlApp.Recipe.SetEntityProperties("hardcore", acadLine as AcadEntity);
             
-            AecDtlPromptStatus intStampStatus = AecDtlApp.Jig.StampBlock(acadBlockDefinition);
             //set internal palette return status
-            AecDtlApp.Recipe.ReturnStatus = intStampStatus;
+            AecDtlApp.Recipe.ReturnStatus = AecDtlApp.Jig.StampBlock(acadBlockDefinition);
         }
         catch
         {
