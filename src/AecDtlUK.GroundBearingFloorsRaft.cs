@@ -124,9 +124,8 @@ public partial class AecDtlUK {
             
             // Placement is left to the user. Its prompt result is passed back through
             // ReturnStatus.
-            AecDtlPromptStatus intStampStatus = AecDtlApp.Jig.StampBlock(acadBlockDefinition);
             //set internal palette return status
-            AecDtlApp.Recipe.ReturnStatus = intStampStatus;
+            AecDtlApp.Recipe.ReturnStatus = AecDtlApp.Jig.StampBlock(acadBlockDefinition);
         }
         catch
         {
@@ -146,7 +145,7 @@ public partial class AecDtlUK {
 
             // The edge insulation width comes from the database field, not the palette. It also
             // sets how far in the slab starts.
-            double dblFloorThick = AecDtlApp.Database.GetFieldValueDoubleUnitDep("PINS_THICK");
+            double dblPinsThick = AecDtlApp.Database.GetFieldValueDoubleUnitDep("PINS_THICK");
             double dblInsThick = AecDtlApp.Palette.GetPropertyValueDouble("InsThick");
             double dblSlabThick = AecDtlApp.Palette.GetPropertyValueDouble("SlabThick");
             double dblFloorLength = AecDtlApp.Palette.GetPropertyValueDouble("FloorLength");
@@ -168,15 +167,15 @@ public partial class AecDtlUK {
             double[] dblPoint2 = (double[])dblBlockPosition.Clone();
 
             // The edge insulation and the slab share this insertion point. The slab length is cut
-            // by dblFloorThick so the overall length stays dblFloorLength.
-            dblPoint1[0] = dblFloorThick;
+            // by dblPinsThick so the overall length stays dblFloorLength.
+            dblPoint1[0] = dblPinsThick;
             dblPoint1[1] = - dblSlabThick;
 
             //Insulation
-            acadBlockDefinition.InsertBlock(dblPoint1, AecDtlHelper.CreateInsulation(acadApp, dblSlabThick, dblFloorThick - dblOffset, "insulation", "dpc", true, false).Name, 1, 1, 1, 0);
+            acadBlockDefinition.InsertBlock(dblPoint1, AecDtlHelper.CreateInsulation(acadApp, dblSlabThick, dblPinsThick - dblOffset, "insulation", "dpc", true, false).Name, 1, 1, 1, 0);
 
             //Ground floor construction
-            acadBlockDefinition.InsertBlock(dblPoint1, AecDtlHelper.CreateBlock(acadApp, dblFloorLength - dblFloorThick, dblSlabThick, blnDoSlabHatch, "concreteblock", "concretefloor", true, true, false, true).Name, 1, 1, 1, 0);
+            acadBlockDefinition.InsertBlock(dblPoint1, AecDtlHelper.CreateBlock(acadApp, dblFloorLength - dblPinsThick, dblSlabThick, blnDoSlabHatch, "concreteblock", "concretefloor", true, true, false, true).Name, 1, 1, 1, 0);
             
             dblPoint1[0] = dblOffset;
             dblPoint1[1] = - dblSlabThick - dblInsThick + dblOffset;
@@ -246,9 +245,8 @@ public partial class AecDtlUK {
                 acadBlockDefinition.InsertBlock(dblPoint2, AecDtlHelper.CreateHardcore(acadApp, dblFloorLength - dblPoint2[0], dblHardcoreThick, "hardcore", "hardcore", false, true).Name, 1, 1, 1, -Math.PI / 2d);
             }
             
-            AecDtlPromptStatus intStampStatus = AecDtlApp.Jig.StampBlock(acadBlockDefinition);
             //set internal palette return status
-            AecDtlApp.Recipe.ReturnStatus = intStampStatus;
+            AecDtlApp.Recipe.ReturnStatus = AecDtlApp.Jig.StampBlock(acadBlockDefinition);
         }
         catch
         {
@@ -297,7 +295,7 @@ public partial class AecDtlUK {
 
             double[] dblVertices = null;
             AcadPolyline acadPline = null;
-            AcadEntity[] acadATBE = new AcadEntity[1];
+            AcadEntity[] acadOuterLoop = new AcadEntity[1];
             AcadHatch acadHatch = null;
 
             if (blnEarth)
@@ -349,8 +347,8 @@ public partial class AecDtlUK {
                 // Hatch properties are applied before the loop is appended and evaluated.
                 AecDtlApp.Recipe.SetHatchProperties("earth", acadHatch);
                 AecDtlApp.Recipe.SetEntityProperties("earth", acadHatch as AcadEntity);
-                acadATBE[0] = (AcadEntity)acadPline;
-                acadHatch.AppendOuterLoop(acadATBE);
+                acadOuterLoop[0] = (AcadEntity)acadPline;
+                acadHatch.AppendOuterLoop(acadOuterLoop);
                 acadHatch.Evaluate();
                 // The boundary is only a guide for the hatch. It is deleted after Evaluate has
                 // computed the hatch geometry, and must stay before the Delete.
@@ -403,8 +401,8 @@ public partial class AecDtlUK {
                 acadHatch = acadBlockDefinition.AddHatch(0, "ANSI31", true, 0);
                 AecDtlApp.Recipe.SetHatchProperties("block", acadHatch);
                 AecDtlApp.Recipe.SetEntityProperties("concrete", acadHatch as AcadEntity);
-                acadATBE[0] = (AcadEntity)acadPline;
-                acadHatch.AppendOuterLoop(acadATBE);
+                acadOuterLoop[0] = (AcadEntity)acadPline;
+                acadHatch.AppendOuterLoop(acadOuterLoop);
                 acadHatch.Evaluate();
                 acadPline.Closed = false;
             }
@@ -433,8 +431,8 @@ public partial class AecDtlUK {
             acadHatch = acadBlockDefinition.AddHatch(0, "ANSI31", true, 0);
             AecDtlApp.Recipe.SetHatchProperties("sandfill", acadHatch);
             AecDtlApp.Recipe.SetEntityProperties("sand", acadHatch as AcadEntity);
-            acadATBE[0] = (AcadEntity)acadPline;
-            acadHatch.AppendOuterLoop(acadATBE);
+            acadOuterLoop[0] = (AcadEntity)acadPline;
+            acadHatch.AppendOuterLoop(acadOuterLoop);
             acadHatch.Evaluate();
             // As with the earth hatch, the temporary sand boundary is removed once the hatch is
             // evaluated.
@@ -475,9 +473,8 @@ public partial class AecDtlUK {
             acadLine = acadBlockDefinition.AddLine(dblPoint1, dblPoint4);
             AecDtlApp.Recipe.SetEntityProperties("hardcore", acadLine as AcadEntity);
             
-            AecDtlPromptStatus intStampStatus = AecDtlApp.Jig.StampBlock(acadBlockDefinition);
             //set internal palette return status
-            AecDtlApp.Recipe.ReturnStatus = intStampStatus;
+            AecDtlApp.Recipe.ReturnStatus = AecDtlApp.Jig.StampBlock(acadBlockDefinition);
         }
         catch
         {

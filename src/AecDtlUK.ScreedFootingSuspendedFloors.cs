@@ -63,8 +63,7 @@ public partial class AecDtlUK
             ((IAecDtlRecipe)AecDtlApp.Recipe).SetEntityProperties("dpc", aecLine as AcadEntity);
 
             // Stamp block into drawing
-            AecDtlPromptStatus pStatus = ((IAecDtlJig)AecDtlApp.Jig).StampBlock(OrigBlock);
-            ((IAecDtlRecipe)AecDtlApp.Recipe).ReturnStatus = pStatus;
+            ((IAecDtlRecipe)AecDtlApp.Recipe).ReturnStatus = ((IAecDtlJig)AecDtlApp.Jig).StampBlock(OrigBlock);
         }
         catch
         {
@@ -165,8 +164,7 @@ public partial class AecDtlUK
                 hatchBdry.Delete();
             }
             // Stamp block into drawing
-            AecDtlPromptStatus pStatus = ((IAecDtlJig)AecDtlApp.Jig).StampBlock(OrigBlock);
-            ((IAecDtlRecipe)AecDtlApp.Recipe).ReturnStatus = pStatus;
+            ((IAecDtlRecipe)AecDtlApp.Recipe).ReturnStatus = ((IAecDtlJig)AecDtlApp.Jig).StampBlock(OrigBlock);
         }
         catch
         {
@@ -271,16 +269,16 @@ public partial class AecDtlUK
             // The inner hardcore points sit on the underside of the sand layer, so the outline
             // closes against the sand block above it.
             innerHardcorePnt[1] = (mortarThick - sandThick);
-            double[] outerHardcoerPnt = innerHardcorePnt.Clone() as double[];
-            outerHardcoerPnt[0] = innerHardcorePnt2[0] + ((double)outerHardcorePnt[0] - (double)innerHardcorePnt2[0]) * 0.5;
+            double[] outerHardcoreTopPnt = innerHardcorePnt.Clone() as double[];
+            outerHardcoreTopPnt[0] = innerHardcorePnt2[0] + ((double)outerHardcorePnt[0] - (double)innerHardcorePnt2[0]) * 0.5;
 
             // The five lines must be added in this order to trace one continuous outline from the
             // footing up the slope, across the top and back to the wall face.
             AcadLine aecLine = OrigBlock.AddLine(point, outerHardcorePnt);
             ((IAecDtlRecipe)AecDtlApp.Recipe).SetEntityProperties("hardcore", aecLine as AcadEntity);
-            aecLine = OrigBlock.AddLine(outerHardcorePnt, outerHardcoerPnt);
+            aecLine = OrigBlock.AddLine(outerHardcorePnt, outerHardcoreTopPnt);
             ((IAecDtlRecipe)AecDtlApp.Recipe).SetEntityProperties("hardcore", aecLine as AcadEntity);
-            aecLine = OrigBlock.AddLine(outerHardcoerPnt, innerHardcorePnt2);
+            aecLine = OrigBlock.AddLine(outerHardcoreTopPnt, innerHardcorePnt2);
             ((IAecDtlRecipe)AecDtlApp.Recipe).SetEntityProperties("hardcore", aecLine as AcadEntity);
             aecLine = OrigBlock.AddLine(innerHardcorePnt2, innerHardcorePnt);
             ((IAecDtlRecipe)AecDtlApp.Recipe).SetEntityProperties("hardcore", aecLine as AcadEntity);
@@ -297,8 +295,7 @@ public partial class AecDtlUK
             }
             
             // Stamp block into drawing
-            AecDtlPromptStatus pStatus = ((IAecDtlJig)AecDtlApp.Jig).StampBlock(OrigBlock);
-            ((IAecDtlRecipe)AecDtlApp.Recipe).ReturnStatus = pStatus;
+            ((IAecDtlRecipe)AecDtlApp.Recipe).ReturnStatus = ((IAecDtlJig)AecDtlApp.Jig).StampBlock(OrigBlock);
         }
         catch
         {
@@ -391,14 +388,14 @@ public partial class AecDtlUK
             double[] innerHardcorePnt = (double[])innerHardcorePnt1.Clone();
             innerHardcorePnt[0] = (double)innerHardcorePnt[0] + ((double)innerHardcorePnt2[0] - (double)innerHardcorePnt1[0]) * 0.5;
             innerHardcorePnt[1] = (-slabThick- insThick - sandThick);
-            double[] outerHardcoerPnt = innerHardcorePnt.Clone() as double[];
-            outerHardcoerPnt[0] = innerHardcorePnt2[0] + ((double)outerHardcorePnt[0] - (double)innerHardcorePnt2[0]) * 0.5;
+            double[] outerHardcoreTopPnt = innerHardcorePnt.Clone() as double[];
+            outerHardcoreTopPnt[0] = innerHardcorePnt2[0] + ((double)outerHardcorePnt[0] - (double)innerHardcorePnt2[0]) * 0.5;
 
             aecLine = OrigBlock.AddLine(point, outerHardcorePnt);
             ((IAecDtlRecipe)AecDtlApp.Recipe).SetEntityProperties("hardcore", aecLine as AcadEntity);
-            aecLine = OrigBlock.AddLine(outerHardcorePnt, outerHardcoerPnt);
+            aecLine = OrigBlock.AddLine(outerHardcorePnt, outerHardcoreTopPnt);
             ((IAecDtlRecipe)AecDtlApp.Recipe).SetEntityProperties("hardcore", aecLine as AcadEntity);
-            aecLine = OrigBlock.AddLine(outerHardcoerPnt, innerHardcorePnt2);
+            aecLine = OrigBlock.AddLine(outerHardcoreTopPnt, innerHardcorePnt2);
             ((IAecDtlRecipe)AecDtlApp.Recipe).SetEntityProperties("hardcore", aecLine as AcadEntity);
             aecLine = OrigBlock.AddLine(innerHardcorePnt2, innerHardcorePnt);
             ((IAecDtlRecipe)AecDtlApp.Recipe).SetEntityProperties("hardcore", aecLine as AcadEntity);
@@ -413,8 +410,7 @@ public partial class AecDtlUK
                 "hardcore", "hardcore", false, true).Name, 1.0, 1.0, 1.0, -Math.PI / 2.0);
             }
             // Stamp block into drawing
-            AecDtlPromptStatus pStatus = ((IAecDtlJig)AecDtlApp.Jig).StampBlock(OrigBlock);
-            ((IAecDtlRecipe)AecDtlApp.Recipe).ReturnStatus = pStatus;
+            ((IAecDtlRecipe)AecDtlApp.Recipe).ReturnStatus = ((IAecDtlJig)AecDtlApp.Jig).StampBlock(OrigBlock);
         }
         catch
         {
