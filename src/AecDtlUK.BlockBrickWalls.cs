@@ -31,8 +31,8 @@ public partial class AecDtlUK
             // the drawing.
             double height = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("HEIGHT");
             double block_thick = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("BLOCK_THICK");
-            bool doBlockHatch = (bool)DtlApp.Palette.GetPropertyValueBool("doBlockHatch");
-            bool showInsulation = (bool)DtlApp.Palette.GetPropertyValueBool("showInsulation");
+            bool doBlockHatch = DtlApp.Palette.GetPropertyValueBool("doBlockHatch");
+            bool showInsulation = DtlApp.Palette.GetPropertyValueBool("showInsulation");
             double cavity = (double)DtlApp.Palette.GetPropertyValueDoubleUnitDep("CavityThick");
             double insul = (double)DtlApp.Palette.GetPropertyValueDoubleUnitDep("InsThick");
             //insert mortar in empty block
@@ -112,15 +112,15 @@ public partial class AecDtlUK
             double height = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("HEIGHT");
             double block_thick = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("BLOCK_THICK");
             double stud_thick = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("STUD_THICK");
-            bool doBlockHatch = (bool)DtlApp.Palette.GetPropertyValueBool("doBlockHatch");
-            bool showInsulation = (bool)DtlApp.Palette.GetPropertyValueBool("showInsulation");
+            bool doBlockHatch = DtlApp.Palette.GetPropertyValueBool("doBlockHatch");
+            bool showInsulation = DtlApp.Palette.GetPropertyValueBool("showInsulation");
             double cavity = (double)DtlApp.Palette.GetPropertyValueDoubleUnitDep("CavityThick");
             double stud = (double)DtlApp.Palette.GetPropertyValueDoubleUnitDep("StudSize");
             // Convert.ToInt32 throws on text that is not a whole number; the catch below passes
             // that exception on, so nothing is placed and ReturnStatus is never assigned.
             int nStudTop = System.Convert.ToInt32(DtlApp.Palette.GetPropertyValueStr("NoStudsTop"));
-            bool showPlywood = (bool)DtlApp.Palette.GetPropertyValueBool("showPlywood");
-            bool showDry = (bool)DtlApp.Palette.GetPropertyValueBool("showDry");
+            bool showPlywood = DtlApp.Palette.GetPropertyValueBool("showPlywood");
+            bool showDry = DtlApp.Palette.GetPropertyValueBool("showDry");
             double plyThick = (double)DtlApp.Palette.GetPropertyValueDoubleUnitDep("PlywoodThick");
             double dryThick = (double)DtlApp.Palette.GetPropertyValueDoubleUnitDep("DryThick");
             //*********Standard Block and Timber Block Section*******
@@ -336,9 +336,9 @@ public partial class AecDtlUK
             double height = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("HEIGHT");
             double brick_thick = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("BRICK_THICK");
             double block_thick = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("BLOCK_THICK");
-            bool doBrickHatch = (bool)DtlApp.Palette.GetPropertyValueBool("doBrickHatch");
-            bool doBlockHatch = (bool)DtlApp.Palette.GetPropertyValueBool("doBlockHatch");
-            bool showInsulation = (bool)DtlApp.Palette.GetPropertyValueBool("showInsulation");
+            bool doBrickHatch = DtlApp.Palette.GetPropertyValueBool("doBrickHatch");
+            bool doBlockHatch = DtlApp.Palette.GetPropertyValueBool("doBlockHatch");
+            bool showInsulation = DtlApp.Palette.GetPropertyValueBool("showInsulation");
             double cavity = (double)DtlApp.Palette.GetPropertyValueDoubleUnitDep("CavityThick");
             double insul = (double)DtlApp.Palette.GetPropertyValueDoubleUnitDep("InsThick");
             //insert mortar in empty block
@@ -424,8 +424,8 @@ public partial class AecDtlUK
             double joint = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("JOINT");
             double height = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("HEIGHT");
             double brick_thick = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("BRICK_THICK");
-            bool doBrickHatch = (bool)DtlApp.Palette.GetPropertyValueBool("doBrickHatch");
-            bool showInsulation = (bool)DtlApp.Palette.GetPropertyValueBool("showInsulation");
+            bool doBrickHatch = DtlApp.Palette.GetPropertyValueBool("doBrickHatch");
+            bool showInsulation = DtlApp.Palette.GetPropertyValueBool("showInsulation");
             double cavity = (double)DtlApp.Palette.GetPropertyValueDoubleUnitDep("CavityThick");
             double insul = (double)DtlApp.Palette.GetPropertyValueDoubleUnitDep("InsThick");
             //insert mortar in empty block
