@@ -74,10 +74,9 @@ public partial class AecDtlUK
                     1, 1, 1, 0, null);
             }
             //trigger insertion process
-            AecDtlPromptStatus dpr = DtlApp.Jig.LinearArrayBlock(MyNewBlockDef);
             // The recipe reports whatever status the jig returned, including a cancelled
             // placement.
-            DtlApp.Recipe.ReturnStatus = dpr;
+            DtlApp.Recipe.ReturnStatus = DtlApp.Jig.LinearArrayBlock(MyNewBlockDef);
         }
         catch
         { throw; }
@@ -303,9 +302,8 @@ public partial class AecDtlUK
                     1, 1, 1, 0, null);
             }
             //trigger insertion process
-            AecDtlPromptStatus dpr = DtlApp.Jig.BookendsBlock(MyNewBlockDef0, MyNewBlockDef2, MyNewBlockDef1);
             // The recipe reports whatever status the bookend jig returned.
-            DtlApp.Recipe.ReturnStatus = dpr;
+            DtlApp.Recipe.ReturnStatus = DtlApp.Jig.BookendsBlock(MyNewBlockDef0, MyNewBlockDef2, MyNewBlockDef1);
         }
         catch
         { throw; }
@@ -394,8 +392,7 @@ public partial class AecDtlUK
                     1, 1, 1, 0, null);
             }
             //trigger insertion process
-            AecDtlPromptStatus dpr = DtlApp.Jig.LinearArrayBlock(MyNewBlockDef);
-            DtlApp.Recipe.ReturnStatus = dpr;
+            DtlApp.Recipe.ReturnStatus = DtlApp.Jig.LinearArrayBlock(MyNewBlockDef);
         }
         catch
         { throw; }
@@ -462,8 +459,7 @@ public partial class AecDtlUK
                     1, 1, 1, 0, null);
             }
             //trigger insertion process
-            AecDtlPromptStatus dpr = DtlApp.Jig.LinearArrayBlock(MyNewBlockDef);
-            DtlApp.Recipe.ReturnStatus = dpr;
+            DtlApp.Recipe.ReturnStatus = DtlApp.Jig.LinearArrayBlock(MyNewBlockDef);
         }
         catch
         { throw; }
