@@ -244,9 +244,8 @@ public partial class AecDtlUK
             **  Return
             */
 
-            AecDtlPromptStatus dtlPromptStatus = _aecApp.Jig.BookendsBlock(tmpDBlk1, tmpDBlk3, tmpDBlk2);
             // Passes the jig result (accepted or cancelled) back to the recipe caller.
-            _aecApp.Recipe.ReturnStatus = dtlPromptStatus;
+            _aecApp.Recipe.ReturnStatus = _aecApp.Jig.BookendsBlock(tmpDBlk1, tmpDBlk3, tmpDBlk2);
         }
         catch { throw; }
 
@@ -463,8 +462,7 @@ public partial class AecDtlUK
             **  Return
             */
 
-            AecDtlPromptStatus dtlPromptStatus = _aecApp.Jig.BookendsBlock(tmpDBlk1, tmpDBlk3, tmpDBlk2);
-            _aecApp.Recipe.ReturnStatus = dtlPromptStatus;
+            _aecApp.Recipe.ReturnStatus = _aecApp.Jig.BookendsBlock(tmpDBlk1, tmpDBlk3, tmpDBlk2);
         }
         catch { throw; }
 
