@@ -33,10 +33,9 @@ public partial class AecDtlUK
             double _PinsThk = _aecApp.Database.GetFieldValueDoubleUnitDep("PINS_THICK");
             bool _bHatchBlock = _aecApp.Palette.GetPropertyValueBool("doBlockHatch");
             bool _bHatchFloor = _aecApp.Palette.GetPropertyValueBool("doFloorHatch");
-            String tmpBeam = _aecApp.Palette.GetPropertyValueStr("BeamType");
             // A non-numeric BeamType throws here. The catch below passes it on to the host
             // without setting ReturnStatus.
-            int beamType = System.Convert.ToInt32(tmpBeam);
+            int beamType = System.Convert.ToInt32(_aecApp.Palette.GetPropertyValueStr("BeamType"));
             double _FlrThick = _aecApp.Palette.GetPropertyValueDouble("FloorThick");
             double _InsThick = _aecApp.Palette.GetPropertyValueDouble("InsThick"); 
             double _ColGap = _aecApp.Palette.GetPropertyValueDouble("SpacerGap");
@@ -270,8 +269,7 @@ public partial class AecDtlUK
             double _Thick = _aecApp.Database.GetFieldValueDoubleUnitDep("BLOCK_THICK");
             double _Length = _aecApp.Database.GetFieldValueDoubleUnitDep("BLOCK_SIZE");
             bool _bHatchBlock = _aecApp.Palette.GetPropertyValueBool("doBlockHatch");
-            String tmpBeam = _aecApp.Palette.GetPropertyValueStr("BeamType");
-            int beamType = System.Convert.ToInt32(tmpBeam);
+            int beamType = System.Convert.ToInt32(_aecApp.Palette.GetPropertyValueStr("BeamType"));
             double _FlrThick = _aecApp.Palette.GetPropertyValueDouble("FloorThick");
             double _InsThick = _aecApp.Palette.GetPropertyValueDouble("InsThick"); 
             double _ColGap = _aecApp.Palette.GetPropertyValueDouble("SpacerGap");
