@@ -251,7 +251,7 @@ namespace AecDetailsUK
                 double a = aecApp.Database.GetFieldValueDoubleUnitDep("CAT_A");
                 double f = aecApp.Database.GetFieldValueDoubleUnitDep("CAT_F");
                 // TopLen sets how far the inner channel reaches back from a.
-                double x = aecApp.Recipe.GetDataValueDoubleUnitDep("boundary", "TopLen");
+                double toplen = aecApp.Recipe.GetDataValueDoubleUnitDep("boundary", "TopLen");
 
                 // -------------------- DRAWING --------------------
                 // MAIN 2D SECTION
@@ -280,12 +280,12 @@ namespace AecDetailsUK
                 zeroX = 0;
                 zeroY = 0;
                 // The inner channel sits 2f inside the top and bottom, one thickness clear of the
-                // outer channel's steel. It runs from a − x to a.
+                // outer channel's steel. It runs from a − toplen to a.
                 terapoints = new double[] { zeroX + a, zeroY + h - f * 2, 0,                                              // 1
-                                                    zeroX + a - x + f * 0.75, zeroY + h - f * 2, 0,                           // 2
-                                                    zeroX + a - x, zeroY + h - f * 2.75, 0,    // 3
-                                                    zeroX + a - x, zeroY + f * 2.75, 0,                 // 4
-                                                    zeroX + a - x + f * 0.75, zeroY + f * 2,  0,                 // 5
+                                                    zeroX + a - toplen + f * 0.75, zeroY + h - f * 2, 0,                           // 2
+                                                    zeroX + a - toplen, zeroY + h - f * 2.75, 0,    // 3
+                                                    zeroX + a - toplen, zeroY + f * 2.75, 0,                 // 4
+                                                    zeroX + a - toplen + f * 0.75, zeroY + f * 2,  0,                 // 5
                                                     zeroX + a, zeroY + f * 2, 0     }; // 6
                 poly = blk.AddPolyline(terapoints);
                 poly.SetBulge(1, Math.Tan(22.5 * AecDtlHelper.DegToRad));
