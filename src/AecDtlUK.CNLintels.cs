@@ -102,10 +102,10 @@ public partial class AecDtlUK
             Pline1.SetBulge(3, -Math.Tan(90 * AecDetailsUK.AecDtlHelper.DegToRad * 0.25));
 
             // Offsetting the centre-side outline by CAT_F produces the second face of the plate,
-            // so CAT_F acts as the section thickness throughout. v1[0] is the only offset curve
+            // so CAT_F acts as the section thickness throughout. ofsAry[0] is the only offset curve
             // used.
-            object[] v1 = Pline1.Offset(dblCAT_F) as object[];
-            Pline2 = v1[0] as AcadPolyline;
+            object[] ofsAry = Pline1.Offset(dblCAT_F) as object[];
+            Pline2 = ofsAry[0] as AcadPolyline;
             // Only the open ends are joined, first vertex to first vertex here and last to last
             // below, which closes the pair of outlines into one solid profile.
             BlockDef.AddLine(
@@ -146,8 +146,8 @@ public partial class AecDtlUK
             Pline1.SetBulge(1, Math.Tan(AecDetailsUK.AecDtlHelper.DegToRad * 90 * 0.25));
             Pline1.SetBulge(3, Math.Tan(AecDetailsUK.AecDtlHelper.DegToRad * 90 * 0.25));
 
-            v1 = Pline1.Offset(dblCAT_F) as object[];
-            Pline2 = v1[0] as AcadPolyline;
+            ofsAry = Pline1.Offset(dblCAT_F) as object[];
+            Pline2 = ofsAry[0] as AcadPolyline;
             BlockDef.AddLine(
               Pline1.get_Coordinate(0),
               Pline2.get_Coordinate(0));
@@ -485,8 +485,8 @@ public partial class AecDtlUK
             }
             Pline1.SetBulge(4, -Math.Tan(ang1 * 0.25));
 
-            object[] v1 = Pline1.Offset(dblCAT_F) as object[];
-            Pline2 = v1[0] as AcadPolyline;
+            object[] ofsAry = Pline1.Offset(dblCAT_F) as object[];
+            Pline2 = ofsAry[0] as AcadPolyline;
             BlockDef.AddLine(
               Pline1.get_Coordinate(0),
               Pline2.get_Coordinate(0));
@@ -526,8 +526,8 @@ public partial class AecDtlUK
             Pline1.SetBulge(1, Math.Tan(AecDetailsUK.AecDtlHelper.DegToRad * 90 * 0.25));
             Pline1.SetBulge(3, Math.Tan(AecDetailsUK.AecDtlHelper.DegToRad * 90 * 0.25));
 
-            v1 = Pline1.Offset(dblCAT_F) as object[];
-            Pline2 = v1[0] as AcadPolyline;
+            ofsAry = Pline1.Offset(dblCAT_F) as object[];
+            Pline2 = ofsAry[0] as AcadPolyline;
             BlockDef.AddLine(
               Pline1.get_Coordinate(0),
               Pline2.get_Coordinate(0));
@@ -741,8 +741,8 @@ public partial class AecDtlUK
             Pline1.SetBulge(2, Math.Tan(22.5 * AecDetailsUK.AecDtlHelper.DegToRad));
 
 
-            object[] v1 = Pline1.Offset(dblCAT_F) as object[];
-            AcadPolyline Pline2 = v1[0] as AcadPolyline;
+            object[] ofsAry = Pline1.Offset(dblCAT_F) as object[];
+            AcadPolyline Pline2 = ofsAry[0] as AcadPolyline;
             BlockDef.AddLine(
               Pline1.get_Coordinate(0),
               Pline2.get_Coordinate(0));
