@@ -329,7 +329,7 @@ public partial class AecDtlUK
             AcadPolyline Pline2;
             double dblOfsX, dblOfsY;
 
-            bool blgNoFillet = false;
+            bool blnNoFillet = false;
 
 
             //Typecast the acadObj object
@@ -366,7 +366,7 @@ public partial class AecDtlUK
                 dblCAT_C -= (dblCAT_F * 0.75);
                 dblCAT_B = dblCAT_F * 3.5;
                 dblCAT_A -= (dblCAT_F * 2.75);
-                blgNoFillet = true;
+                blnNoFillet = true;
             }
 
             blnDoHatch = ObjAecApp.Palette.GetPropertyValueBool("doHatch");
@@ -477,7 +477,7 @@ public partial class AecDtlUK
             // Vertex 2 is the lower bend at Pt3/Pt4 and vertex 4 the upper bend. When there is no
             // fillet the root takes a fixed 90 degree arc, since tan(22.5°) is the bulge for a
             // quarter circle.
-            if (blgNoFillet == false)
+            if (blnNoFillet == false)
                 Pline1.SetBulge(2, Math.Tan(ang2 * 0.25));
             else
             {
