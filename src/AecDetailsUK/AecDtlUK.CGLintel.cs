@@ -18,7 +18,7 @@ namespace AecDetailsUK
 			try
 			{
 				AcadApplication acadApplication = (AcadApplication)acadObj;
-				AecDtlApplication value = (AecDtlApplication)acadApplication.GetInterfaceObject(AecDtlHelper.strInterfaceID);
+				AecDtlApplication aecDtlApplication = (AecDtlApplication)acadApplication.GetInterfaceObject(AecDtlHelper.strInterfaceID);
 
 				double[] point = new double[3]
 				{
@@ -26,21 +26,21 @@ namespace AecDetailsUK
 				};
 				AcadBlock acadBlock = AecDtlHelper.CreateEmptyBlockDef(acadApplication);      // Initializing the new block
 
-				double height = value.Database.GetFieldValueDoubleUnitDep(
+				double height = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"HEIGHT");
-				double A = value.Database.GetFieldValueDoubleUnitDep(
+				double A = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"CAT_A");
-				double B = value.Database.GetFieldValueDoubleUnitDep(
+				double B = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"CAT_B");
-				double C = value.Database.GetFieldValueDoubleUnitDep(
+				double C = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"CAT_C");
-				double D = value.Database.GetFieldValueDoubleUnitDep(
+				double D = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"CAT_D");
-				double E = value.Database.GetFieldValueDoubleUnitDep(
+				double E = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"CAT_E");
-				double F = value.Database.GetFieldValueDoubleUnitDep(
+				double F = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"CAT_F");
-				double G = value.Database.GetFieldValueDoubleUnitDep(
+				double G = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"CAT_G");
 
 				// When both D and E are 0, the first two vertices would coincide. Moving one unit
@@ -51,7 +51,7 @@ namespace AecDetailsUK
 					C = C - 1;
 				}
 
-				bool doHatch = value.Palette.GetPropertyValueBool(
+				bool doHatch = aecDtlApplication.Palette.GetPropertyValueBool(
 					"doHatch");
 
 				// The offsets move the block origin to the inner corner of the upstand, x = D + C
@@ -166,8 +166,8 @@ namespace AecDetailsUK
 
 					AcadHatch acadHatch = acadBlock.AddHatch(AcPatternType.acHatchPatternTypeUserDefined,
 						"ANSI31", true, 0) as AcadHatch;
-					value.Recipe.SetHatchProperties("infill", acadHatch);
-					value.Recipe.SetEntityProperties("infill", acadHatch as AcadEntity);
+					aecDtlApplication.Recipe.SetHatchProperties("infill", acadHatch);
+					aecDtlApplication.Recipe.SetEntityProperties("infill", acadHatch as AcadEntity);
 					AcadEntity[] objectsArray = new AcadEntity[1];
 					objectsArray[0] = acadPoly as AcadEntity;
 					acadHatch.AppendOuterLoop((object)objectsArray);
@@ -176,8 +176,8 @@ namespace AecDetailsUK
 					acadPoly.Delete();
 				}
 
-				AecDtlPromptStatus status = value.Jig.StampBlock(acadBlock);
-				value.Recipe.ReturnStatus = status;
+				AecDtlPromptStatus status = aecDtlApplication.Jig.StampBlock(acadBlock);
+				aecDtlApplication.Recipe.ReturnStatus = status;
 			}
 			catch{ throw; }
 		}

@@ -23,7 +23,7 @@ namespace AecDetailsUK
 				// The passed interface pointer is casted from object type to
 				// the type of an Aecdtlapplication interface.
 				AcadApplication acadApplication = (AcadApplication)acadObj;
-				AecDtlApplication value = (AecDtlApplication)acadApplication.GetInterfaceObject(AecDtlHelper.strInterfaceID);
+				AecDtlApplication aecDtlApplication = (AecDtlApplication)acadApplication.GetInterfaceObject(AecDtlHelper.strInterfaceID);
 
 				// Creating a point array with 3 coordinates.
 				double[] point = new double[3]
@@ -36,11 +36,11 @@ namespace AecDetailsUK
 				AcadBlock acadBlock = AecDtlHelper.CreateEmptyBlockDef(acadApplication);      // Initializing the new block
 
 				
-				double height = value.Database.GetFieldValueDoubleUnitDep(
+				double height = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"HEIGHT");
-				double A = value.Database.GetFieldValueDoubleUnitDep(
+				double A = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"CAT_A");
-				double F = value.Database.GetFieldValueDoubleUnitDep(
+				double F = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"CAT_F");
 
 				double offsetX = 0;
@@ -73,9 +73,9 @@ namespace AecDetailsUK
 					offsetPoly.get_Coordinate((offsetPoly.Coordinates as double[]).Length/3 - 1));
 	
 				// Stamping the block into the drawing. Status indicates whether this method was successful or not.
-				AecDtlPromptStatus status = value.Jig.StampBlock(acadBlock);
+				AecDtlPromptStatus status = aecDtlApplication.Jig.StampBlock(acadBlock);
 
-				value.Recipe.ReturnStatus = status;
+				aecDtlApplication.Recipe.ReturnStatus = status;
 
 			}
 			catch{ throw; }
