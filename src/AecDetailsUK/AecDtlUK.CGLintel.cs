@@ -176,8 +176,7 @@ namespace AecDetailsUK
 					acadPoly.Delete();
 				}
 
-				AecDtlPromptStatus status = aecDtlApplication.Jig.StampBlock(acadBlock);
-				aecDtlApplication.Recipe.ReturnStatus = status;
+				aecDtlApplication.Recipe.ReturnStatus = aecDtlApplication.Jig.StampBlock(acadBlock);
 			}
 			catch{ throw; }
 		}

@@ -73,9 +73,7 @@ namespace AecDetailsUK
 					offsetPoly.get_Coordinate((offsetPoly.Coordinates as double[]).Length/3 - 1));
 	
 				// Stamping the block into the drawing. Status indicates whether this method was successful or not.
-				AecDtlPromptStatus status = aecDtlApplication.Jig.StampBlock(acadBlock);
-
-				aecDtlApplication.Recipe.ReturnStatus = status;
+				aecDtlApplication.Recipe.ReturnStatus = aecDtlApplication.Jig.StampBlock(acadBlock);
 
 			}
 			catch{ throw; }
