@@ -183,8 +183,6 @@ public partial class AecDtlUK
             Pline1 = (AcadPolyline)BlockDef.AddPolyline(vtxAry);
             Pline1.Closed = true;
 
-            Autodesk.AEC.Interop.Details.AecDtlPromptStatus objStatus;
-
             #region Hatch Code
 
             // The infill is built as its own closed polyline and used as the hatch's outer loop.
@@ -295,10 +293,9 @@ public partial class AecDtlUK
             //rotation factored in.
 
             //Use Jig to stamp the block   <-DC
-            objStatus = ObjAecApp.Jig.StampBlock(BlockDef);
 
             //Send the result stamp to the Manager
-            ObjAecApp.Recipe.ReturnStatus = objStatus;
+            ObjAecApp.Recipe.ReturnStatus = ObjAecApp.Jig.StampBlock(BlockDef);
 
             #endregion
         }
@@ -560,8 +557,6 @@ public partial class AecDtlUK
             Pline1 = (AcadPolyline)BlockDef.AddPolyline(vtxAry);
             Pline1.Closed = true;
 
-            AecDtlPromptStatus p;
-
             #region Hatch Code
 
             if (blnDoHatch == true)
@@ -647,11 +642,10 @@ public partial class AecDtlUK
             //Stamp the block to the current layer, with scaling and rotation factored in.
 
             //USE THE JIG TO STAMP THE BLOCK  <-DC
-            p = (ObjAecApp.Jig.StampBlock(BlockDef));
 
 
             //Send the result stamp to the Manager
-            ObjAecApp.Recipe.ReturnStatus = p;
+            ObjAecApp.Recipe.ReturnStatus = ObjAecApp.Jig.StampBlock(BlockDef);
 
             #endregion
         }
@@ -751,18 +745,15 @@ public partial class AecDtlUK
               Pline1.get_Coordinate(((double[])Pline1.Coordinates).Length / 3 - 1),
               Pline2.get_Coordinate(((double[])Pline2.Coordinates).Length / 3 - 1));
 
-            AecDtlPromptStatus p;
-
             #region Stamp Final Block
 
             //Stamp the block to the current layer, with scaling and rotation factored in.
 
             //Use Jig to stamp the block   <-DC
-            p = (ObjAecApp.Jig.StampBlock(BlockDef));
 
             //Send the result stamp to the Manager
 
-            ObjAecApp.Recipe.ReturnStatus = p;
+            ObjAecApp.Recipe.ReturnStatus = ObjAecApp.Jig.StampBlock(BlockDef);
 
             #endregion
         }
