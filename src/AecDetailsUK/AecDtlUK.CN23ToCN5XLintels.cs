@@ -111,8 +111,7 @@ namespace AecDetailsUK
                 blk.AddLine(poly.get_Coordinate(((double[])poly.Coordinates).Length / 3 - 1), polyoffset.get_Coordinate(((double[])polyoffset.Coordinates).Length / 3 - 1));
 
                 // Stamping it
-                AD.AecDtlPromptStatus stat = aecApp.Jig.StampBlock(blk);
-                aecApp.Recipe.ReturnStatus = stat;
+                aecApp.Recipe.ReturnStatus = aecApp.Jig.StampBlock(blk);
             }
 
             catch
@@ -164,8 +163,7 @@ namespace AecDetailsUK
                 blk.AddLine(poly.get_Coordinate(((double[])poly.Coordinates).Length / 3 - 1), polyoffset.get_Coordinate(((double[])polyoffset.Coordinates).Length / 3 - 1));
 
                 // Stamping it
-                AD.AecDtlPromptStatus stat = aecApp.Jig.StampBlock(blk);
-                aecApp.Recipe.ReturnStatus = stat;
+                aecApp.Recipe.ReturnStatus = aecApp.Jig.StampBlock(blk);
             }
 
             catch
@@ -224,8 +222,7 @@ namespace AecDetailsUK
                 blk.AddLine(poly.get_Coordinate(((double[])poly.Coordinates).Length / 3 - 1), polyoffset.get_Coordinate(((double[])polyoffset.Coordinates).Length / 3 - 1));
 
                 // Stamping it
-                AD.AecDtlPromptStatus stat = aecApp.Jig.StampBlock(blk);
-                aecApp.Recipe.ReturnStatus = stat;
+                aecApp.Recipe.ReturnStatus = aecApp.Jig.StampBlock(blk);
             }
 
             catch
@@ -297,8 +294,7 @@ namespace AecDetailsUK
                 blk.AddLine(poly.get_Coordinate(((double[])poly.Coordinates).Length / 3 - 1), polyoffset.get_Coordinate(((double[])polyoffset.Coordinates).Length / 3 - 1));
 
                 // Stamping it
-                AD.AecDtlPromptStatus stat = aecApp.Jig.StampBlock(blk);
-                aecApp.Recipe.ReturnStatus = stat;
+                aecApp.Recipe.ReturnStatus = aecApp.Jig.StampBlock(blk);
             }
 
             catch
