@@ -93,7 +93,7 @@ namespace AecDetailsUK
 					offsetX+D+C+B+G*0.75, offsetY+E, 0,
 					offsetX+D+C+B+A, offsetY+E, 0
 				};
-				AcadPolyline acadPoly = acadBlock.AddPolyline((object)pts);
+				AcadPolyline acadPoly = acadBlock.AddPolyline(pts);
 				// The temporary offset by 1.5·G is used only to read its fifth vertex. That vertex
 				// becomes startPt for the sloped segment, and both polylines are then deleted.
 				object[] outerLoop = acadPoly.Offset(G * 1.5) as object[];
@@ -121,7 +121,7 @@ namespace AecDetailsUK
 				pts[15] = endPt[0];
 				pts[16] = endPt[1];
 
-				acadPoly = acadBlock.AddPolyline((object)pts);
+				acadPoly = acadBlock.AddPolyline(pts);
 				// tan(22.5°) gives a 90° arc at the bottom corners.
 				acadPoly.SetBulge(2,
 					Math.Tan(22.5 * AecDtlHelper.DegToRad));
@@ -153,7 +153,7 @@ namespace AecDetailsUK
 					{
 						hatchPts[i - 6] = offsetCoords[i];
 					}
-					acadPoly = acadBlock.AddPolyline((object)hatchPts);
+					acadPoly = acadBlock.AddPolyline(hatchPts);
 					acadPoly.Closed = true;
 					acadPoly.SetBulge(0,
 						Math.Tan(22.5 * AecDtlHelper.DegToRad));
@@ -165,12 +165,12 @@ namespace AecDetailsUK
 						Math.Tan(22.5 * AecDtlHelper.DegToRad));
 
 					AcadHatch acadHatch = acadBlock.AddHatch(AcPatternType.acHatchPatternTypeUserDefined,
-						"ANSI31", true, 0) as AcadHatch;
+						"ANSI31", true, 0);
 					aecDtlApplication.Recipe.SetHatchProperties("infill", acadHatch);
 					aecDtlApplication.Recipe.SetEntityProperties("infill", acadHatch as AcadEntity);
 					AcadEntity[] objectsArray = new AcadEntity[1];
 					objectsArray[0] = acadPoly as AcadEntity;
-					acadHatch.AppendOuterLoop((object)objectsArray);
+					acadHatch.AppendOuterLoop(objectsArray);
 					acadHatch.Evaluate();
 					//Finally the outer boundary polyline is deleted.
 					acadPoly.Delete();

@@ -56,7 +56,7 @@ namespace AecDetailsUK
 					offsetX+A-F, offsetY+F*1.75, 0,
 					offsetX+A-F, offsetY+height,0
 				};
-				AcadPolyline acadPoly = acadBlock.AddPolyline((object)pts);
+				AcadPolyline acadPoly = acadBlock.AddPolyline(pts);
 				// Quarter-circle bulges round the two bottom corners. Each arc has radius 0.75·F
 				// on the inner line.
 				acadPoly.SetBulge(1,
