@@ -96,9 +96,9 @@ namespace AecDetailsUK
 				AcadPolyline acadPoly = acadBlock.AddPolyline(pts);
 				// The temporary offset by 1.5·G is used only to read its fifth vertex. That vertex
 				// becomes startPt for the sloped segment, and both polylines are then deleted.
-				object[] outerLoop = acadPoly.Offset(G * 1.5) as object[];
-				startPt = (outerLoop[0] as AcadPolyline).get_Coordinate(4) as double[];
-				(outerLoop[0] as AcadPolyline).Delete();
+				object[] offsetCurves = acadPoly.Offset(G * 1.5) as object[];
+				startPt = (offsetCurves[0] as AcadPolyline).get_Coordinate(4) as double[];
+				(offsetCurves[0] as AcadPolyline).Delete();
 				acadPoly.Delete();
 
 				endPt = (startPt.Clone()) as double[];
@@ -132,8 +132,8 @@ namespace AecDetailsUK
 				acadPoly.SetBulge(8,
 					Math.Tan(22.5 * AecDtlHelper.DegToRad));
 
-				outerLoop = acadPoly.Offset(G) as object[];
-				AcadPolyline offsetPoly = outerLoop[0] as AcadPolyline;
+				offsetCurves = acadPoly.Offset(G) as object[];
+				AcadPolyline offsetPoly = offsetCurves[0] as AcadPolyline;
 				// The outline and its offset by G are open. Lines at both ends close the steel
 				// section.
 				acadBlock.AddLine(acadPoly.get_Coordinate(0), offsetPoly.get_Coordinate(0));

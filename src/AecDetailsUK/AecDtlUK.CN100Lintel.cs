@@ -66,8 +66,8 @@ namespace AecDetailsUK
 
 				// Offsetting by F gives the second face. The end lines join the two faces at both
 				// tops.
-				object[] outerLoop = acadPoly.Offset(F) as object[];
-				AcadPolyline offsetPoly = outerLoop[0] as AcadPolyline;
+				object[] offsetCurves = acadPoly.Offset(F) as object[];
+				AcadPolyline offsetPoly = offsetCurves[0] as AcadPolyline;
 				acadBlock.AddLine(acadPoly.get_Coordinate(0), offsetPoly.get_Coordinate(0));
 				acadBlock.AddLine(acadPoly.get_Coordinate((acadPoly.Coordinates as double[]).Length/3 - 1),
 					offsetPoly.get_Coordinate((offsetPoly.Coordinates as double[]).Length/3 - 1));
