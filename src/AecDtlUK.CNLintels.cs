@@ -102,10 +102,10 @@ public partial class AecDtlUK
             Pline1.SetBulge(3, -Math.Tan(90 * AecDetailsUK.AecDtlHelper.DegToRad * 0.25));
 
             // Offsetting the centre-side outline by CAT_F produces the second face of the plate,
-            // so CAT_F acts as the section thickness throughout. v1[0] is the only offset curve
+            // so CAT_F acts as the section thickness throughout. ofsAry[0] is the only offset curve
             // used.
-            object[] v1 = Pline1.Offset(dblCAT_F) as object[];
-            Pline2 = v1[0] as AcadPolyline;
+            object[] ofsAry = Pline1.Offset(dblCAT_F) as object[];
+            Pline2 = ofsAry[0] as AcadPolyline;
             // Only the open ends are joined, first vertex to first vertex here and last to last
             // below, which closes the pair of outlines into one solid profile.
             BlockDef.AddLine(
@@ -146,8 +146,8 @@ public partial class AecDtlUK
             Pline1.SetBulge(1, Math.Tan(AecDetailsUK.AecDtlHelper.DegToRad * 90 * 0.25));
             Pline1.SetBulge(3, Math.Tan(AecDetailsUK.AecDtlHelper.DegToRad * 90 * 0.25));
 
-            v1 = Pline1.Offset(dblCAT_F) as object[];
-            Pline2 = v1[0] as AcadPolyline;
+            ofsAry = Pline1.Offset(dblCAT_F) as object[];
+            Pline2 = ofsAry[0] as AcadPolyline;
             BlockDef.AddLine(
               Pline1.get_Coordinate(0),
               Pline2.get_Coordinate(0));
@@ -182,8 +182,6 @@ public partial class AecDtlUK
 
             Pline1 = (AcadPolyline)BlockDef.AddPolyline(vtxAry);
             Pline1.Closed = true;
-
-            Autodesk.AEC.Interop.Details.AecDtlPromptStatus objStatus;
 
             #region Hatch Code
 
@@ -295,10 +293,9 @@ public partial class AecDtlUK
             //rotation factored in.
 
             //Use Jig to stamp the block   <-DC
-            objStatus = ObjAecApp.Jig.StampBlock(BlockDef);
 
             //Send the result stamp to the Manager
-            ObjAecApp.Recipe.ReturnStatus = objStatus;
+            ObjAecApp.Recipe.ReturnStatus = ObjAecApp.Jig.StampBlock(BlockDef);
 
             #endregion
         }
@@ -329,7 +326,7 @@ public partial class AecDtlUK
             AcadPolyline Pline2;
             double dblOfsX, dblOfsY;
 
-            bool blgNoFillet = false;
+            bool blnNoFillet = false;
 
 
             //Typecast the acadObj object
@@ -366,7 +363,7 @@ public partial class AecDtlUK
                 dblCAT_C -= (dblCAT_F * 0.75);
                 dblCAT_B = dblCAT_F * 3.5;
                 dblCAT_A -= (dblCAT_F * 2.75);
-                blgNoFillet = true;
+                blnNoFillet = true;
             }
 
             blnDoHatch = ObjAecApp.Palette.GetPropertyValueBool("doHatch");
@@ -477,7 +474,7 @@ public partial class AecDtlUK
             // Vertex 2 is the lower bend at Pt3/Pt4 and vertex 4 the upper bend. When there is no
             // fillet the root takes a fixed 90 degree arc, since tan(22.5°) is the bulge for a
             // quarter circle.
-            if (blgNoFillet == false)
+            if (blnNoFillet == false)
                 Pline1.SetBulge(2, Math.Tan(ang2 * 0.25));
             else
             {
@@ -485,8 +482,8 @@ public partial class AecDtlUK
             }
             Pline1.SetBulge(4, -Math.Tan(ang1 * 0.25));
 
-            object[] v1 = Pline1.Offset(dblCAT_F) as object[];
-            Pline2 = v1[0] as AcadPolyline;
+            object[] ofsAry = Pline1.Offset(dblCAT_F) as object[];
+            Pline2 = ofsAry[0] as AcadPolyline;
             BlockDef.AddLine(
               Pline1.get_Coordinate(0),
               Pline2.get_Coordinate(0));
@@ -526,8 +523,8 @@ public partial class AecDtlUK
             Pline1.SetBulge(1, Math.Tan(AecDetailsUK.AecDtlHelper.DegToRad * 90 * 0.25));
             Pline1.SetBulge(3, Math.Tan(AecDetailsUK.AecDtlHelper.DegToRad * 90 * 0.25));
 
-            v1 = Pline1.Offset(dblCAT_F) as object[];
-            Pline2 = v1[0] as AcadPolyline;
+            ofsAry = Pline1.Offset(dblCAT_F) as object[];
+            Pline2 = ofsAry[0] as AcadPolyline;
             BlockDef.AddLine(
               Pline1.get_Coordinate(0),
               Pline2.get_Coordinate(0));
@@ -559,8 +556,6 @@ public partial class AecDtlUK
 
             Pline1 = (AcadPolyline)BlockDef.AddPolyline(vtxAry);
             Pline1.Closed = true;
-
-            AecDtlPromptStatus p;
 
             #region Hatch Code
 
@@ -647,11 +642,10 @@ public partial class AecDtlUK
             //Stamp the block to the current layer, with scaling and rotation factored in.
 
             //USE THE JIG TO STAMP THE BLOCK  <-DC
-            p = (ObjAecApp.Jig.StampBlock(BlockDef));
 
 
             //Send the result stamp to the Manager
-            ObjAecApp.Recipe.ReturnStatus = p;
+            ObjAecApp.Recipe.ReturnStatus = ObjAecApp.Jig.StampBlock(BlockDef);
 
             #endregion
         }
@@ -741,8 +735,8 @@ public partial class AecDtlUK
             Pline1.SetBulge(2, Math.Tan(22.5 * AecDetailsUK.AecDtlHelper.DegToRad));
 
 
-            object[] v1 = Pline1.Offset(dblCAT_F) as object[];
-            AcadPolyline Pline2 = v1[0] as AcadPolyline;
+            object[] ofsAry = Pline1.Offset(dblCAT_F) as object[];
+            AcadPolyline Pline2 = ofsAry[0] as AcadPolyline;
             BlockDef.AddLine(
               Pline1.get_Coordinate(0),
               Pline2.get_Coordinate(0));
@@ -751,18 +745,15 @@ public partial class AecDtlUK
               Pline1.get_Coordinate(((double[])Pline1.Coordinates).Length / 3 - 1),
               Pline2.get_Coordinate(((double[])Pline2.Coordinates).Length / 3 - 1));
 
-            AecDtlPromptStatus p;
-
             #region Stamp Final Block
 
             //Stamp the block to the current layer, with scaling and rotation factored in.
 
             //Use Jig to stamp the block   <-DC
-            p = (ObjAecApp.Jig.StampBlock(BlockDef));
 
             //Send the result stamp to the Manager
 
-            ObjAecApp.Recipe.ReturnStatus = p;
+            ObjAecApp.Recipe.ReturnStatus = ObjAecApp.Jig.StampBlock(BlockDef);
 
             #endregion
         }

@@ -18,7 +18,7 @@ namespace AecDetailsUK
 			try
 			{
 				AcadApplication acadApplication = (AcadApplication)acadObj;
-				AecDtlApplication value = (AecDtlApplication)acadApplication.GetInterfaceObject(AecDtlHelper.strInterfaceID);
+				AecDtlApplication aecDtlApplication = (AecDtlApplication)acadApplication.GetInterfaceObject(AecDtlHelper.strInterfaceID);
 
 				double[] point = new double[3]
 				{
@@ -26,21 +26,21 @@ namespace AecDetailsUK
 				};
 				AcadBlock acadBlock = AecDtlHelper.CreateEmptyBlockDef(acadApplication);      // Initializing the new block
 
-				double height = value.Database.GetFieldValueDoubleUnitDep(
+				double height = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"HEIGHT");
-				double A = value.Database.GetFieldValueDoubleUnitDep(
+				double A = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"CAT_A");
-				double B = value.Database.GetFieldValueDoubleUnitDep(
+				double B = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"CAT_B");
-				double C = value.Database.GetFieldValueDoubleUnitDep(
+				double C = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"CAT_C");
-				double D = value.Database.GetFieldValueDoubleUnitDep(
+				double D = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"CAT_D");
-				double E = value.Database.GetFieldValueDoubleUnitDep(
+				double E = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"CAT_E");
-				double F = value.Database.GetFieldValueDoubleUnitDep(
+				double F = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"CAT_F");
-				double G = value.Database.GetFieldValueDoubleUnitDep(
+				double G = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"CAT_G");
 
 				// When both D and E are 0, the first two vertices would coincide. Moving one unit
@@ -51,7 +51,7 @@ namespace AecDetailsUK
 					C = C - 1;
 				}
 
-				bool doHatch = value.Palette.GetPropertyValueBool(
+				bool doHatch = aecDtlApplication.Palette.GetPropertyValueBool(
 					"doHatch");
 
 				// The offsets move the block origin to the inner corner of the upstand, x = D + C
@@ -93,12 +93,12 @@ namespace AecDetailsUK
 					offsetX+D+C+B+G*0.75, offsetY+E, 0,
 					offsetX+D+C+B+A, offsetY+E, 0
 				};
-				AcadPolyline acadPoly = acadBlock.AddPolyline((object)pts);
+				AcadPolyline acadPoly = acadBlock.AddPolyline(pts);
 				// The temporary offset by 1.5·G is used only to read its fifth vertex. That vertex
 				// becomes startPt for the sloped segment, and both polylines are then deleted.
-				object[] outerLoop = acadPoly.Offset(G * 1.5) as object[];
-				startPt = (outerLoop[0] as AcadPolyline).get_Coordinate(4) as double[];
-				(outerLoop[0] as AcadPolyline).Delete();
+				object[] offsetCurves = acadPoly.Offset(G * 1.5) as object[];
+				startPt = (offsetCurves[0] as AcadPolyline).get_Coordinate(4) as double[];
+				(offsetCurves[0] as AcadPolyline).Delete();
 				acadPoly.Delete();
 
 				endPt = (startPt.Clone()) as double[];
@@ -121,7 +121,7 @@ namespace AecDetailsUK
 				pts[15] = endPt[0];
 				pts[16] = endPt[1];
 
-				acadPoly = acadBlock.AddPolyline((object)pts);
+				acadPoly = acadBlock.AddPolyline(pts);
 				// tan(22.5°) gives a 90° arc at the bottom corners.
 				acadPoly.SetBulge(2,
 					Math.Tan(22.5 * AecDtlHelper.DegToRad));
@@ -132,8 +132,8 @@ namespace AecDetailsUK
 				acadPoly.SetBulge(8,
 					Math.Tan(22.5 * AecDtlHelper.DegToRad));
 
-				outerLoop = acadPoly.Offset(G) as object[];
-				AcadPolyline offsetPoly = outerLoop[0] as AcadPolyline;
+				offsetCurves = acadPoly.Offset(G) as object[];
+				AcadPolyline offsetPoly = offsetCurves[0] as AcadPolyline;
 				// The outline and its offset by G are open. Lines at both ends close the steel
 				// section.
 				acadBlock.AddLine(acadPoly.get_Coordinate(0), offsetPoly.get_Coordinate(0));
@@ -153,7 +153,7 @@ namespace AecDetailsUK
 					{
 						hatchPts[i - 6] = offsetCoords[i];
 					}
-					acadPoly = acadBlock.AddPolyline((object)hatchPts);
+					acadPoly = acadBlock.AddPolyline(hatchPts);
 					acadPoly.Closed = true;
 					acadPoly.SetBulge(0,
 						Math.Tan(22.5 * AecDtlHelper.DegToRad));
@@ -165,19 +165,18 @@ namespace AecDetailsUK
 						Math.Tan(22.5 * AecDtlHelper.DegToRad));
 
 					AcadHatch acadHatch = acadBlock.AddHatch(AcPatternType.acHatchPatternTypeUserDefined,
-						"ANSI31", true, 0) as AcadHatch;
-					value.Recipe.SetHatchProperties("infill", acadHatch);
-					value.Recipe.SetEntityProperties("infill", acadHatch as AcadEntity);
+						"ANSI31", true, 0);
+					aecDtlApplication.Recipe.SetHatchProperties("infill", acadHatch);
+					aecDtlApplication.Recipe.SetEntityProperties("infill", acadHatch as AcadEntity);
 					AcadEntity[] objectsArray = new AcadEntity[1];
 					objectsArray[0] = acadPoly as AcadEntity;
-					acadHatch.AppendOuterLoop((object)objectsArray);
+					acadHatch.AppendOuterLoop(objectsArray);
 					acadHatch.Evaluate();
 					//Finally the outer boundary polyline is deleted.
 					acadPoly.Delete();
 				}
 
-				AecDtlPromptStatus status = value.Jig.StampBlock(acadBlock);
-				value.Recipe.ReturnStatus = status;
+				aecDtlApplication.Recipe.ReturnStatus = aecDtlApplication.Jig.StampBlock(acadBlock);
 			}
 			catch{ throw; }
 		}

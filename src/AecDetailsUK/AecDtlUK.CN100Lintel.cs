@@ -23,7 +23,7 @@ namespace AecDetailsUK
 				// The passed interface pointer is casted from object type to
 				// the type of an Aecdtlapplication interface.
 				AcadApplication acadApplication = (AcadApplication)acadObj;
-				AecDtlApplication value = (AecDtlApplication)acadApplication.GetInterfaceObject(AecDtlHelper.strInterfaceID);
+				AecDtlApplication aecDtlApplication = (AecDtlApplication)acadApplication.GetInterfaceObject(AecDtlHelper.strInterfaceID);
 
 				// Creating a point array with 3 coordinates.
 				double[] point = new double[3]
@@ -36,11 +36,11 @@ namespace AecDetailsUK
 				AcadBlock acadBlock = AecDtlHelper.CreateEmptyBlockDef(acadApplication);      // Initializing the new block
 
 				
-				double height = value.Database.GetFieldValueDoubleUnitDep(
+				double height = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"HEIGHT");
-				double A = value.Database.GetFieldValueDoubleUnitDep(
+				double A = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"CAT_A");
-				double F = value.Database.GetFieldValueDoubleUnitDep(
+				double F = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"CAT_F");
 
 				double offsetX = 0;
@@ -56,7 +56,7 @@ namespace AecDetailsUK
 					offsetX+A-F, offsetY+F*1.75, 0,
 					offsetX+A-F, offsetY+height,0
 				};
-				AcadPolyline acadPoly = acadBlock.AddPolyline((object)pts);
+				AcadPolyline acadPoly = acadBlock.AddPolyline(pts);
 				// Quarter-circle bulges round the two bottom corners. Each arc has radius 0.75·F
 				// on the inner line.
 				acadPoly.SetBulge(1,
@@ -66,16 +66,14 @@ namespace AecDetailsUK
 
 				// Offsetting by F gives the second face. The end lines join the two faces at both
 				// tops.
-				object[] outerLoop = acadPoly.Offset(F) as object[];
-				AcadPolyline offsetPoly = outerLoop[0] as AcadPolyline;
+				object[] offsetCurves = acadPoly.Offset(F) as object[];
+				AcadPolyline offsetPoly = offsetCurves[0] as AcadPolyline;
 				acadBlock.AddLine(acadPoly.get_Coordinate(0), offsetPoly.get_Coordinate(0));
 				acadBlock.AddLine(acadPoly.get_Coordinate((acadPoly.Coordinates as double[]).Length/3 - 1),
 					offsetPoly.get_Coordinate((offsetPoly.Coordinates as double[]).Length/3 - 1));
 	
 				// Stamping the block into the drawing. Status indicates whether this method was successful or not.
-				AecDtlPromptStatus status = value.Jig.StampBlock(acadBlock);
-
-				value.Recipe.ReturnStatus = status;
+				aecDtlApplication.Recipe.ReturnStatus = aecDtlApplication.Jig.StampBlock(acadBlock);
 
 			}
 			catch{ throw; }
