@@ -22,14 +22,14 @@ public partial class AecDtlUK {
         
             //Get the variables
             double dblDepth = aecDtlApp.Database.GetFieldValueDoubleUnitDep("Depth");
-            double dblSteelDepth = aecDtlApp.Database.GetFieldValueDoubleUnitDep("TF");
-            double dblInnerThk = aecDtlApp.Palette.GetPropertyValueDoubleUnitDep("ExtThick");
+            double dblFlangeThk = aecDtlApp.Database.GetFieldValueDoubleUnitDep("TF");
+            double dblExtThk = aecDtlApp.Palette.GetPropertyValueDoubleUnitDep("ExtThick");
             double dblCavityThk = aecDtlApp.Palette.GetPropertyValueDoubleUnitDep("CavityThick");
             double dblWallHeight = aecDtlApp.Palette.GetPropertyValueDoubleUnitDep("WallHeight");
             double dblMasonryTop = aecDtlApp.Palette.GetPropertyValueDoubleUnitDep("MasonryTop");
-            double dblInnerLvl = aecDtlApp.Palette.GetPropertyValueDoubleUnitDep("CladThick");
-            double dblInnerOffset = aecDtlApp.Palette.GetPropertyValueDoubleUnitDep("CladOffset");
-            double dblInnerBaseHgt = aecDtlApp.Palette.GetPropertyValueDoubleUnitDep("CladBaseHgt");
+            double dblCladThk = aecDtlApp.Palette.GetPropertyValueDoubleUnitDep("CladThick");
+            double dblCladOffset = aecDtlApp.Palette.GetPropertyValueDoubleUnitDep("CladOffset");
+            double dblCladBaseHgt = aecDtlApp.Palette.GetPropertyValueDoubleUnitDep("CladBaseHgt");
             double dblStancionClear = aecDtlApp.Palette.GetPropertyValueDoubleUnitDep("StancionClear");
             double dblSheetRailDepth = aecDtlApp.Palette.GetPropertyValueDoubleUnitDep("SheetRailDepth");
             double dblSheetRailSpacing = aecDtlApp.Palette.GetPropertyValueDoubleUnitDep("SheetRailSpacing");
@@ -49,29 +49,29 @@ public partial class AecDtlUK {
             double dblFlashUnder = aecDtlApp.Recipe.GetDataValueDoubleUnitDep("Values","FlashUnder");
 
             
-            // Stanchion starts where the inner leaf plus cavity ends, less the stanchion
-            // clearance; e.g. 100 inner + 50 cavity - 10 clearance puts it at x = 140.
+            // Stanchion starts where the external leaf plus cavity ends, less the stanchion
+            // clearance; e.g. 100 external + 50 cavity - 10 clearance puts it at x = 140.
             double[] block_ins_pt = (double[]) insPt.Clone();
-            block_ins_pt[0] = dblInnerThk + dblCavityThk - dblStancionClear;
+            block_ins_pt[0] = dblExtThk + dblCavityThk - dblStancionClear;
             blk.InsertBlock(block_ins_pt, AecDetailsUK.AecDtlHelper.CreateBlock(acadApp, dblDepth, dblWallHeight, false, "steel", "", true, true, true, false).Name,1.0,1.0,1.0,0,null);
             // Steel Ends
-            block_ins_pt[0] += dblSteelDepth;
+            block_ins_pt[0] += dblFlangeThk;
             blk.InsertBlock(block_ins_pt, AecDetailsUK.AecDtlHelper.CreateBlock(
-                acadApp, dblDepth-dblSteelDepth*2, dblWallHeight, false, "steel", "", true, false, true, false).Name, 1.0,1.0,1.0,0,null);
+                acadApp, dblDepth-dblFlangeThk*2, dblWallHeight, false, "steel", "", true, false, true, false).Name, 1.0,1.0,1.0,0,null);
 
             //Sheet Railss
             block_ins_pt = (double[]) insPt.Clone();
-            block_ins_pt[0] = -dblInnerOffset;
+            block_ins_pt[0] = -dblCladOffset;
             block_ins_pt[1] = dblWallHeight;
             // Y scale of -1 mirrors the top rail downward, so it hangs below the wall height line
             // instead of projecting above it.
             blk.InsertBlock(block_ins_pt, AecDetailsUK.AecDtlHelper.CreateUBeam(acadApp, 
-               dblInnerOffset+dblInnerThk+dblCavityThk-dblStancionClear, dblSheetRailDepth, dblSheetRailThick, dblSheetRailThick, "braces").Name, 1.0,-1.0,1.0,0,null);
+               dblCladOffset+dblExtThk+dblCavityThk-dblStancionClear, dblSheetRailDepth, dblSheetRailThick, dblSheetRailThick, "braces").Name, 1.0,-1.0,1.0,0,null);
             // The first rail is shortened by the flashing clearance and shifted right by the same
             // amount, keeping its right end level with the other rails.
-            block_ins_pt[0] = -dblInnerOffset+dblFlashingClear;
+            block_ins_pt[0] = -dblCladOffset+dblFlashingClear;
             block_ins_pt[1] = dblMasonryTop+dblWallTopClear;
-            double width = dblInnerOffset+dblInnerThk+dblCavityThk-dblStancionClear;
+            double width = dblCladOffset+dblExtThk+dblCavityThk-dblStancionClear;
             double width2 = width-dblFlashingClear;
             // Rails are placed only while the next one leaves two rail depths below the wall top,
             // so none collides with the mirrored top rail; a zero or negative spacing places only
@@ -81,34 +81,34 @@ public partial class AecDtlUK {
                     width2, dblSheetRailDepth, dblSheetRailThick, dblSheetRailThick, "braces").Name, 1.0,1.0,1.0,0,null);
                 // After the first rail, later rails run the full width from the inner offset.
                 width2 = width;
-                block_ins_pt[0] = -dblInnerOffset;
+                block_ins_pt[0] = -dblCladOffset;
                 block_ins_pt[1] += dblSheetRailSpacing;
                 if (dblSheetRailSpacing <= 0) break;
             }
 
             //Rigid Insulation
             block_ins_pt = (double[]) insPt.Clone();
-            block_ins_pt[0] = -dblInnerOffset-dblInnerLvl;
-            block_ins_pt[1] = dblInnerBaseHgt;
+            block_ins_pt[0] = -dblCladOffset-dblCladThk;
+            block_ins_pt[1] = dblCladBaseHgt;
                // Outer cladding zone, sitting left of the rails by the cladding thickness and
                // starting at the cladding base height.
                blk.InsertBlock(block_ins_pt, AecDetailsUK.AecDtlHelper.CreateBlock(
-                   acadApp, dblInnerLvl, dblWallHeight-dblInnerBaseHgt, false, "steel", "", true, true, true, true).Name, 1.0,1.0,1.0,0,null);
+                   acadApp, dblCladThk, dblWallHeight-dblCladBaseHgt, false, "steel", "", true, true, true, true).Name, 1.0,1.0,1.0,0,null);
             // The insulation is inset from the cladding zone by the left, right and bottom
             // offsets; the bottom offset is taken off twice so the same gap is left at the top.
             block_ins_pt[0] += dblInsLeftOffset;
             block_ins_pt[1] += dblInsBottomOffset;
             blk.InsertBlock(block_ins_pt, AecDetailsUK.AecDtlHelper.CreateBlock(
-                acadApp, dblInnerLvl-dblInsLeftOffset-dblInsRightOffset, 
-                dblWallHeight-dblInnerBaseHgt-dblInsBottomOffset*2, doRigidHatch, "rigidins", "rigidfill", true, true, true, true).Name, 1.0,1.0,1.0,0,null);
+                acadApp, dblCladThk-dblInsLeftOffset-dblInsRightOffset, 
+                dblWallHeight-dblCladBaseHgt-dblInsBottomOffset*2, doRigidHatch, "rigidins", "rigidfill", true, true, true, true).Name, 1.0,1.0,1.0,0,null);
 
             // Flashing // Soffit
             block_ins_pt = (double[]) insPt.Clone();
             // The flashing begins at the rail line, moved right by the flashing clearance so it
             // stays clear of the first rail, and rises by the flash extension above the cladding
             // base.
-            block_ins_pt[0] = -dblInnerOffset+dblFlashingClear;
-            block_ins_pt[1] = dblInnerBaseHgt+dblFlashExtension;
+            block_ins_pt[0] = -dblCladOffset+dblFlashingClear;
+            block_ins_pt[1] = dblCladBaseHgt+dblFlashExtension;
             
             // Start
             AcadLine aLine;
@@ -130,7 +130,7 @@ public partial class AecDtlUK {
             block_ins_pt = (double[]) pt2.Clone();
             // The horizontal run ends one radius short of the soffit overhang beyond the cladding
             // face, leaving room for the corner arc.
-            block_ins_pt[0] = -dblInnerOffset-dblInnerLvl-dblSoffitOverhang+dblFlashRad;
+            block_ins_pt[0] = -dblCladOffset-dblCladThk-dblSoffitOverhang+dblFlashRad;
             aLine = blk.AddLine(block_ins_pt, pt2);
             aecDtlApp.Recipe.SetEntityProperties("soffit", (AcadEntity) aLine);
             
@@ -154,7 +154,7 @@ public partial class AecDtlUK {
                 // corner, so its length runs along the soffit and its thickness matches the
                 // straight face height.
                 blk.InsertBlock(pt2, AecDetailsUK.AecDtlHelper.CreateInsulation(acadApp,
-                   dblSoffitOverhang+dblInnerLvl+dblInnerOffset-dblFlashRad, dblSoffitThick-dblFlashRad*2, "insulation", "", false, false).Name, 
+                   dblSoffitOverhang+dblCladThk+dblCladOffset-dblFlashRad, dblSoffitThick-dblFlashRad*2, "insulation", "", false, false).Name, 
                    1.0, 1.0, 1.0, -90*AecDtlHelper.DegToRad, null);
             }
             
@@ -166,7 +166,7 @@ public partial class AecDtlUK {
             block_ins_pt = (double[]) pt2.Clone();
             // The underside run spans overhang plus cladding plus offset less three radii, one for
             // each corner it leaves out along its length.
-            block_ins_pt[0] += dblSoffitOverhang+dblInnerLvl+dblInnerOffset-dblFlashRad*3;
+            block_ins_pt[0] += dblSoffitOverhang+dblCladThk+dblCladOffset-dblFlashRad*3;
             aLine = blk.AddLine(block_ins_pt, pt2);
             aecDtlApp.Recipe.SetEntityProperties("soffit", (AcadEntity) aLine);
             
@@ -181,7 +181,7 @@ public partial class AecDtlUK {
             // lip.
             block_ins_pt = (double[]) insPt.Clone();
             block_ins_pt[0] = -dblFlashRad;
-            block_ins_pt[1] = dblInnerBaseHgt-dblFlashRad*2;
+            block_ins_pt[1] = dblCladBaseHgt-dblFlashRad*2;
             pt2 = (double[]) block_ins_pt.Clone();
             pt2[1] -= dblSoffitThick-dblFlashRad*2;
             aLine = blk.AddLine(block_ins_pt, pt2);
