@@ -304,8 +304,8 @@ public partial class AecDtlUK
 
             // get data 
             double depth = aecDtlApp.Database.GetFieldValueDoubleUnitDep("Depth");
-            double sf = aecDtlApp.Database.GetFieldValueDoubleUnitDep("TF");
-            double beamThick = aecDtlApp.Palette.GetPropertyValueDoubleUnitDep("ExtThick");
+            double flangeThick = aecDtlApp.Database.GetFieldValueDoubleUnitDep("TF");
+            double extThick = aecDtlApp.Palette.GetPropertyValueDoubleUnitDep("ExtThick");
             double cavity = aecDtlApp.Palette.GetPropertyValueDoubleUnitDep("CavityThick");
             double height = aecDtlApp.Palette.GetPropertyValueDoubleUnitDep("WallHeight");
             double headHeight = aecDtlApp.Palette.GetPropertyValueDoubleUnitDep("Headheight");
@@ -330,15 +330,15 @@ public partial class AecDtlUK
             double[] endBase = (double[])zero.Clone();
             // The jamb steel starts at the back of the external layer plus the cavity, less the
             // stanchion clearance.
-            endBase[0] = beamThick + cavity - stancClear;
+            endBase[0] = extThick + cavity - stancClear;
             var steel1 = AecDtlHelper.CreateBlock(acadApp, depth, height, false, "steel", "", true, true, true, false);
             blockStuff.InsertBlock(endBase, steel1.Name, 1, 1, 1, 0);
 
             // right
-            endBase[0] = endBase[0] + sf;
-            // The inner steel is offset by sf and narrowed by two sf, so it sits inside the
+            endBase[0] = endBase[0] + flangeThick;
+            // The inner steel is offset by flangeThick and narrowed by two flangeThick, so it sits inside the
             // flanges of the outer profile.
-            var steel2 = AecDtlHelper.CreateBlock(acadApp, depth - sf * 2, height, false, "steel", "", true, false, true, false);
+            var steel2 = AecDtlHelper.CreateBlock(acadApp, depth - flangeThick * 2, height, false, "steel", "", true, false, true, false);
             blockStuff.InsertBlock(endBase, steel2.Name, 1, 1, 1, 0);
 
             // CONTROL BRACES
@@ -346,7 +346,7 @@ public partial class AecDtlUK
             endBase = (double[])zero.Clone();
             endBase[0] = -cladOffset;
             endBase[1] = height;
-            var steel4 = AecDtlHelper.CreateUBeam(acadApp, cladOffset + beamThick + cavity - stancClear, sheetRailDepth, sheetRailThick, sheetRailThick, "braces");
+            var steel4 = AecDtlHelper.CreateUBeam(acadApp, cladOffset + extThick + cavity - stancClear, sheetRailDepth, sheetRailThick, sheetRailThick, "braces");
             // A Y scale of -1 mirrors the bottom brace downward from the wall top, so it hangs
             // below height instead of rising above it.
             blockStuff.InsertBlock(endBase, steel4.Name, 1, -1, 1, 0);
@@ -356,7 +356,7 @@ public partial class AecDtlUK
             endBase[1] = headHeight;
             // This gap runs from the back of the cladding to the steel line, and every full-length
             // rail spans it.
-            double flashGap = (cladOffset + beamThick + cavity - stancClear);
+            double flashGap = (cladOffset + extThick + cavity - stancClear);
             double rightFlashGap = flashGap - flashingClear;
             // Sheet rails start at the head and step up by sheetRailSpacing while there is still
             // room for two rail depths below the wall top. For example, head 1000, spacing 1500,
@@ -376,9 +376,9 @@ public partial class AecDtlUK
             }
 
             // HEAD BEAM
-            endBase[0] = beamThick + cavity - stancClear + sf;
+            endBase[0] = extThick + cavity - stancClear + flangeThick;
             endBase[1] = headHeight;
-            var headSteel1 = AecDtlHelper.CreateUBeam(acadApp, depth - sf * 2, sheetRailDepth, sheetRailThick, sheetRailThick, "braces");
+            var headSteel1 = AecDtlHelper.CreateUBeam(acadApp, depth - flangeThick * 2, sheetRailDepth, sheetRailThick, sheetRailThick, "braces");
             blockStuff.InsertBlock(endBase, headSteel1.Name, 1, 1, 1, 0);
 
             // CLADDING PANEL --------------------------------------------
@@ -448,7 +448,7 @@ public partial class AecDtlUK
             aecDtlApp.Recipe.SetEntityProperties("header", (AcadEntity)line4);
 
             // right line 1
-            endBase[0] = beamThick + cavity - stancClear;
+            endBase[0] = extThick + cavity - stancClear;
             // This lower line sits one radius below the head and runs back to the same x as the
             // outer horizontal return.
             endBase[1] = headHeight - flashRad;
