@@ -144,8 +144,8 @@ public partial class AecDtlUK
             insBase[0] = insBase[0] + stoneThickness + cavityWidth - plywoodThick;
             if (showPly)
             {
-                var showPlywood = AecDtlHelper.CreateBlock(acadApp, plywoodThick, wallHeight + mortarJoint, false, "stud", "", true, false, false, true);
-                blockCurrStuff.InsertBlock(insBase, showPlywood.Name, 1, 1, 1, 0);
+                var plywood = AecDtlHelper.CreateBlock(acadApp, plywoodThick, wallHeight + mortarJoint, false, "stud", "", true, false, false, true);
+                blockCurrStuff.InsertBlock(insBase, plywood.Name, 1, 1, 1, 0);
             }
             // After the optional plywood, x moves to the inner face of the stud, which is
             // stoneThickness + cavityWidth + studWidth. The dry lining goes there whether or not
@@ -191,8 +191,8 @@ public partial class AecDtlUK
             insBase[0] = insBase[0] - plywoodThick;
             if (showPly)
             {
-                var showPlywood = AecDtlHelper.CreateBlock(acadApp, plywoodThick, wallHeight + mortarJoint, false, "stud", "", true, false, false, false);
-                blockStuff2.InsertBlock(insBase, showPlywood.Name, 1, 1, 1, 0);
+                var plywood = AecDtlHelper.CreateBlock(acadApp, plywoodThick, wallHeight + mortarJoint, false, "stud", "", true, false, false, false);
+                blockStuff2.InsertBlock(insBase, plywood.Name, 1, 1, 1, 0);
             }
             insBase[0] = insBase[0] + plywoodThick + studWidth;
 
@@ -256,8 +256,8 @@ public partial class AecDtlUK
             insBase[0] = insBase[0] - plywoodThick;
             if (showPly)
             {
-                var showPlywood = AecDtlHelper.CreateBlock(acadApp, plywoodThick, wallHeight + mortarJoint, false, "stud", "", true, true, false, false);
-                blockStuff3.InsertBlock(insBase, showPlywood.Name, 1, 1, 1, 0);
+                var plywood = AecDtlHelper.CreateBlock(acadApp, plywoodThick, wallHeight + mortarJoint, false, "stud", "", true, true, false, false);
+                blockStuff3.InsertBlock(insBase, plywood.Name, 1, 1, 1, 0);
             }
             insBase[0] = insBase[0] + plywoodThick + studWidth;
 
