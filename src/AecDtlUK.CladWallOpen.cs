@@ -403,8 +403,7 @@ public partial class AecDtlUK
             app.Recipe.SetEntityProperties("soffit", (_AcadEntity)lineCad);
             // The block is only stamped after every piece has been added. The jig's status is
             // handed back through the recipe.
-            AecDtlPromptStatus st = app.Jig.StampBlock(blkDef);
-            app.Recipe.ReturnStatus = st;
+            app.Recipe.ReturnStatus = app.Jig.StampBlock(blkDef);
         }
 
         catch (Autodesk.AutoCAD.Runtime.Exception)

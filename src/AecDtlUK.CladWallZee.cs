@@ -200,10 +200,9 @@ public partial class AecDtlUK {
 
             //End
             //insert the closing block
-            AecDtlPromptStatus status = aecDtlApp.Jig.StampBlock(blk);
             // The stamp result is passed back so the calling tool can tell if placement finished
             // or was cancelled.
-            aecDtlApp.Recipe.ReturnStatus = status;
+            aecDtlApp.Recipe.ReturnStatus = aecDtlApp.Jig.StampBlock(blk);
         } catch (Autodesk.AutoCAD.Runtime.Exception) {
             throw;
         }
@@ -316,8 +315,7 @@ public partial class AecDtlUK {
 
             //End
             //insert the closing block
-            AecDtlPromptStatus status = aecDtlApp.Jig.StampBlock(blk);
-            aecDtlApp.Recipe.ReturnStatus = status;
+            aecDtlApp.Recipe.ReturnStatus = aecDtlApp.Jig.StampBlock(blk);
         } catch (Autodesk.AutoCAD.Runtime.Exception) {
             throw;
         }
@@ -401,8 +399,7 @@ public partial class AecDtlUK {
 
             //End
             //insert the closing block
-            AecDtlPromptStatus status = aecDtlApp.Jig.StretchBlock(blk);
-            aecDtlApp.Recipe.ReturnStatus = status;
+            aecDtlApp.Recipe.ReturnStatus = aecDtlApp.Jig.StretchBlock(blk);
         } catch (Autodesk.AutoCAD.Runtime.Exception) {
             throw;
         }

@@ -70,8 +70,7 @@ public partial class AecDtlUK
             }
 
             // linear array it
-            AecDtlPromptStatus stts = aecDtlApp.Jig.LinearArrayBlock(blockStuff);
-            aecDtlApp.Recipe.ReturnStatus = stts;
+            aecDtlApp.Recipe.ReturnStatus = aecDtlApp.Jig.LinearArrayBlock(blockStuff);
         }
         catch
         {
@@ -280,8 +279,7 @@ public partial class AecDtlUK
             }
 
             // now stamp the three blocks
-            AecDtlPromptStatus stts = aecDtlApp.Jig.BookendsBlock(blockCurrStuff, blockStuff3, blockStuff2);
-            aecDtlApp.Recipe.ReturnStatus = stts;
+            aecDtlApp.Recipe.ReturnStatus = aecDtlApp.Jig.BookendsBlock(blockCurrStuff, blockStuff3, blockStuff2);
         }
         catch
         {
@@ -470,8 +468,7 @@ public partial class AecDtlUK
             endBase[1] = endBase[1] - (headWidth - flashRad * 4);
             var line6 = blockStuff.AddLine(endBase, endEnd);
             aecDtlApp.Recipe.SetEntityProperties("header", (AcadEntity)line6);
-            AecDtlPromptStatus stts = aecDtlApp.Jig.StampBlock(blockStuff);
-            aecDtlApp.Recipe.ReturnStatus = stts;
+            aecDtlApp.Recipe.ReturnStatus = aecDtlApp.Jig.StampBlock(blockStuff);
         }
         catch (Autodesk.AutoCAD.Runtime.Exception)
         {
