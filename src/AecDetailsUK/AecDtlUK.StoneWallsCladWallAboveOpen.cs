@@ -415,7 +415,7 @@ public partial class AecDtlUK
             endEnd[1] = endEnd[1] - flashRad;
 
             // horizontal back
-            endBase = (double[])endEnd.Clone(); ;
+            endBase = (double[])endEnd.Clone();
             // The horizontal return ends two radii short of the head width, which leaves room for
             // the larger bend.
             endBase[0] = -cladOffset - cladThick - headWidth + (flashRad * 2);
