@@ -18,10 +18,10 @@ public partial class AecDtlUK
 
     try
     {
-        AcadApplication doc = (AcadApplication)acadObj;
+        AcadApplication acadApp = (AcadApplication)acadObj;
 
-        AecDtlApplication aecDtlApp = (AecDtlApplication)(doc.GetInterfaceObject(AecDtlHelper.strInterfaceID));
-        AcadBlock currBlockRef = AecDtlHelper.CreateEmptyBlockDef(doc);
+        AecDtlApplication aecDtlApp = (AecDtlApplication)(acadApp.GetInterfaceObject(AecDtlHelper.strInterfaceID));
+        AcadBlock currBlockRef = AecDtlHelper.CreateEmptyBlockDef(acadApp);
 
         double depth,   TW,  BF, TF, RI, XBAR;
         double insPointOffsetX, insPointOffsetY;
@@ -113,10 +113,10 @@ public static void AecDtlRcpSteelPFChannelPlan(object acadObj)
 
     try
     {
-        AcadApplication doc = (AcadApplication)acadObj;
+        AcadApplication acadApp = (AcadApplication)acadObj;
 
-        AecDtlApplication aecDtlApp = (AecDtlApplication)(doc.GetInterfaceObject(AecDtlHelper.strInterfaceID));
-        AcadBlock currBlockRef = AecDtlHelper.CreateEmptyBlockDef(doc);
+        AecDtlApplication aecDtlApp = (AecDtlApplication)(acadApp.GetInterfaceObject(AecDtlHelper.strInterfaceID));
+        AcadBlock currBlockRef = AecDtlHelper.CreateEmptyBlockDef(acadApp);
         double  TW,  BF;
 
         TW = aecDtlApp.Database.GetFieldValueDoubleUnitDep("TW");
@@ -192,10 +192,10 @@ public static void AecDtlRcpSteelPFChannelElev(object acadObj)
 
     try
     {
-        AcadApplication doc = (AcadApplication)acadObj;
+        AcadApplication acadApp = (AcadApplication)acadObj;
 
-        AecDtlApplication aecDtlApp = (AecDtlApplication)(doc.GetInterfaceObject(AecDtlHelper.strInterfaceID));
-        AcadBlock currBlockRef = AecDtlHelper.CreateEmptyBlockDef(doc);
+        AecDtlApplication aecDtlApp = (AecDtlApplication)(acadApp.GetInterfaceObject(AecDtlHelper.strInterfaceID));
+        AcadBlock currBlockRef = AecDtlHelper.CreateEmptyBlockDef(acadApp);
         double depth,  TF;
 
         depth = aecDtlApp.Database.GetFieldValueDoubleUnitDep("DEPTH");
@@ -283,12 +283,12 @@ public static void AecDtlRcpSteelPFChannelElev(object acadObj)
 
         try
         {
-            AcadApplication doc = (AcadApplication)acadObj;
+            AcadApplication acadApp = (AcadApplication)acadObj;
 
-            AecDtlApplication aecDtlApp = (AecDtlApplication)(doc.GetInterfaceObject(AecDtlHelper.strInterfaceID));
+            AecDtlApplication aecDtlApp = (AecDtlApplication)(acadApp.GetInterfaceObject(AecDtlHelper.strInterfaceID));
 
-            AcadBlock leftEndBlockRef = AecDtlHelper.CreateEmptyBlockDef(doc);
-            AcadBlock rightEndBlockRef = AecDtlHelper.CreateEmptyBlockDef(doc);
+            AcadBlock leftEndBlockRef = AecDtlHelper.CreateEmptyBlockDef(acadApp);
+            AcadBlock rightEndBlockRef = AecDtlHelper.CreateEmptyBlockDef(acadApp);
 
 
             double totalWallThick = aecDtlApp.Database.GetFieldValueDoubleUnitDep("PINS_THICK");
@@ -323,7 +323,7 @@ public static void AecDtlRcpSteelPFChannelElev(object acadObj)
             OffsetArr[0] = floorDPCOffsetInset;
             OffsetArr[1] = -floorThick;
 
-            leftEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateBlock(doc, totalWallThick + joistWidth - floorDPCOffsetInset, floorThick, false, "floor", "", true, true, false, true).Name, 1, 1, 1, 0);
+            leftEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateBlock(acadApp, totalWallThick + joistWidth - floorDPCOffsetInset, floorThick, false, "floor", "", true, true, false, true).Name, 1, 1, 1, 0);
 
             //=== insert joist
             double[] JoistStartInsertPoint = new double[3];
@@ -333,14 +333,14 @@ public static void AecDtlRcpSteelPFChannelElev(object acadObj)
             JoistStartInsertPoint[0] = totalWallThick + joistWidth - joistWidth;
             JoistStartInsertPoint[1] = -floorThick;
 
-            leftEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateTimberSection(doc, joistWidth, joistDepth, "beams").Name, 1, 1, 1, 0);
+            leftEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateTimberSection(acadApp, joistWidth, joistDepth, "beams").Name, 1, 1, 1, 0);
 
 
             //=== create the insulation
             JoistStartInsertPoint[0] = 0;
             // The rotation of -π turns the insulation block half a turn about its insertion point
             // at the origin.
-            leftEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateInsulation(doc, joistDepth, totalWallThick, "insulation", "", false, false).Name, 1, 1, 1, -3.141592653589793);
+            leftEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateInsulation(acadApp, joistDepth, totalWallThick, "insulation", "", false, false).Name, 1, 1, 1, -3.141592653589793);
 
             Array.Copy(insertPoint, OffsetArr, 3);
             OffsetArr[1] = -floorThick - joistDepth - subfloorVoid;
@@ -365,34 +365,34 @@ public static void AecDtlRcpSteelPFChannelElev(object acadObj)
 
             //==== create Subfloor
             OffsetArr[1] = OffsetArr[1] - subfloorThick;
-            leftEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateBlock(doc, totalWallThick + joistWidth, subfloorThick, doSubFloorHatch, "concreteblock", "concretefloor", false, true, false, true).Name, 1, 1, 1, 0);
+            leftEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateBlock(acadApp, totalWallThick + joistWidth, subfloorThick, doSubFloorHatch, "concreteblock", "concretefloor", false, true, false, true).Name, 1, 1, 1, 0);
 
             // Create center joist
             //=== Add floor
             OffsetArr[0] = 0;
             OffsetArr[1] = -floorThick;
-            rightEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateBlock(doc, joistSpace, floorThick, false, "floor", "", false, true, false, true).Name, 1, 1, 1, 0);
+            rightEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateBlock(acadApp, joistSpace, floorThick, false, "floor", "", false, true, false, true).Name, 1, 1, 1, 0);
 
             //=== Add Insulation
             OffsetArr[1] = -floorThick - insThick;
             // The insulation fills the clear gap between joists, joistSpace - joistWidth wide, and
             // is rotated by -π/2. It sits insThick below the top of the joist.
-            rightEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateInsulation(doc, joistSpace - joistWidth, insThick, "insulation", "", false, false).Name, 1, 1, 1, -1.5707963267948966);
+            rightEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateInsulation(acadApp, joistSpace - joistWidth, insThick, "insulation", "", false, false).Name, 1, 1, 1, -1.5707963267948966);
 
             //=== add the joist
 
             JoistStartInsertPoint[0] = joistSpace - joistWidth;
             JoistStartInsertPoint[1] = -floorThick;
-            rightEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateTimberSection(doc, joistWidth, joistDepth, "beams").Name, 1, 1, 1, 0);
+            rightEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateTimberSection(acadApp, joistWidth, joistDepth, "beams").Name, 1, 1, 1, 0);
 
             // The battens sit beside the joist at the underside of the insulation, on either side
             // of the bay, so they carry the insulation layer.
             JoistStartInsertPoint[0] = JoistStartInsertPoint[0] - BatternWidth;
             JoistStartInsertPoint[1] = JoistStartInsertPoint[1] - insThick;
-            rightEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateTimberSection(doc, BatternWidth, BatternDepth, "beams").Name, 1, 1, 1, 0.0);
+            rightEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateTimberSection(acadApp, BatternWidth, BatternDepth, "beams").Name, 1, 1, 1, 0.0);
 
             JoistStartInsertPoint[0] = 0;
-            rightEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateTimberSection(doc, BatternWidth, BatternDepth, "beams").Name, 1, 1, 1, 0.0);
+            rightEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateTimberSection(acadApp, BatternWidth, BatternDepth, "beams").Name, 1, 1, 1, 0.0);
             // ==== add DPC
             OffsetArr[1] = -floorThick - joistDepth - subfloorVoid - floorDPCOffsetInset - subfloorThick;
             double[] DPCEnd = new double[3];
@@ -402,7 +402,7 @@ public static void AecDtlRcpSteelPFChannelElev(object acadObj)
             aecDtlApp.Recipe.SetEntityProperties("dpc", (AcadEntity)eLine4);
             
             OffsetArr[1] = -floorThick - joistDepth - subfloorVoid - subfloorThick;
-            rightEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateBlock(doc, joistSpace, subfloorThick, doSubFloorHatch, "concreteblock", "concretefloor", false, true, false, true).Name, 1, 1, 1, 0);
+            rightEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateBlock(acadApp, joistSpace, subfloorThick, doSubFloorHatch, "concreteblock", "concretefloor", false, true, false, true).Name, 1, 1, 1, 0);
 
             AecDtlPromptStatus gRetVal = aecDtlApp.Jig.BookendsBlock(leftEndBlockRef,  rightEndBlockRef, rightEndBlockRef);
             aecDtlApp.Recipe.ReturnStatus = gRetVal;
