@@ -305,12 +305,12 @@ public static void AecDtlRcpSteelPFChannelElev(object acadObj)
             bool doSubFloorHatch = aecDtlApp.Palette.GetPropertyValueBool("doSubFloorHatch");
 
             // Get important design control values
-            double dptBear = aecDtlApp.Recipe.GetDataValueDoubleUnitDep("Values", "Factor");
-            double BatternWidth = aecDtlApp.Recipe.GetDataValueDoubleUnitDep("Values", "BatternWidth");
-            double BatternDepth = aecDtlApp.Recipe.GetDataValueDoubleUnitDep("Values", "BatternDepth");
+            double factor = aecDtlApp.Recipe.GetDataValueDoubleUnitDep("Values", "Factor");
+            double BattenWidth = aecDtlApp.Recipe.GetDataValueDoubleUnitDep("Values", "BatternWidth");
+            double BattenDepth = aecDtlApp.Recipe.GetDataValueDoubleUnitDep("Values", "BatternDepth");
 
             // Compute additional data
-            double floorDPCOffsetInset = 5.0 * dptBear;
+            double floorDPCOffsetInset = 5.0 * factor;
 
 
 
@@ -387,12 +387,12 @@ public static void AecDtlRcpSteelPFChannelElev(object acadObj)
 
             // The battens sit beside the joist at the underside of the insulation, on either side
             // of the bay, so they carry the insulation layer.
-            JoistStartInsertPoint[0] = JoistStartInsertPoint[0] - BatternWidth;
+            JoistStartInsertPoint[0] = JoistStartInsertPoint[0] - BattenWidth;
             JoistStartInsertPoint[1] = JoistStartInsertPoint[1] - insThick;
-            rightEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateTimberSection(acadApp, BatternWidth, BatternDepth, "beams").Name, 1, 1, 1, 0.0);
+            rightEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateTimberSection(acadApp, BattenWidth, BattenDepth, "beams").Name, 1, 1, 1, 0.0);
 
             JoistStartInsertPoint[0] = 0;
-            rightEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateTimberSection(acadApp, BatternWidth, BatternDepth, "beams").Name, 1, 1, 1, 0.0);
+            rightEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateTimberSection(acadApp, BattenWidth, BattenDepth, "beams").Name, 1, 1, 1, 0.0);
             // ==== add DPC
             OffsetArr[1] = -floorThick - joistDepth - subfloorVoid - floorDPCOffsetInset - subfloorThick;
             double[] DPCEnd = new double[3];
