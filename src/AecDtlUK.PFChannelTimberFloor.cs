@@ -340,7 +340,7 @@ public static void AecDtlRcpSteelPFChannelElev(object acadObj)
             JoistStartInsertPoint[0] = 0;
             // The rotation of -π turns the insulation block half a turn about its insertion point
             // at the origin.
-            leftEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateInsulation(acadApp, joistDepth, totalWallThick, "insulation", "", false, false).Name, 1, 1, 1, -3.141592653589793);
+            leftEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateInsulation(acadApp, joistDepth, totalWallThick, "insulation", "", false, false).Name, 1, 1, 1, -Math.PI);
 
             Array.Copy(insertPoint, OffsetArr, 3);
             OffsetArr[1] = -floorThick - joistDepth - subfloorVoid;
@@ -377,7 +377,7 @@ public static void AecDtlRcpSteelPFChannelElev(object acadObj)
             OffsetArr[1] = -floorThick - insThick;
             // The insulation fills the clear gap between joists, joistSpace - joistWidth wide, and
             // is rotated by -π/2. It sits insThick below the top of the joist.
-            rightEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateInsulation(acadApp, joistSpace - joistWidth, insThick, "insulation", "", false, false).Name, 1, 1, 1, -1.5707963267948966);
+            rightEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateInsulation(acadApp, joistSpace - joistWidth, insThick, "insulation", "", false, false).Name, 1, 1, 1, -Math.PI / 2);
 
             //=== add the joist
 
