@@ -91,8 +91,7 @@ public partial class AecDtlUK
             CHatch.Evaluate();
         }
 
-        AecDtlPromptStatus gRetVal = aecDtlApp.Jig.StampBlock(currBlockRef);
-        aecDtlApp.Recipe.ReturnStatus = gRetVal;
+        aecDtlApp.Recipe.ReturnStatus = aecDtlApp.Jig.StampBlock(currBlockRef);
 
     }
     catch (Autodesk.AutoCAD.Runtime.Exception e)
@@ -171,8 +170,7 @@ public static void AecDtlRcpSteelPFChannelPlan(object acadObj)
         aecDtlApp.Recipe.SetEntityProperties("boundary", (AcadEntity)eLine);
 
 
-        AecDtlPromptStatus gRetVal = aecDtlApp.Jig.StretchBlock(currBlockRef);
-        aecDtlApp.Recipe.ReturnStatus = gRetVal;
+        aecDtlApp.Recipe.ReturnStatus = aecDtlApp.Jig.StretchBlock(currBlockRef);
 
     }
     catch (Autodesk.AutoCAD.Runtime.Exception e)
@@ -261,8 +259,7 @@ public static void AecDtlRcpSteelPFChannelElev(object acadObj)
         aecDtlApp.Recipe.SetEntityProperties("boundary", (AcadEntity)eLine);
 
 
-        AecDtlPromptStatus gRetVal = aecDtlApp.Jig.StretchBlock(currBlockRef);
-        aecDtlApp.Recipe.ReturnStatus = gRetVal;
+        aecDtlApp.Recipe.ReturnStatus = aecDtlApp.Jig.StretchBlock(currBlockRef);
 
     }
     catch (Autodesk.AutoCAD.Runtime.Exception e)
@@ -358,10 +355,8 @@ public static void AecDtlRcpSteelPFChannelElev(object acadObj)
             
 
             //=== Add DPC
-            AcadLine eLine1 = leftEndBlockRef.AddLine(OffsetArr, DPCLeft);
-            aecDtlApp.Recipe.SetEntityProperties("dpc", (AcadEntity)eLine1);
-            AcadLine eLine2 = leftEndBlockRef.AddLine(DPCLeft, DPCRight);
-            aecDtlApp.Recipe.SetEntityProperties("dpc", (AcadEntity)eLine2);
+            aecDtlApp.Recipe.SetEntityProperties("dpc", (AcadEntity)leftEndBlockRef.AddLine(OffsetArr, DPCLeft));
+            aecDtlApp.Recipe.SetEntityProperties("dpc", (AcadEntity)leftEndBlockRef.AddLine(DPCLeft, DPCRight));
 
             //==== create Subfloor
             OffsetArr[1] = OffsetArr[1] - subfloorThick;
@@ -398,14 +393,12 @@ public static void AecDtlRcpSteelPFChannelElev(object acadObj)
             double[] DPCEnd = new double[3];
             Array.Copy(OffsetArr, DPCEnd, 3);
             DPCEnd[0] = DPCEnd[0] + joistSpace;
-            AcadLine eLine4 = rightEndBlockRef.AddLine(OffsetArr, DPCEnd);
-            aecDtlApp.Recipe.SetEntityProperties("dpc", (AcadEntity)eLine4);
+            aecDtlApp.Recipe.SetEntityProperties("dpc", (AcadEntity)rightEndBlockRef.AddLine(OffsetArr, DPCEnd));
             
             OffsetArr[1] = -floorThick - joistDepth - subfloorVoid - subfloorThick;
             rightEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateBlock(acadApp, joistSpace, subfloorThick, doSubFloorHatch, "concreteblock", "concretefloor", false, true, false, true).Name, 1, 1, 1, 0);
 
-            AecDtlPromptStatus gRetVal = aecDtlApp.Jig.BookendsBlock(leftEndBlockRef,  rightEndBlockRef, rightEndBlockRef);
-            aecDtlApp.Recipe.ReturnStatus = gRetVal;
+            aecDtlApp.Recipe.ReturnStatus = aecDtlApp.Jig.BookendsBlock(leftEndBlockRef,  rightEndBlockRef, rightEndBlockRef);
 
         }
         catch (Autodesk.AutoCAD.Runtime.Exception e)
