@@ -124,8 +124,7 @@ public partial class AecDtlUK
                 pjPnt1 = AecDtlHelper.CDLPolar(pjPnt1, AecDtlHelper.CDLAngle(pPnt, pTmpPnt), dNailSpace);
             }
 
-            AecDtlPromptStatus PromptStatus = pAecDtlApp.Jig.StampBlock(pBlock);
-            pAecDtlApp.Recipe.ReturnStatus = PromptStatus;
+            pAecDtlApp.Recipe.ReturnStatus = pAecDtlApp.Jig.StampBlock(pBlock);
         }
         catch (Autodesk.AutoCAD.Runtime.Exception)
         {
@@ -355,8 +354,7 @@ public partial class AecDtlUK
             pjPnt1[1] = -dDepth + dDimD;
             pBlock.AddLine(pjPnt1, pjPnt2);
 
-            AecDtlPromptStatus PromptStatus = pAecDtlApp.Jig.StampBlock(pBlock);
-            pAecDtlApp.Recipe.ReturnStatus = PromptStatus;
+            pAecDtlApp.Recipe.ReturnStatus = pAecDtlApp.Jig.StampBlock(pBlock);
         }
         catch (Autodesk.AutoCAD.Runtime.Exception)
         {
@@ -476,8 +474,7 @@ public partial class AecDtlUK
 
             // Stretching, rather than placing at a fixed size, is what gives the plan its length.
             // The section views use StampBlock instead.
-            AecDtlPromptStatus PromptStatus = pAecDtlApp.Jig.StretchBlock(pBlock);
-            pAecDtlApp.Recipe.ReturnStatus = PromptStatus;
+            pAecDtlApp.Recipe.ReturnStatus = pAecDtlApp.Jig.StretchBlock(pBlock);
         }
         catch (Autodesk.AutoCAD.Runtime.Exception)
         {
