@@ -103,11 +103,9 @@ public partial class AecDtlUK
                 (AcadEntity)blkDef.AddLine(dStartPt, dEndPt));
 
             // Stretch it
-            AecDtlPromptStatus ps = aecApp.Jig.StretchBlock(blkDef);
-
             // Passing the jig's status back lets the caller see whether the user finished or
             // cancelled the placement.
-            aecApp.Recipe.ReturnStatus = ps;
+            aecApp.Recipe.ReturnStatus = aecApp.Jig.StretchBlock(blkDef);
 
         }
         catch (Autodesk.AutoCAD.Runtime.Exception)
@@ -219,9 +217,7 @@ public partial class AecDtlUK
             }
 
             // Stamp it
-            AecDtlPromptStatus ps = aecApp.Jig.StampBlock(blkDef);
-
-            aecApp.Recipe.ReturnStatus = ps;
+            aecApp.Recipe.ReturnStatus = aecApp.Jig.StampBlock(blkDef);
 
         }
         catch (Autodesk.AutoCAD.Runtime.Exception)
@@ -397,9 +393,7 @@ public partial class AecDtlUK
             }
 
             // Stamp it
-            AecDtlPromptStatus ps = aecApp.Jig.StampBlock(blkDef);
-
-            aecApp.Recipe.ReturnStatus = ps;
+            aecApp.Recipe.ReturnStatus = aecApp.Jig.StampBlock(blkDef);
 
         }
         catch (Autodesk.AutoCAD.Runtime.Exception)
@@ -559,9 +553,7 @@ public partial class AecDtlUK
             }
 
             // Stamp it
-            AecDtlPromptStatus ps = aecApp.Jig.StampBlock(blkDef);
-
-            aecApp.Recipe.ReturnStatus = ps;
+            aecApp.Recipe.ReturnStatus = aecApp.Jig.StampBlock(blkDef);
 
         }
         catch (Autodesk.AutoCAD.Runtime.Exception)
