@@ -18,10 +18,10 @@ public partial class AecDtlUK
 
     try
     {
-        AcadApplication doc = (AcadApplication)acadObj;
+        AcadApplication acadApp = (AcadApplication)acadObj;
 
-        AecDtlApplication aecDtlApp = (AecDtlApplication)(doc.GetInterfaceObject(AecDtlHelper.strInterfaceID));
-        AcadBlock currBlockRef = AecDtlHelper.CreateEmptyBlockDef(doc);
+        AecDtlApplication aecDtlApp = (AecDtlApplication)(acadApp.GetInterfaceObject(AecDtlHelper.strInterfaceID));
+        AcadBlock currBlockRef = AecDtlHelper.CreateEmptyBlockDef(acadApp);
 
         double depth,   TW,  BF, TF, RI, XBAR;
         double insPointOffsetX, insPointOffsetY;
@@ -91,8 +91,7 @@ public partial class AecDtlUK
             CHatch.Evaluate();
         }
 
-        AecDtlPromptStatus gRetVal = aecDtlApp.Jig.StampBlock(currBlockRef);
-        aecDtlApp.Recipe.ReturnStatus = gRetVal;
+        aecDtlApp.Recipe.ReturnStatus = aecDtlApp.Jig.StampBlock(currBlockRef);
 
     }
     catch (Autodesk.AutoCAD.Runtime.Exception e)
@@ -113,10 +112,10 @@ public static void AecDtlRcpSteelPFChannelPlan(object acadObj)
 
     try
     {
-        AcadApplication doc = (AcadApplication)acadObj;
+        AcadApplication acadApp = (AcadApplication)acadObj;
 
-        AecDtlApplication aecDtlApp = (AecDtlApplication)(doc.GetInterfaceObject(AecDtlHelper.strInterfaceID));
-        AcadBlock currBlockRef = AecDtlHelper.CreateEmptyBlockDef(doc);
+        AecDtlApplication aecDtlApp = (AecDtlApplication)(acadApp.GetInterfaceObject(AecDtlHelper.strInterfaceID));
+        AcadBlock currBlockRef = AecDtlHelper.CreateEmptyBlockDef(acadApp);
         double  TW,  BF;
 
         TW = aecDtlApp.Database.GetFieldValueDoubleUnitDep("TW");
@@ -171,8 +170,7 @@ public static void AecDtlRcpSteelPFChannelPlan(object acadObj)
         aecDtlApp.Recipe.SetEntityProperties("boundary", (AcadEntity)eLine);
 
 
-        AecDtlPromptStatus gRetVal = aecDtlApp.Jig.StretchBlock(currBlockRef);
-        aecDtlApp.Recipe.ReturnStatus = gRetVal;
+        aecDtlApp.Recipe.ReturnStatus = aecDtlApp.Jig.StretchBlock(currBlockRef);
 
     }
     catch (Autodesk.AutoCAD.Runtime.Exception e)
@@ -192,10 +190,10 @@ public static void AecDtlRcpSteelPFChannelElev(object acadObj)
 
     try
     {
-        AcadApplication doc = (AcadApplication)acadObj;
+        AcadApplication acadApp = (AcadApplication)acadObj;
 
-        AecDtlApplication aecDtlApp = (AecDtlApplication)(doc.GetInterfaceObject(AecDtlHelper.strInterfaceID));
-        AcadBlock currBlockRef = AecDtlHelper.CreateEmptyBlockDef(doc);
+        AecDtlApplication aecDtlApp = (AecDtlApplication)(acadApp.GetInterfaceObject(AecDtlHelper.strInterfaceID));
+        AcadBlock currBlockRef = AecDtlHelper.CreateEmptyBlockDef(acadApp);
         double depth,  TF;
 
         depth = aecDtlApp.Database.GetFieldValueDoubleUnitDep("DEPTH");
@@ -261,8 +259,7 @@ public static void AecDtlRcpSteelPFChannelElev(object acadObj)
         aecDtlApp.Recipe.SetEntityProperties("boundary", (AcadEntity)eLine);
 
 
-        AecDtlPromptStatus gRetVal = aecDtlApp.Jig.StretchBlock(currBlockRef);
-        aecDtlApp.Recipe.ReturnStatus = gRetVal;
+        aecDtlApp.Recipe.ReturnStatus = aecDtlApp.Jig.StretchBlock(currBlockRef);
 
     }
     catch (Autodesk.AutoCAD.Runtime.Exception e)
@@ -283,12 +280,12 @@ public static void AecDtlRcpSteelPFChannelElev(object acadObj)
 
         try
         {
-            AcadApplication doc = (AcadApplication)acadObj;
+            AcadApplication acadApp = (AcadApplication)acadObj;
 
-            AecDtlApplication aecDtlApp = (AecDtlApplication)(doc.GetInterfaceObject(AecDtlHelper.strInterfaceID));
+            AecDtlApplication aecDtlApp = (AecDtlApplication)(acadApp.GetInterfaceObject(AecDtlHelper.strInterfaceID));
 
-            AcadBlock leftEndBlockRef = AecDtlHelper.CreateEmptyBlockDef(doc);
-            AcadBlock rightEndBlockRef = AecDtlHelper.CreateEmptyBlockDef(doc);
+            AcadBlock leftEndBlockRef = AecDtlHelper.CreateEmptyBlockDef(acadApp);
+            AcadBlock rightEndBlockRef = AecDtlHelper.CreateEmptyBlockDef(acadApp);
 
 
             double totalWallThick = aecDtlApp.Database.GetFieldValueDoubleUnitDep("PINS_THICK");
@@ -305,12 +302,12 @@ public static void AecDtlRcpSteelPFChannelElev(object acadObj)
             bool doSubFloorHatch = aecDtlApp.Palette.GetPropertyValueBool("doSubFloorHatch");
 
             // Get important design control values
-            double dptBear = aecDtlApp.Recipe.GetDataValueDoubleUnitDep("Values", "Factor");
-            double BatternWidth = aecDtlApp.Recipe.GetDataValueDoubleUnitDep("Values", "BatternWidth");
-            double BatternDepth = aecDtlApp.Recipe.GetDataValueDoubleUnitDep("Values", "BatternDepth");
+            double factor = aecDtlApp.Recipe.GetDataValueDoubleUnitDep("Values", "Factor");
+            double BattenWidth = aecDtlApp.Recipe.GetDataValueDoubleUnitDep("Values", "BatternWidth");
+            double BattenDepth = aecDtlApp.Recipe.GetDataValueDoubleUnitDep("Values", "BatternDepth");
 
             // Compute additional data
-            double floorDPCOffsetInset = 5.0 * dptBear;
+            double floorDPCOffsetInset = 5.0 * factor;
 
 
 
@@ -323,7 +320,7 @@ public static void AecDtlRcpSteelPFChannelElev(object acadObj)
             OffsetArr[0] = floorDPCOffsetInset;
             OffsetArr[1] = -floorThick;
 
-            leftEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateBlock(doc, totalWallThick + joistWidth - floorDPCOffsetInset, floorThick, false, "floor", "", true, true, false, true).Name, 1, 1, 1, 0);
+            leftEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateBlock(acadApp, totalWallThick + joistWidth - floorDPCOffsetInset, floorThick, false, "floor", "", true, true, false, true).Name, 1, 1, 1, 0);
 
             //=== insert joist
             double[] JoistStartInsertPoint = new double[3];
@@ -333,14 +330,14 @@ public static void AecDtlRcpSteelPFChannelElev(object acadObj)
             JoistStartInsertPoint[0] = totalWallThick + joistWidth - joistWidth;
             JoistStartInsertPoint[1] = -floorThick;
 
-            leftEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateTimberSection(doc, joistWidth, joistDepth, "beams").Name, 1, 1, 1, 0);
+            leftEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateTimberSection(acadApp, joistWidth, joistDepth, "beams").Name, 1, 1, 1, 0);
 
 
             //=== create the insulation
             JoistStartInsertPoint[0] = 0;
             // The rotation of -π turns the insulation block half a turn about its insertion point
             // at the origin.
-            leftEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateInsulation(doc, joistDepth, totalWallThick, "insulation", "", false, false).Name, 1, 1, 1, -3.141592653589793);
+            leftEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateInsulation(acadApp, joistDepth, totalWallThick, "insulation", "", false, false).Name, 1, 1, 1, -Math.PI);
 
             Array.Copy(insertPoint, OffsetArr, 3);
             OffsetArr[1] = -floorThick - joistDepth - subfloorVoid;
@@ -358,54 +355,50 @@ public static void AecDtlRcpSteelPFChannelElev(object acadObj)
             
 
             //=== Add DPC
-            AcadLine eLine1 = leftEndBlockRef.AddLine(OffsetArr, DPCLeft);
-            aecDtlApp.Recipe.SetEntityProperties("dpc", (AcadEntity)eLine1);
-            AcadLine eLine2 = leftEndBlockRef.AddLine(DPCLeft, DPCRight);
-            aecDtlApp.Recipe.SetEntityProperties("dpc", (AcadEntity)eLine2);
+            aecDtlApp.Recipe.SetEntityProperties("dpc", (AcadEntity)leftEndBlockRef.AddLine(OffsetArr, DPCLeft));
+            aecDtlApp.Recipe.SetEntityProperties("dpc", (AcadEntity)leftEndBlockRef.AddLine(DPCLeft, DPCRight));
 
             //==== create Subfloor
             OffsetArr[1] = OffsetArr[1] - subfloorThick;
-            leftEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateBlock(doc, totalWallThick + joistWidth, subfloorThick, doSubFloorHatch, "concreteblock", "concretefloor", false, true, false, true).Name, 1, 1, 1, 0);
+            leftEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateBlock(acadApp, totalWallThick + joistWidth, subfloorThick, doSubFloorHatch, "concreteblock", "concretefloor", false, true, false, true).Name, 1, 1, 1, 0);
 
             // Create center joist
             //=== Add floor
             OffsetArr[0] = 0;
             OffsetArr[1] = -floorThick;
-            rightEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateBlock(doc, joistSpace, floorThick, false, "floor", "", false, true, false, true).Name, 1, 1, 1, 0);
+            rightEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateBlock(acadApp, joistSpace, floorThick, false, "floor", "", false, true, false, true).Name, 1, 1, 1, 0);
 
             //=== Add Insulation
             OffsetArr[1] = -floorThick - insThick;
             // The insulation fills the clear gap between joists, joistSpace - joistWidth wide, and
             // is rotated by -π/2. It sits insThick below the top of the joist.
-            rightEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateInsulation(doc, joistSpace - joistWidth, insThick, "insulation", "", false, false).Name, 1, 1, 1, -1.5707963267948966);
+            rightEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateInsulation(acadApp, joistSpace - joistWidth, insThick, "insulation", "", false, false).Name, 1, 1, 1, -Math.PI / 2);
 
             //=== add the joist
 
             JoistStartInsertPoint[0] = joistSpace - joistWidth;
             JoistStartInsertPoint[1] = -floorThick;
-            rightEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateTimberSection(doc, joistWidth, joistDepth, "beams").Name, 1, 1, 1, 0);
+            rightEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateTimberSection(acadApp, joistWidth, joistDepth, "beams").Name, 1, 1, 1, 0);
 
             // The battens sit beside the joist at the underside of the insulation, on either side
             // of the bay, so they carry the insulation layer.
-            JoistStartInsertPoint[0] = JoistStartInsertPoint[0] - BatternWidth;
+            JoistStartInsertPoint[0] = JoistStartInsertPoint[0] - BattenWidth;
             JoistStartInsertPoint[1] = JoistStartInsertPoint[1] - insThick;
-            rightEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateTimberSection(doc, BatternWidth, BatternDepth, "beams").Name, 1, 1, 1, 0.0);
+            rightEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateTimberSection(acadApp, BattenWidth, BattenDepth, "beams").Name, 1, 1, 1, 0.0);
 
             JoistStartInsertPoint[0] = 0;
-            rightEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateTimberSection(doc, BatternWidth, BatternDepth, "beams").Name, 1, 1, 1, 0.0);
+            rightEndBlockRef.InsertBlock(JoistStartInsertPoint, AecDtlHelper.CreateTimberSection(acadApp, BattenWidth, BattenDepth, "beams").Name, 1, 1, 1, 0.0);
             // ==== add DPC
             OffsetArr[1] = -floorThick - joistDepth - subfloorVoid - floorDPCOffsetInset - subfloorThick;
             double[] DPCEnd = new double[3];
             Array.Copy(OffsetArr, DPCEnd, 3);
             DPCEnd[0] = DPCEnd[0] + joistSpace;
-            AcadLine eLine4 = rightEndBlockRef.AddLine(OffsetArr, DPCEnd);
-            aecDtlApp.Recipe.SetEntityProperties("dpc", (AcadEntity)eLine4);
+            aecDtlApp.Recipe.SetEntityProperties("dpc", (AcadEntity)rightEndBlockRef.AddLine(OffsetArr, DPCEnd));
             
             OffsetArr[1] = -floorThick - joistDepth - subfloorVoid - subfloorThick;
-            rightEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateBlock(doc, joistSpace, subfloorThick, doSubFloorHatch, "concreteblock", "concretefloor", false, true, false, true).Name, 1, 1, 1, 0);
+            rightEndBlockRef.InsertBlock(OffsetArr, AecDtlHelper.CreateBlock(acadApp, joistSpace, subfloorThick, doSubFloorHatch, "concreteblock", "concretefloor", false, true, false, true).Name, 1, 1, 1, 0);
 
-            AecDtlPromptStatus gRetVal = aecDtlApp.Jig.BookendsBlock(leftEndBlockRef,  rightEndBlockRef, rightEndBlockRef);
-            aecDtlApp.Recipe.ReturnStatus = gRetVal;
+            aecDtlApp.Recipe.ReturnStatus = aecDtlApp.Jig.BookendsBlock(leftEndBlockRef,  rightEndBlockRef, rightEndBlockRef);
 
         }
         catch (Autodesk.AutoCAD.Runtime.Exception e)
