@@ -154,8 +154,7 @@ public partial class AecDtlUK
 			aecDtlApplication.Recipe.SetEntityProperties("tile", acadEntity);
 			// The jig's result is passed to the recipe as its return status. AutoCAD runtime
 			// exceptions are passed on to the host.
-			AecDtlPromptStatus recipe_ReturnStatus = aecDtlApplication.Jig.BookendsBlock(startBlock, endBlock, repeatBlock);
-			aecDtlApplication.Recipe.ReturnStatus = recipe_ReturnStatus;
+			aecDtlApplication.Recipe.ReturnStatus = aecDtlApplication.Jig.BookendsBlock(startBlock, endBlock, repeatBlock);
 		}
 		catch (Autodesk.AutoCAD.Runtime.Exception)
 		{
