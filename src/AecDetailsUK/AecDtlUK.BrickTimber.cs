@@ -19,7 +19,7 @@ namespace AecDetailsUK
 			try
 			{
 				AcadApplication acadApplication = (AcadApplication)acadObj;
-				AecDtlApplication value = (AecDtlApplication)acadApplication.GetInterfaceObject(AecDtlHelper.strInterfaceID);
+				AecDtlApplication aecDtlApplication = (AecDtlApplication)acadApplication.GetInterfaceObject(AecDtlHelper.strInterfaceID);
 
 				double[] point = new double[3]
 				{
@@ -32,33 +32,33 @@ namespace AecDetailsUK
 				AcadBlock brkBlock = AecDtlHelper.CreateEmptyBlockDef(acadApplication);
 				AcadBlock brkBlockFace = AecDtlHelper.CreateEmptyBlockDef(acadApplication);
 				AcadBlock brkBlockSimpleFace = AecDtlHelper.CreateEmptyBlockDef(acadApplication);
-				double jointThick = value.Database.GetFieldValueDoubleUnitDep(
+				double jointThick = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"JOINT");
-				double height = value.Database.GetFieldValueDoubleUnitDep(
+				double height = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"HEIGHT");
-				double brickThick = value.Database.GetFieldValueDoubleUnitDep(
+				double brickThick = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"BRICK_THICK");
-				double timberThick = value.Database.GetFieldValueDoubleUnitDep(
+				double timberThick = aecDtlApplication.Database.GetFieldValueDoubleUnitDep(
 					"STUD_THICK");
-				bool brickHatch = value.Palette.GetPropertyValueBool(
+				bool brickHatch = aecDtlApplication.Palette.GetPropertyValueBool(
 					"doBrickHatch");
-				bool showInsulation = value.Palette.GetPropertyValueBool(
+				bool showInsulation = aecDtlApplication.Palette.GetPropertyValueBool(
 					"showInsulation");
-				double cavityThick = value.Palette.GetPropertyValueDoubleUnitDep(
+				double cavityThick = aecDtlApplication.Palette.GetPropertyValueDoubleUnitDep(
 					"CavityThick");
-				double studSize = value.Palette.GetPropertyValueDoubleUnitDep(
+				double studSize = aecDtlApplication.Palette.GetPropertyValueDoubleUnitDep(
 					"StudSize");
 				// NoStudsTop comes as a string. Convert.ToInt32 throws on non-numeric text, and
 				// the catch below passes it on, ending the recipe with nothing drawn.
 				int noStudsTop = Convert.ToInt32(
-					value.Palette.GetPropertyValueStr("NoStudsTop"));
-				bool showPlywood = value.Palette.GetPropertyValueBool(
+					aecDtlApplication.Palette.GetPropertyValueStr("NoStudsTop"));
+				bool showPlywood = aecDtlApplication.Palette.GetPropertyValueBool(
 					"showPlywood");
-				bool showDry = value.Palette.GetPropertyValueBool(
+				bool showDry = aecDtlApplication.Palette.GetPropertyValueBool(
 					"showDry");
-				double plywoodThick = value.Palette.GetPropertyValueDoubleUnitDep(
+				double plywoodThick = aecDtlApplication.Palette.GetPropertyValueDoubleUnitDep(
 					"PlywoodThick");
-				double dryThick = value.Palette.GetPropertyValueDoubleUnitDep(
+				double dryThick = aecDtlApplication.Palette.GetPropertyValueDoubleUnitDep(
 					"DryThick");
 
 
@@ -266,8 +266,8 @@ namespace AecDetailsUK
 
 				// Hands the three blocks to the bookends jig. Its status is returned to the
 				// caller.
-				status = value.Jig.BookendsBlock(brkBlock, brkBlockSimpleFace, brkBlockFace);
-				value.Recipe.ReturnStatus = status;
+				status = aecDtlApplication.Jig.BookendsBlock(brkBlock, brkBlockSimpleFace, brkBlockFace);
+				aecDtlApplication.Recipe.ReturnStatus = status;
 			}
 			catch { throw; }
 		}
