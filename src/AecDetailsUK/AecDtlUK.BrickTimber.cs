@@ -63,12 +63,12 @@ namespace AecDetailsUK
 
 
 				double[] baseP1 = (point.Clone()) as double[];
-				brkBlock.InsertBlock((object)baseP1, (AecDtlHelper.CreateMortar(acadApplication, brickThick, jointThick)).Name,
+				brkBlock.InsertBlock(baseP1, (AecDtlHelper.CreateMortar(acadApplication, brickThick, jointThick)).Name,
 					1, 1, 1, 0);
 				// The brick sits on top of its mortar bed, so one course is jointThick + height
 				// tall.
 				baseP1[1] = jointThick;
-				brkBlock.InsertBlock((object)baseP1, AecDtlHelper.CreateBlock(acadApplication,
+				brkBlock.InsertBlock(baseP1, AecDtlHelper.CreateBlock(acadApplication,
 					brickThick, height, brickHatch, "block", "infill",
 					true, true, true, true).Name,
 					1, 1, 1, 0);
@@ -80,14 +80,14 @@ namespace AecDetailsUK
 				// The stud section's insertion point is at y = studSize. The stud run above it is
 				// shortened by studSize so the two together still total height + jointThick.
 				baseP1[1] = studSize;
-				brkBlock.InsertBlock((object)baseP1, AecDtlHelper.CreateTimberSection(acadApplication,
+				brkBlock.InsertBlock(baseP1, AecDtlHelper.CreateTimberSection(acadApplication,
 					timberThick, studSize, "stud").Name,
 					1, 1, 1, 0);
         
 				baseP1 = (point.Clone()) as double[];
 				baseP1[0] = baseP1[0] + brickThick + cavityThick;
 				baseP1[1] = studSize;
-				brkBlock.InsertBlock((object)baseP1, AecDtlHelper.CreateBlock(acadApplication,
+				brkBlock.InsertBlock(baseP1, AecDtlHelper.CreateBlock(acadApplication,
 					timberThick, height + jointThick - studSize, false, "stud", "",
 					true, false, true, false).Name,
 					1, 1, 1, 0);
@@ -99,7 +99,7 @@ namespace AecDetailsUK
 				baseP1[0] = baseP1[0] + brickThick + cavityThick - plywoodThick;
 				if(showPlywood)
 				{
-					brkBlock.InsertBlock((object)baseP1, AecDtlHelper.CreateBlock(acadApplication,
+					brkBlock.InsertBlock(baseP1, AecDtlHelper.CreateBlock(acadApplication,
 						plywoodThick, height + jointThick, false, "stud", "",
 						true, false, false, true).Name,
 						1, 1, 1, 0);
@@ -111,7 +111,7 @@ namespace AecDetailsUK
 				baseP1[0] = baseP1[0] + plywoodThick + timberThick;
 				if(showDry)
 				{
-					brkBlock.InsertBlock((object)baseP1, AecDtlHelper.CreateBlock(acadApplication,
+					brkBlock.InsertBlock(baseP1, AecDtlHelper.CreateBlock(acadApplication,
 						dryThick, height + jointThick, false, "stud", "",
 						false, false, true, true).Name,
 						1, 1, 1, 0);
@@ -124,7 +124,7 @@ namespace AecDetailsUK
 				baseP1[1] = studSize;
 				if(showInsulation)
 				{
-					brkBlock.InsertBlock((object)baseP1, AecDtlHelper.CreateInsulation(
+					brkBlock.InsertBlock(baseP1, AecDtlHelper.CreateInsulation(
 						acadApplication,
 						height + jointThick - studSize, timberThick, "insulation", "",
 						false, false).Name,
@@ -132,10 +132,10 @@ namespace AecDetailsUK
 				}
 
 				baseP1 = (point.Clone()) as double[];
-				brkBlockFace.InsertBlock((object)baseP1, (AecDtlHelper.CreateMortar(acadApplication, brickThick, jointThick)).Name,
+				brkBlockFace.InsertBlock(baseP1, (AecDtlHelper.CreateMortar(acadApplication, brickThick, jointThick)).Name,
 					1, 1, 1, 0);
 				baseP1[1] = jointThick;
-				brkBlockFace.InsertBlock((object)baseP1, AecDtlHelper.CreateBlock(acadApplication,
+				brkBlockFace.InsertBlock(baseP1, AecDtlHelper.CreateBlock(acadApplication,
 					brickThick, height, brickHatch, "block", "infill",
 					true, true, true, true).Name,
 					1, 1, 1, 0);
@@ -144,7 +144,7 @@ namespace AecDetailsUK
 				baseP1[0] = baseP1[0] + brickThick + cavityThick;
 				// The face variant has no stud section, so the stud run starts at y = 0 and spans
 				// the full course height.
-				brkBlockFace.InsertBlock((object)baseP1, AecDtlHelper.CreateBlock(acadApplication,
+				brkBlockFace.InsertBlock(baseP1, AecDtlHelper.CreateBlock(acadApplication,
 					timberThick, height + jointThick, false, "stud", "",
 					true, false, true, false).Name,
 					1, 1, 1, 0);
@@ -154,7 +154,7 @@ namespace AecDetailsUK
 				{
 					// The width here is 0, not plywoodThick, so this variant draws the plywood
 					// only as a single edge line.
-					brkBlockFace.InsertBlock((object)baseP1, AecDtlHelper.CreateBlock(acadApplication,
+					brkBlockFace.InsertBlock(baseP1, AecDtlHelper.CreateBlock(acadApplication,
 						0, height + jointThick, false, "stud", "",
 						true, false, false, false).Name,
 						1, 1, 1, 0);
@@ -163,7 +163,7 @@ namespace AecDetailsUK
 				baseP1[0] = baseP1[0] + plywoodThick + timberThick;
 				if(showDry)
 				{
-					brkBlockFace.InsertBlock((object)baseP1, AecDtlHelper.CreateBlock(acadApplication,
+					brkBlockFace.InsertBlock(baseP1, AecDtlHelper.CreateBlock(acadApplication,
 						dryThick, height + jointThick, false, "stud", "",
 						false, false, true, false).Name,
 						1, 1, 1, 0);
@@ -174,7 +174,7 @@ namespace AecDetailsUK
 				baseP1[0] = baseP1[0] + brickThick + cavityThick + timberThick;
 				if(showInsulation)
 				{
-					brkBlockFace.InsertBlock((object)baseP1, AecDtlHelper.CreateInsulation(
+					brkBlockFace.InsertBlock(baseP1, AecDtlHelper.CreateInsulation(
 						acadApplication,
 						height + jointThick, timberThick, "insulation", "",
 						false, false).Name,
@@ -182,10 +182,10 @@ namespace AecDetailsUK
 				}
 
 				baseP1 = (point.Clone()) as double[];
-				brkBlockSimpleFace.InsertBlock((object)baseP1, (AecDtlHelper.CreateMortar(acadApplication, brickThick, jointThick)).Name,
+				brkBlockSimpleFace.InsertBlock(baseP1, (AecDtlHelper.CreateMortar(acadApplication, brickThick, jointThick)).Name,
 					1, 1, 1, 0);
 				baseP1[1] = jointThick;
-				brkBlockSimpleFace.InsertBlock((object)baseP1, AecDtlHelper.CreateBlock(acadApplication,
+				brkBlockSimpleFace.InsertBlock(baseP1, AecDtlHelper.CreateBlock(acadApplication,
 					brickThick, height, brickHatch, "block", "infill",
 					true, true, true, true).Name,
 					1, 1, 1, 0);
@@ -194,11 +194,11 @@ namespace AecDetailsUK
 				for(int n = 1; n < noStudsTop; n++)
 				{
 					baseP1[1] = baseP1[1] + height;
-					brkBlockSimpleFace.InsertBlock((object)baseP1, (AecDtlHelper.CreateMortar(
+					brkBlockSimpleFace.InsertBlock(baseP1, (AecDtlHelper.CreateMortar(
 						acadApplication, brickThick, jointThick)).Name,
 						1, 1, 1, 0);
 					baseP1[1] = baseP1[1] + jointThick;
-					brkBlockSimpleFace.InsertBlock((object)baseP1, AecDtlHelper.CreateBlock(acadApplication,
+					brkBlockSimpleFace.InsertBlock(baseP1, AecDtlHelper.CreateBlock(acadApplication,
 						brickThick, height, brickHatch, "block", "infill",
 						true, true, true, true).Name,
 						1, 1, 1, 0);
@@ -211,7 +211,7 @@ namespace AecDetailsUK
 				baseP1[1] = (height + jointThick) * noStudsTop;
 				if(noStudsTop > 0)
 				{
-					brkBlockSimpleFace.InsertBlock((object)baseP1, AecDtlHelper.CreateTimberSection(
+					brkBlockSimpleFace.InsertBlock(baseP1, AecDtlHelper.CreateTimberSection(
 						acadApplication, timberThick, studSize, "stud").Name,
 						1, 1, 1, 0);
 				}
@@ -220,14 +220,14 @@ namespace AecDetailsUK
 					// Each further stud section sits directly below the last, building up the top
 					// plate.
 					baseP1[1] = baseP1[1] - studSize;
-					brkBlockSimpleFace.InsertBlock((object)baseP1, AecDtlHelper.CreateTimberSection(
+					brkBlockSimpleFace.InsertBlock(baseP1, AecDtlHelper.CreateTimberSection(
 						acadApplication, timberThick, studSize, "stud").Name,
 						1, 1, 1, 0);
 				}
         
 				baseP1 = (point.Clone()) as double[];
 				baseP1[0] = baseP1[0] + brickThick + cavityThick;
-				brkBlockSimpleFace.InsertBlock((object)baseP1, AecDtlHelper.CreateBlock(acadApplication,
+				brkBlockSimpleFace.InsertBlock(baseP1, AecDtlHelper.CreateBlock(acadApplication,
 					timberThick, (height + jointThick - studSize) * noStudsTop, false, "stud", "",
 					true, false, true, false).Name,
 					1, 1, 1, 0);
@@ -235,7 +235,7 @@ namespace AecDetailsUK
 				baseP1[0] = baseP1[0] - plywoodThick;
 				if(showPlywood)
 				{
-					brkBlockSimpleFace.InsertBlock((object)baseP1, AecDtlHelper.CreateBlock(acadApplication,
+					brkBlockSimpleFace.InsertBlock(baseP1, AecDtlHelper.CreateBlock(acadApplication,
 						plywoodThick, (height + jointThick) * noStudsTop, false, "stud", "",
 						true, true, false, false).Name,
 						1, 1, 1, 0);
@@ -244,7 +244,7 @@ namespace AecDetailsUK
 				baseP1[0] = baseP1[0] + plywoodThick + timberThick;
 				if(showDry)
 				{
-					brkBlockSimpleFace.InsertBlock((object)baseP1, AecDtlHelper.CreateBlock(acadApplication,
+					brkBlockSimpleFace.InsertBlock(baseP1, AecDtlHelper.CreateBlock(acadApplication,
 						dryThick, (height + jointThick) * noStudsTop, false, "stud", "",
 						false, true, true, false).Name,
 						1, 1, 1, 0);
@@ -255,7 +255,7 @@ namespace AecDetailsUK
 				baseP1[0] = baseP1[0] + brickThick + cavityThick + timberThick;
 				if(showInsulation)
 				{
-					brkBlockSimpleFace.InsertBlock((object)baseP1, AecDtlHelper.CreateInsulation(
+					brkBlockSimpleFace.InsertBlock(baseP1, AecDtlHelper.CreateInsulation(
 						acadApplication,
 						(height + jointThick - studSize) * noStudsTop, timberThick, "insulation", "",
 						false, false).Name,
