@@ -41,7 +41,7 @@ namespace AecDetailsUK
                 double DGauge = dtlApp.Database.GetFieldValueDoubleUnitDep("DGAUGE");
                 long NumNails = dtlApp.Database.GetFieldValueLong("NUM_NAILS");
                 double NailDia = dtlApp.Database.GetFieldValueDoubleUnitDep("NAIL_DIA");
-                double NailWidth = dtlApp.Recipe.GetDataValueDoubleUnitDep("boundary", "NailSpace");
+                double NailSpace = dtlApp.Recipe.GetDataValueDoubleUnitDep("boundary", "NailSpace");
                 
 
                 InsPt = new double[] { 0, 0, 0 };
@@ -112,7 +112,7 @@ namespace AecDetailsUK
                 {
                     // AddCircle takes a radius, half the catalogue diameter.
                     blockDef.AddCircle(pt1, NailDia * 0.5);
-                    pt1[1] = pt1[1] + NailWidth;
+                    pt1[1] = pt1[1] + NailSpace;
                 }
 
                 //Add this block def to drawing
@@ -164,7 +164,7 @@ namespace AecDetailsUK
                 double DGauge = dtlApp.Database.GetFieldValueDoubleUnitDep("DGAGE");
                 long NumNails = dtlApp.Database.GetFieldValueLong("NUM_NAILS");
                 double NailDia = dtlApp.Database.GetFieldValueDoubleUnitDep("NAIL_DIA");
-                double NailWidth = dtlApp.Recipe.GetDataValueDoubleUnitDep("boundary", "NailSpace");
+                double NailSpace = dtlApp.Recipe.GetDataValueDoubleUnitDep("boundary", "NailSpace");
 
                 InsPt = new double[] { 0, 0, 0 };
                 double[] pt1 = (double[])InsPt.Clone();
@@ -228,7 +228,7 @@ namespace AecDetailsUK
                 for (i = 0; i < NumNails; i++)
                 {
                     blockDef.AddCircle(pt1, NailDia * 0.5);
-                    pt1[1] = pt1[1] + NailWidth;
+                    pt1[1] = pt1[1] + NailSpace;
                 }
                 
 
