@@ -254,7 +254,7 @@ namespace AecDetailsUK
             double BatWid;
             double BatDep;
             double Slope;
-            double N;
+            double LipDrop;
 
             double[] InsPt = new double[] { 0, 0, 0 };
             AcadBlock blockDef1;
@@ -306,7 +306,7 @@ namespace AecDetailsUK
                 // one course climbs exactly TileThick over one gauge length.
                 double ang1 = Math.Atan(TileThick/(TileLen - HeadLap));
                 
-                N = LipOver * Math.Tan(ang1);
+                LipDrop = LipOver * Math.Tan(ang1);
 
                 //Add batten
                 double[] pt1;
@@ -328,10 +328,10 @@ namespace AecDetailsUK
                 pt2 = (double[])pt1.Clone();
                 pt2[0] = pt2[0] + BatWid;
 
-                // Start the tile at the batten's top outer corner and step N down the slope, so
+                // Start the tile at the batten's top outer corner and step LipDrop down the slope, so
                 // the lip of length LipOver hangs over the batten face by the rise that TileThick
                 // over (TileLen - HeadLap) gives.
-                pt1 = AecDtlHelper.CDLPolar(pt2, -ang1, N);
+                pt1 = AecDtlHelper.CDLPolar(pt2, -ang1, LipDrop);
                 pt2 = AecDtlHelper.CDLPolar(pt1, Math.PI - ang1, TileLen - TileHead);
 
                 double[] IntPt = new double[3];
