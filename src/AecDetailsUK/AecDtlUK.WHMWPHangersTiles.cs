@@ -41,7 +41,7 @@ namespace AecDetailsUK
                 double DGauge = dtlApp.Database.GetFieldValueDoubleUnitDep("DGAUGE");
                 long NumNails = dtlApp.Database.GetFieldValueLong("NUM_NAILS");
                 double NailDia = dtlApp.Database.GetFieldValueDoubleUnitDep("NAIL_DIA");
-                double NailWidth = dtlApp.Recipe.GetDataValueDoubleUnitDep("boundary", "NailSpace");
+                double NailSpace = dtlApp.Recipe.GetDataValueDoubleUnitDep("boundary", "NailSpace");
                 
 
                 InsPt = new double[] { 0, 0, 0 };
@@ -112,7 +112,7 @@ namespace AecDetailsUK
                 {
                     // AddCircle takes a radius, half the catalogue diameter.
                     blockDef.AddCircle(pt1, NailDia * 0.5);
-                    pt1[1] = pt1[1] + NailWidth;
+                    pt1[1] = pt1[1] + NailSpace;
                 }
 
                 //Add this block def to drawing
@@ -164,7 +164,7 @@ namespace AecDetailsUK
                 double DGauge = dtlApp.Database.GetFieldValueDoubleUnitDep("DGAGE");
                 long NumNails = dtlApp.Database.GetFieldValueLong("NUM_NAILS");
                 double NailDia = dtlApp.Database.GetFieldValueDoubleUnitDep("NAIL_DIA");
-                double NailWidth = dtlApp.Recipe.GetDataValueDoubleUnitDep("boundary", "NailSpace");
+                double NailSpace = dtlApp.Recipe.GetDataValueDoubleUnitDep("boundary", "NailSpace");
 
                 InsPt = new double[] { 0, 0, 0 };
                 double[] pt1 = (double[])InsPt.Clone();
@@ -228,7 +228,7 @@ namespace AecDetailsUK
                 for (i = 0; i < NumNails; i++)
                 {
                     blockDef.AddCircle(pt1, NailDia * 0.5);
-                    pt1[1] = pt1[1] + NailWidth;
+                    pt1[1] = pt1[1] + NailSpace;
                 }
                 
 
@@ -254,7 +254,7 @@ namespace AecDetailsUK
             double BatWid;
             double BatDep;
             double Slope;
-            double N;
+            double LipDrop;
 
             double[] InsPt = new double[] { 0, 0, 0 };
             AcadBlock blockDef1;
@@ -306,7 +306,7 @@ namespace AecDetailsUK
                 // one course climbs exactly TileThick over one gauge length.
                 double ang1 = Math.Atan(TileThick/(TileLen - HeadLap));
                 
-                N = LipOver * Math.Tan(ang1);
+                LipDrop = LipOver * Math.Tan(ang1);
 
                 //Add batten
                 double[] pt1;
@@ -328,10 +328,10 @@ namespace AecDetailsUK
                 pt2 = (double[])pt1.Clone();
                 pt2[0] = pt2[0] + BatWid;
 
-                // Start the tile at the batten's top outer corner and step N down the slope, so
+                // Start the tile at the batten's top outer corner and step LipDrop down the slope, so
                 // the lip of length LipOver hangs over the batten face by the rise that TileThick
                 // over (TileLen - HeadLap) gives.
-                pt1 = AecDtlHelper.CDLPolar(pt2, -ang1, N);
+                pt1 = AecDtlHelper.CDLPolar(pt2, -ang1, LipDrop);
                 pt2 = AecDtlHelper.CDLPolar(pt1, Math.PI - ang1, TileLen - TileHead);
 
                 double[] IntPt = new double[3];
