@@ -416,10 +416,9 @@ class AecDtlHelper
 
                 //l corner - make the mortar geometry
                 double[] lPoint = null;
-                string strLeftUc = strLeft.ToUpper();
                 // A joint name that matches none of the cases draws nothing for that side. The
                 // hatch outline still uses the unchanged corners.
-                switch (strLeftUc)
+                switch (strLeft.ToUpper())
                 {
                     //straight line
                     case "FLUSH":
@@ -456,8 +455,7 @@ class AecDtlHelper
 
                 //r corner - make the mortar geometry
                 double[] rPoint = null;
-                string strRightUc = strRight.ToUpper();
-                switch (strRightUc)
+                switch (strRight.ToUpper())
                 {
                     //straight line
                     case "FLUSH":
