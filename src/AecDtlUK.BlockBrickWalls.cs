@@ -26,15 +26,15 @@ public partial class AecDtlUK
             //create an empty block to contain the block section
             AcadBlock MyNewBlockDef = AecDetailsUK.AecDtlHelper.CreateEmptyBlockDef(AcadApp);
             //get values from database and palette
-            double joint = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("JOINT");
+            double joint = DtlApp.Database.GetFieldValueDoubleUnitDep("JOINT");
             // These values arrive in drawing units, so every offset below is in the same units as
             // the drawing.
-            double height = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("HEIGHT");
-            double block_thick = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("BLOCK_THICK");
+            double height = DtlApp.Database.GetFieldValueDoubleUnitDep("HEIGHT");
+            double block_thick = DtlApp.Database.GetFieldValueDoubleUnitDep("BLOCK_THICK");
             bool doBlockHatch = DtlApp.Palette.GetPropertyValueBool("doBlockHatch");
             bool showInsulation = DtlApp.Palette.GetPropertyValueBool("showInsulation");
-            double cavity = (double)DtlApp.Palette.GetPropertyValueDoubleUnitDep("CavityThick");
-            double insul = (double)DtlApp.Palette.GetPropertyValueDoubleUnitDep("InsThick");
+            double cavity = DtlApp.Palette.GetPropertyValueDoubleUnitDep("CavityThick");
+            double insul = DtlApp.Palette.GetPropertyValueDoubleUnitDep("InsThick");
             //insert mortar in empty block
             double[] blkPnt = insPnt.Clone() as double[];
             // Mortar goes at the origin and the block sits one joint above it. The repeat is
@@ -107,21 +107,21 @@ public partial class AecDtlUK
             AcadBlock MyNewBlockDef1 = AecDetailsUK.AecDtlHelper.CreateEmptyBlockDef(AcadApp);
             AcadBlock MyNewBlockDef2 = AecDetailsUK.AecDtlHelper.CreateEmptyBlockDef(AcadApp);
             //get values from database and palette
-            double joint = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("JOINT");
-            double height = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("HEIGHT");
-            double block_thick = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("BLOCK_THICK");
-            double stud_thick = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("STUD_THICK");
+            double joint = DtlApp.Database.GetFieldValueDoubleUnitDep("JOINT");
+            double height = DtlApp.Database.GetFieldValueDoubleUnitDep("HEIGHT");
+            double block_thick = DtlApp.Database.GetFieldValueDoubleUnitDep("BLOCK_THICK");
+            double stud_thick = DtlApp.Database.GetFieldValueDoubleUnitDep("STUD_THICK");
             bool doBlockHatch = DtlApp.Palette.GetPropertyValueBool("doBlockHatch");
             bool showInsulation = DtlApp.Palette.GetPropertyValueBool("showInsulation");
-            double cavity = (double)DtlApp.Palette.GetPropertyValueDoubleUnitDep("CavityThick");
-            double stud = (double)DtlApp.Palette.GetPropertyValueDoubleUnitDep("StudSize");
+            double cavity = DtlApp.Palette.GetPropertyValueDoubleUnitDep("CavityThick");
+            double stud = DtlApp.Palette.GetPropertyValueDoubleUnitDep("StudSize");
             // Convert.ToInt32 throws on text that is not a whole number; the catch below passes
             // that exception on, so nothing is placed and ReturnStatus is never assigned.
             int nStudTop = System.Convert.ToInt32(DtlApp.Palette.GetPropertyValueStr("NoStudsTop"));
             bool showPlywood = DtlApp.Palette.GetPropertyValueBool("showPlywood");
             bool showDry = DtlApp.Palette.GetPropertyValueBool("showDry");
-            double plyThick = (double)DtlApp.Palette.GetPropertyValueDoubleUnitDep("PlywoodThick");
-            double dryThick = (double)DtlApp.Palette.GetPropertyValueDoubleUnitDep("DryThick");
+            double plyThick = DtlApp.Palette.GetPropertyValueDoubleUnitDep("PlywoodThick");
+            double dryThick = DtlApp.Palette.GetPropertyValueDoubleUnitDep("DryThick");
             //*********Standard Block and Timber Block Section*******
             double[] blkPnt = insPnt.Clone() as double[];
             MyNewBlockDef0.InsertBlock(blkPnt,
@@ -330,15 +330,15 @@ public partial class AecDtlUK
             //create an empty block to contain the block section
             AcadBlock MyNewBlockDef = AecDetailsUK.AecDtlHelper.CreateEmptyBlockDef(AcadApp);
             //get values from database and palette
-            double joint = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("JOINT");
-            double height = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("HEIGHT");
-            double brick_thick = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("BRICK_THICK");
-            double block_thick = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("BLOCK_THICK");
+            double joint = DtlApp.Database.GetFieldValueDoubleUnitDep("JOINT");
+            double height = DtlApp.Database.GetFieldValueDoubleUnitDep("HEIGHT");
+            double brick_thick = DtlApp.Database.GetFieldValueDoubleUnitDep("BRICK_THICK");
+            double block_thick = DtlApp.Database.GetFieldValueDoubleUnitDep("BLOCK_THICK");
             bool doBrickHatch = DtlApp.Palette.GetPropertyValueBool("doBrickHatch");
             bool doBlockHatch = DtlApp.Palette.GetPropertyValueBool("doBlockHatch");
             bool showInsulation = DtlApp.Palette.GetPropertyValueBool("showInsulation");
-            double cavity = (double)DtlApp.Palette.GetPropertyValueDoubleUnitDep("CavityThick");
-            double insul = (double)DtlApp.Palette.GetPropertyValueDoubleUnitDep("InsThick");
+            double cavity = DtlApp.Palette.GetPropertyValueDoubleUnitDep("CavityThick");
+            double insul = DtlApp.Palette.GetPropertyValueDoubleUnitDep("InsThick");
             //insert mortar in empty block
             double[] blkPnt = insPnt.Clone() as double[];
             MyNewBlockDef.InsertBlock(blkPnt,
@@ -418,13 +418,13 @@ public partial class AecDtlUK
             //create an empty block to contain the block section
             AcadBlock MyNewBlockDef = AecDetailsUK.AecDtlHelper.CreateEmptyBlockDef(AcadApp);
             //get values from database and palette
-            double joint = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("JOINT");
-            double height = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("HEIGHT");
-            double brick_thick = (double)DtlApp.Database.GetFieldValueDoubleUnitDep("BRICK_THICK");
+            double joint = DtlApp.Database.GetFieldValueDoubleUnitDep("JOINT");
+            double height = DtlApp.Database.GetFieldValueDoubleUnitDep("HEIGHT");
+            double brick_thick = DtlApp.Database.GetFieldValueDoubleUnitDep("BRICK_THICK");
             bool doBrickHatch = DtlApp.Palette.GetPropertyValueBool("doBrickHatch");
             bool showInsulation = DtlApp.Palette.GetPropertyValueBool("showInsulation");
-            double cavity = (double)DtlApp.Palette.GetPropertyValueDoubleUnitDep("CavityThick");
-            double insul = (double)DtlApp.Palette.GetPropertyValueDoubleUnitDep("InsThick");
+            double cavity = DtlApp.Palette.GetPropertyValueDoubleUnitDep("CavityThick");
+            double insul = DtlApp.Palette.GetPropertyValueDoubleUnitDep("InsThick");
             //insert mortar in empty block
             double[] blkPnt = insPnt.Clone() as double[];
             MyNewBlockDef.InsertBlock(blkPnt,

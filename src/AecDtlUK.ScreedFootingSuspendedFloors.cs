@@ -56,7 +56,7 @@ public partial class AecDtlUK
             double[] dpcPt2 = (double[])point.Clone();
             // The dpc line runs along the vertical insulation edge for its reduced thickness,
             // ending level with the insulation's far side.
-            dpcPt2[1] = (double)dpcPt2[1] + (insThick - dpcOverride);
+            dpcPt2[1] = dpcPt2[1] + (insThick - dpcOverride);
             AcadLine aecLine = OrigBlock.AddLine(point, dpcPt2);
 
             // Set dpc properties
@@ -233,9 +233,9 @@ public partial class AecDtlUK
             OrigBlock.InsertBlock(point, AecDetailsUK.AecDtlHelper.CreateInsulation(AcadApp, floorLength, (insThick - dpcOverride), "insulation", "dpc", true, false).Name, 1.0, 1.0, 1.0, -Math.PI / 2.0);
 
             // Insert floor block
-            point[0] = (double)point[0] + dpcOverride;
+            point[0] = point[0] + dpcOverride;
             // The floor sits on top of the insulation, one dpc gap in from the inner wall face.
-            point[1] = (double)point[1] + insThick;
+            point[1] = point[1] + insThick;
             OrigBlock.InsertBlock(point, AecDetailsUK.AecDtlHelper.CreateBlock(AcadApp, (floorLength - dpcOverride), floorThick, false, "floor", "", true, true, false, true).Name, 1.0, 1.0, 1.0, 0);
 
             // Insert sand block using origBlock insertion point
@@ -246,7 +246,7 @@ public partial class AecDtlUK
 
             // Insert hardcore block using origBlock insertion point
             point[0] = innerThick - wallThick * 0.5 + footingWidth * 0.5;
-            point[1] = (double)(mortarThick + slabThick - dpcHeight - dtof);
+            point[1] = (mortarThick + slabThick - dpcHeight - dtof);
             // The width is the drop from the underside of sand plus hardcore to the footing-top
             // level; it is negative where the footing top is the higher, and the slope then runs
             // down to the hardcore underside. Example: mortar 10, slab 100, dpc 150, dtof 600,
@@ -255,22 +255,22 @@ public partial class AecDtlUK
             double[] outerHardcorePnt = (double[])point.Clone();
             // Both coordinates grow by the same width, so the stepped hardcore edge runs at 45
             // degrees up and inward from the footing.
-            outerHardcorePnt[0] = (double)outerHardcorePnt[0] + hardcoreWidth;
-            outerHardcorePnt[1] = (double)outerHardcorePnt[1] + hardcoreWidth;
+            outerHardcorePnt[0] = outerHardcorePnt[0] + hardcoreWidth;
+            outerHardcorePnt[1] = outerHardcorePnt[1] + hardcoreWidth;
             double[] innerHardcorePnt1 = (double[])point.Clone();
             innerHardcorePnt1[0] = innerThick;
             double[] innerHardcorePnt2 = (double[])point.Clone();
             // This point is the midpoint of the 45 degree edge; the next two points split the
             // remaining run in halves again, giving the stepped outline drawn below.
-            innerHardcorePnt2[0] = (double)innerHardcorePnt2[0] + ((double)outerHardcorePnt[0] - (double)point[0]) * 0.5;
-            innerHardcorePnt2[1] = (double)innerHardcorePnt2[1] + ((double)outerHardcorePnt[1] - (double)point[1]) * 0.5;
+            innerHardcorePnt2[0] = innerHardcorePnt2[0] + (outerHardcorePnt[0] - point[0]) * 0.5;
+            innerHardcorePnt2[1] = innerHardcorePnt2[1] + (outerHardcorePnt[1] - point[1]) * 0.5;
             double[] innerHardcorePnt = (double[])innerHardcorePnt1.Clone();
-            innerHardcorePnt[0] = (double)innerHardcorePnt[0] + ((double)innerHardcorePnt2[0] - (double)innerHardcorePnt1[0]) * 0.5;
+            innerHardcorePnt[0] = innerHardcorePnt[0] + (innerHardcorePnt2[0] - innerHardcorePnt1[0]) * 0.5;
             // The inner hardcore points sit on the underside of the sand layer, so the outline
             // closes against the sand block above it.
             innerHardcorePnt[1] = (mortarThick - sandThick);
             double[] outerHardcoreTopPnt = innerHardcorePnt.Clone() as double[];
-            outerHardcoreTopPnt[0] = innerHardcorePnt2[0] + ((double)outerHardcorePnt[0] - (double)innerHardcorePnt2[0]) * 0.5;
+            outerHardcoreTopPnt[0] = innerHardcorePnt2[0] + (outerHardcorePnt[0] - innerHardcorePnt2[0]) * 0.5;
 
             // The five lines must be added in this order to trace one continuous outline from the
             // footing up the slope, across the top and back to the wall face.
@@ -288,9 +288,9 @@ public partial class AecDtlUK
             // The suspended floor's hardcore fill is drawn only when some floor length remains
             // inward of the stepped edge; a zero or negative width would give an empty or reversed
             // block.
-            if((double)floorLength - (double)outerHardcorePnt[0] + (double)innerThick > 0)
+            if(floorLength - outerHardcorePnt[0] + innerThick > 0)
             {
-                OrigBlock.InsertBlock(outerHardcorePnt, AecDetailsUK.AecDtlHelper.CreateHardcore(AcadApp, (floorLength - (double)outerHardcorePnt[0] + innerThick),
+                OrigBlock.InsertBlock(outerHardcorePnt, AecDetailsUK.AecDtlHelper.CreateHardcore(AcadApp, (floorLength - outerHardcorePnt[0] + innerThick),
                 Math.Abs(outerHardcorePnt[1]) - sandThick + mortarThick, "hardcore", "hardcore", false, true).Name, 1.0, 1.0, 1.0, -Math.PI / 2.0);
             }
             
@@ -378,18 +378,18 @@ public partial class AecDtlUK
             // dpcHeight + dtof, and the outline then steps the other way.
             double hardcoreWidth = dpcHeight+ dtof - (slabThick + insThick + sandThick + hardcoreThick);
             double[] outerHardcorePnt = (double[])point.Clone();
-            outerHardcorePnt[0] = (double)outerHardcorePnt[0] + hardcoreWidth;
-            outerHardcorePnt[1] = (double)outerHardcorePnt[1] + hardcoreWidth;
+            outerHardcorePnt[0] = outerHardcorePnt[0] + hardcoreWidth;
+            outerHardcorePnt[1] = outerHardcorePnt[1] + hardcoreWidth;
             double[] innerHardcorePnt1 = (double[])point.Clone();
             innerHardcorePnt1[0] = cutblockWidth;
             double[] innerHardcorePnt2 = (double[])point.Clone();
-            innerHardcorePnt2[0] = (double)innerHardcorePnt2[0] + ((double)outerHardcorePnt[0] - (double)point[0]) * 0.5;
-            innerHardcorePnt2[1] = (double)innerHardcorePnt2[1] + ((double)outerHardcorePnt[1] - (double)point[1]) * 0.5;
+            innerHardcorePnt2[0] = innerHardcorePnt2[0] + (outerHardcorePnt[0] - point[0]) * 0.5;
+            innerHardcorePnt2[1] = innerHardcorePnt2[1] + (outerHardcorePnt[1] - point[1]) * 0.5;
             double[] innerHardcorePnt = (double[])innerHardcorePnt1.Clone();
-            innerHardcorePnt[0] = (double)innerHardcorePnt[0] + ((double)innerHardcorePnt2[0] - (double)innerHardcorePnt1[0]) * 0.5;
+            innerHardcorePnt[0] = innerHardcorePnt[0] + (innerHardcorePnt2[0] - innerHardcorePnt1[0]) * 0.5;
             innerHardcorePnt[1] = (-slabThick- insThick - sandThick);
             double[] outerHardcoreTopPnt = innerHardcorePnt.Clone() as double[];
-            outerHardcoreTopPnt[0] = innerHardcorePnt2[0] + ((double)outerHardcorePnt[0] - (double)innerHardcorePnt2[0]) * 0.5;
+            outerHardcoreTopPnt[0] = innerHardcorePnt2[0] + (outerHardcorePnt[0] - innerHardcorePnt2[0]) * 0.5;
 
             aecLine = OrigBlock.AddLine(point, outerHardcorePnt);
             ((IAecDtlRecipe)AecDtlApp.Recipe).SetEntityProperties("hardcore", aecLine as AcadEntity);
@@ -404,9 +404,9 @@ public partial class AecDtlUK
 
             // Variant B measures the remaining length from the block origin with no innerThick
             // offset, since here the wall face is at cutblockWidth rather than innerThick.
-            if ((double)floorLength - (double)outerHardcorePnt[0] >0)
+            if (floorLength - outerHardcorePnt[0] >0)
             {
-                OrigBlock.InsertBlock(outerHardcorePnt, AecDetailsUK.AecDtlHelper.CreateHardcore(AcadApp, (floorLength - (double)outerHardcorePnt[0]), hardcoreThick,
+                OrigBlock.InsertBlock(outerHardcorePnt, AecDetailsUK.AecDtlHelper.CreateHardcore(AcadApp, (floorLength - outerHardcorePnt[0]), hardcoreThick,
                 "hardcore", "hardcore", false, true).Name, 1.0, 1.0, 1.0, -Math.PI / 2.0);
             }
             // Stamp block into drawing
