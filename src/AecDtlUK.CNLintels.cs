@@ -91,7 +91,7 @@ public partial class AecDtlUK
           0
       };
 
-            Pline1 = (AcadPolyline)BlockDef.AddPolyline(vtxAry);
+            Pline1 = BlockDef.AddPolyline(vtxAry);
             // A bulge is tan(included angle / 4); for a 90 degree arc that is tan(22.5°) ≈ 0.4142.
             // The positive value turns the arc counter-clockwise from vertex 1 to 2, rounding the
             // bottom corner of the section.
@@ -140,7 +140,7 @@ public partial class AecDtlUK
             vtxAry[17] = 0;
 
 
-            Pline1 = (AcadPolyline)BlockDef.AddPolyline(vtxAry);
+            Pline1 = BlockDef.AddPolyline(vtxAry);
             // Both bulges are positive here, unlike the first outline. The vertices run down the
             // far side, so both 90 degree corners curve the same way.
             Pline1.SetBulge(1, Math.Tan(AecDetailsUK.AecDtlHelper.DegToRad * 90 * 0.25));
@@ -180,7 +180,7 @@ public partial class AecDtlUK
       };
 
 
-            Pline1 = (AcadPolyline)BlockDef.AddPolyline(vtxAry);
+            Pline1 = BlockDef.AddPolyline(vtxAry);
             Pline1.Closed = true;
 
             #region Hatch Code
@@ -260,7 +260,7 @@ public partial class AecDtlUK
         };
 
 
-                _hatchPline = (AcadPolyline)BlockDef.AddPolyline(_entAry);
+                _hatchPline = BlockDef.AddPolyline(_entAry);
                 _hatchPline.Closed = true;
 
                 ObjAecApp.Recipe.SetEntityProperties("infill", _hatchPline as AcadEntity);
@@ -470,7 +470,7 @@ public partial class AecDtlUK
           0
       };
 
-            Pline1 = (AcadPolyline)BlockDef.AddPolyline(vtxAry);
+            Pline1 = BlockDef.AddPolyline(vtxAry);
             // Vertex 2 is the lower bend at Pt3/Pt4 and vertex 4 the upper bend. When there is no
             // fillet the root takes a fixed 90 degree arc, since tan(22.5°) is the bulge for a
             // quarter circle.
@@ -519,7 +519,7 @@ public partial class AecDtlUK
           0
       };
 
-            Pline1 = (AcadPolyline)BlockDef.AddPolyline(vtxAry);
+            Pline1 = BlockDef.AddPolyline(vtxAry);
             Pline1.SetBulge(1, Math.Tan(AecDetailsUK.AecDtlHelper.DegToRad * 90 * 0.25));
             Pline1.SetBulge(3, Math.Tan(AecDetailsUK.AecDtlHelper.DegToRad * 90 * 0.25));
 
@@ -554,7 +554,7 @@ public partial class AecDtlUK
           0
       };
 
-            Pline1 = (AcadPolyline)BlockDef.AddPolyline(vtxAry);
+            Pline1 = BlockDef.AddPolyline(vtxAry);
             Pline1.Closed = true;
 
             #region Hatch Code
@@ -618,7 +618,7 @@ public partial class AecDtlUK
             0
         };
 
-                _hatchPline = (AcadPolyline)BlockDef.AddPolyline(_entAry);
+                _hatchPline = BlockDef.AddPolyline(_entAry);
                 _hatchPline.Closed = true;
                 ObjAecApp.Recipe.SetEntityProperties("infill", _hatchPline as AcadEntity);
 
@@ -729,7 +729,7 @@ public partial class AecDtlUK
           0
       };
 
-            AcadPolyline Pline1 = (AcadPolyline)BlockDef.AddPolyline(vtxAry);
+            AcadPolyline Pline1 = BlockDef.AddPolyline(vtxAry);
             // Only vertex 2 is rounded, with a 90 degree arc (tan 22.5°). The sloped end from
             // vertex 4 to 5 rises by CAT_D over a run of CAT_B.
             Pline1.SetBulge(2, Math.Tan(22.5 * AecDetailsUK.AecDtlHelper.DegToRad));

@@ -181,14 +181,14 @@ public partial class AecDtlUK
                 pjPnt2 = (double[])poCoord.Clone();
                 pjPnt2[0] = -dDimA / 2;
                 pjPnt2[1] = -dDimT;
-                pLine = (AcadLine)pBlock.AddLine(pjPnt1, pjPnt2);
+                pLine = pBlock.AddLine(pjPnt1, pjPnt2);
                 pLine.Mirror(pBasePnt, pPnt);
                 pjPnt1 = (double[])pjPnt2.Clone();
                 // The centre is moved in by dDimT, so the arc of radius dDimT meets the end of the
                 // line just drawn. The same offset-by-thickness rule holds for every bend arc
                 // below.
                 pjPnt1[0] += dDimT;
-                ((AcadArc)pBlock.AddArc(pjPnt1, dDimT, 90 * AecDtlHelper.DegToRad, 180 * AecDtlHelper.DegToRad)).Mirror(pBasePnt, pPnt);
+                (pBlock.AddArc(pjPnt1, dDimT, 90 * AecDtlHelper.DegToRad, 180 * AecDtlHelper.DegToRad)).Mirror(pBasePnt, pPnt);
                 pjPnt2[0] += dDimT;
                 pjPnt2[1] = pjPnt2[1] + dDimT;
             }
@@ -199,33 +199,33 @@ public partial class AecDtlUK
             }
             pjPnt1 = (double[])pjPnt2.Clone();
             pjPnt2[0] = -dDimC / 2 - dDimT;
-            pLine = (AcadLine)pBlock.AddLine(pjPnt1, pjPnt2);
+            pLine = pBlock.AddLine(pjPnt1, pjPnt2);
             pLine.Mirror(pBasePnt, pPnt);
 
             pjPnt1 = (double[])pjPnt2.Clone();
             pjPnt1[1] -= dDimT;
-            ((AcadArc)pBlock.AddArc(pjPnt1, dDimT, 0 * AecDtlHelper.DegToRad, 90 * AecDtlHelper.DegToRad)).Mirror(pBasePnt, pPnt);
+            (pBlock.AddArc(pjPnt1, dDimT, 0 * AecDtlHelper.DegToRad, 90 * AecDtlHelper.DegToRad)).Mirror(pBasePnt, pPnt);
             pjPnt2[0] += dDimT;
             pjPnt2[1] -= dDimT;
 
             pjPnt1 = (double[])pjPnt2.Clone();
             pjPnt2[1] = -dDimD + dDimT;
-            pLine = (AcadLine)pBlock.AddLine(pjPnt1, pjPnt2);
+            pLine = pBlock.AddLine(pjPnt1, pjPnt2);
             pLine.Mirror(pBasePnt, pPnt);
 
             pjPnt1 = (double[])pjPnt2.Clone();
             pjPnt2[0] += dDimC;
-            pLine = (AcadLine)pBlock.AddLine(pjPnt1, pjPnt2);
+            pLine = pBlock.AddLine(pjPnt1, pjPnt2);
             pLine.Mirror(pBasePnt, pPnt);
 
             pjPnt1 = (double[])pjPnt2.Clone();
             pjPnt2[1] = -dDimT;
-            pLine = (AcadLine)pBlock.AddLine(pjPnt1, pjPnt2);
+            pLine = pBlock.AddLine(pjPnt1, pjPnt2);
             pLine.Mirror(pBasePnt, pPnt);
 
             pjPnt1 = (double[])pjPnt2.Clone();
             pjPnt1[0] += dDimT;
-            ((AcadArc)pBlock.AddArc(pjPnt1, dDimT, 90 * AecDtlHelper.DegToRad, 180 * AecDtlHelper.DegToRad)).Mirror(pBasePnt, pPnt);
+            (pBlock.AddArc(pjPnt1, dDimT, 90 * AecDtlHelper.DegToRad, 180 * AecDtlHelper.DegToRad)).Mirror(pBasePnt, pPnt);
 
             pjPnt2[0] += dDimT;
             pjPnt2[1] += dDimT;
@@ -236,104 +236,104 @@ public partial class AecDtlUK
                 // With a lip, two thicknesses are taken off dDimB to leave room for the bend arcs
                 // at both ends. Without a lip, only one thickness is taken off.
                 pjPnt2[0] = pjPnt1[0] + dDimB - dDimT * 2;
-                pLine = (AcadLine)pBlock.AddLine(pjPnt1, pjPnt2);
+                pLine = pBlock.AddLine(pjPnt1, pjPnt2);
                 pLine.Mirror(pBasePnt, pPnt);
 
                 pjPnt1 = (double[])pjPnt2.Clone();
                 pjPnt1[1] -= dDimT;
-                ((AcadArc)pBlock.AddArc(pjPnt1, dDimT, 0 * AecDtlHelper.DegToRad, 90 * AecDtlHelper.DegToRad)).Mirror(pBasePnt, pPnt);
+                (pBlock.AddArc(pjPnt1, dDimT, 0 * AecDtlHelper.DegToRad, 90 * AecDtlHelper.DegToRad)).Mirror(pBasePnt, pPnt);
 
                 pjPnt2[0] += dDimT;
                 pjPnt2[1] -= dDimT;
 
                 pjPnt1 = (double[])pjPnt2.Clone();
                 pjPnt2[1] = -dDimE;
-                pLine = (AcadLine)pBlock.AddLine(pjPnt1, pjPnt2);
+                pLine = pBlock.AddLine(pjPnt1, pjPnt2);
                 pLine.Mirror(pBasePnt, pPnt);
 
                 pjPnt1 = (double[])pjPnt2.Clone();
                 pjPnt2[0] -= dDimT;
-                pLine = (AcadLine)pBlock.AddLine(pjPnt1, pjPnt2);
+                pLine = pBlock.AddLine(pjPnt1, pjPnt2);
                 pLine.Mirror(pBasePnt, pPnt);
 
                 pjPnt1 = (double[])pjPnt2.Clone();
                 pjPnt2[1] = -dDimT;
-                pLine = (AcadLine)pBlock.AddLine(pjPnt1, pjPnt2);
+                pLine = pBlock.AddLine(pjPnt1, pjPnt2);
                 pLine.Mirror(pBasePnt, pPnt);
             }
             else
             {
                 pjPnt1 = (double[])pjPnt2.Clone();
                 pjPnt2[0] = pjPnt1[0] + dDimB - dDimT;
-                pLine = (AcadLine)pBlock.AddLine(pjPnt1, pjPnt2);
+                pLine = pBlock.AddLine(pjPnt1, pjPnt2);
                 pLine.Mirror(pBasePnt, pPnt); 
 
                 pjPnt1 = (double[])pjPnt2.Clone();
                 pjPnt2[1] = -dDimT;
-                pLine = (AcadLine)pBlock.AddLine(pjPnt1, pjPnt2);
+                pLine = pBlock.AddLine(pjPnt1, pjPnt2);
                 pLine.Mirror(pBasePnt, pPnt);
             }
             pjPnt1 = (double[])pjPnt2.Clone();
             pjPnt2[0] = dDimC / 2 + dDimT;
-            pLine = (AcadLine)pBlock.AddLine(pjPnt1, pjPnt2);
+            pLine = pBlock.AddLine(pjPnt1, pjPnt2);
             pLine.Mirror(pBasePnt, pPnt);
 
             pjPnt1 = (double[])pjPnt2.Clone();
             pjPnt2[1] = -dDimD + dDimT;
-            pLine = (AcadLine)pBlock.AddLine(pjPnt1, pjPnt2);
+            pLine = pBlock.AddLine(pjPnt1, pjPnt2);
             pLine.Mirror(pBasePnt, pPnt);
 
             pjPnt1 = (double[])pjPnt2.Clone();
             pjPnt1[0] -= dDimT;
-            ((AcadArc)pBlock.AddArc(pjPnt1 , dDimT, 270 * AecDtlHelper.DegToRad, 0 * AecDtlHelper.DegToRad)).Mirror(pBasePnt, pPnt);
+            (pBlock.AddArc(pjPnt1 , dDimT, 270 * AecDtlHelper.DegToRad, 0 * AecDtlHelper.DegToRad)).Mirror(pBasePnt, pPnt);
 
             pjPnt2[0] -= dDimT;
             pjPnt2[1] -= dDimT;
 
             pjPnt1 = (double[])pjPnt2.Clone();
             pjPnt2[0] = -dDimC / 2;
-            pLine = (AcadLine)pBlock.AddLine(pjPnt1, pjPnt2);
+            pLine = pBlock.AddLine(pjPnt1, pjPnt2);
             pLine.Mirror(pBasePnt, pPnt);
 
             pjPnt1 = (double[])pjPnt2.Clone();
             pjPnt1[1] += dDimT;
-            ((AcadArc)pBlock.AddArc(pjPnt1, dDimT, 180 * AecDtlHelper.DegToRad, 270 * AecDtlHelper.DegToRad)).Mirror(pBasePnt, pPnt);
+            (pBlock.AddArc(pjPnt1, dDimT, 180 * AecDtlHelper.DegToRad, 270 * AecDtlHelper.DegToRad)).Mirror(pBasePnt, pPnt);
 
             pjPnt2[0] -= dDimT;
             pjPnt2[1] += dDimT;
 
             pjPnt1 = (double[])pjPnt2.Clone();
             pjPnt2[1] = -dDimT;
-            pLine = (AcadLine)pBlock.AddLine(pjPnt1, pjPnt2);
+            pLine = pBlock.AddLine(pjPnt1, pjPnt2);
             pLine.Mirror(pBasePnt, pPnt);
 
             if (dDimE != 0)
             {
                 pjPnt1 = (double[])pjPnt2.Clone();
                 pjPnt2[0] = - dDimA / 2 + dDimT;
-                pLine = (AcadLine)pBlock.AddLine(pjPnt1, pjPnt2);
+                pLine = pBlock.AddLine(pjPnt1, pjPnt2);
                 pLine.Mirror(pBasePnt, pPnt);
 
                 pjPnt1 = (double[])pjPnt2.Clone();
                 pjPnt2[1] = pjPnt1[1] - dDimE + dDimT;
-                pLine = (AcadLine)pBlock.AddLine(pjPnt1, pjPnt2);
+                pLine = pBlock.AddLine(pjPnt1, pjPnt2);
                 pLine.Mirror(pBasePnt, pPnt);
 
                 pjPnt1 = (double[])pjPnt2.Clone();
                 pjPnt2[0] = - dDimA / 2;
-                pLine = (AcadLine)pBlock.AddLine(pjPnt1, pjPnt2);
+                pLine = pBlock.AddLine(pjPnt1, pjPnt2);
                 pLine.Mirror(pBasePnt, pPnt);
             }
             else
             {
                 pjPnt1 = (double[])pjPnt2.Clone();
                 pjPnt2[0] = -dDimA / 2;
-                pLine = (AcadLine)pBlock.AddLine(pjPnt1, pjPnt2);
+                pLine = pBlock.AddLine(pjPnt1, pjPnt2);
                 pLine.Mirror(pBasePnt, pPnt);
 
                 pjPnt1 = (double[])pjPnt2.Clone();
                 pjPnt2[1] = 0;
-                pLine = (AcadLine)pBlock.AddLine(pjPnt1, pjPnt2);
+                pLine = pBlock.AddLine(pjPnt1, pjPnt2);
                 pLine.Mirror(pBasePnt, pPnt);
             }
             // The web lines are drawn once and are not mirrored, because each already spans from y

@@ -132,7 +132,7 @@ public partial class AecDtlUK
             double dFlange = aecApp.Database.GetFieldValueDoubleUnitDep("FLANGE");
             double dVFlange = aecApp.Database.GetFieldValueDoubleUnitDep("VFLANGE");
             double dDGage = aecApp.Database.GetFieldValueDoubleUnitDep("DGAGE");
-            int numNails = (int)aecApp.Database.GetFieldValueLong("NUM_NAILS");
+            int numNails = aecApp.Database.GetFieldValueLong("NUM_NAILS");
             double dNailDia = aecApp.Database.GetFieldValueDoubleUnitDep("NAIL_DIA");
             // Nail spacing comes from the recipe's "boundary" data, not from the symbol record
             // like the other sizes.
@@ -242,7 +242,7 @@ public partial class AecDtlUK
             double dBase = aecApp.Database.GetFieldValueDoubleUnitDep("BASE");
             double dFlange = aecApp.Database.GetFieldValueDoubleUnitDep("FLANGE");
             double dDGauge = aecApp.Database.GetFieldValueDoubleUnitDep("DGAUGE");
-            int numNails = (int)aecApp.Database.GetFieldValueLong("NUM_NAILS");
+            int numNails = aecApp.Database.GetFieldValueLong("NUM_NAILS");
             double dNailDia = aecApp.Database.GetFieldValueDoubleUnitDep("NAIL_DIA");
 
             // Define a recipe-symbol by adding lines to the pre-defined empty block (boundary + hidden)
@@ -418,7 +418,7 @@ public partial class AecDtlUK
             double dBase = aecApp.Database.GetFieldValueDoubleUnitDep("BASE");
             double dFlange = aecApp.Database.GetFieldValueDoubleUnitDep("FLANGE");
             double dDGauge = aecApp.Database.GetFieldValueDoubleUnitDep("DGAUGE");
-            int numNails = (int)aecApp.Database.GetFieldValueLong("NUM_NAILS");
+            int numNails = aecApp.Database.GetFieldValueLong("NUM_NAILS");
             double dNailDia = aecApp.Database.GetFieldValueDoubleUnitDep("NAIL_DIA");
             double dDepth = aecApp.Database.GetFieldValueDoubleUnitDep("DEPTH");
 
