@@ -136,7 +136,7 @@ public partial class AecDtlUK
             //move pnt x, and insert stud
             blkPnt = insPnt.Clone() as double[];
             blkPnt[0] = blkPnt[0] + block_thick + cavity;
-            // The stud sits at y = stud, and the stud block at line 126 starts at that same level.
+            // The stud sits at y = stud, and the stud block further down starts at that same level.
             // With stud 47, height 215 and joint 10 the block is 225 - 47 = 178 tall, so its top
             // lands at 225, level with the masonry course.
             blkPnt[1] = stud;

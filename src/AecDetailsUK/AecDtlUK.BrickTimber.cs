@@ -262,12 +262,9 @@ namespace AecDetailsUK
 						1, 1, 1, 0);
 				}
 
-				AecDtlPromptStatus status;
-
 				// Hands the three blocks to the bookends jig. Its status is returned to the
 				// caller.
-				status = aecDtlApplication.Jig.BookendsBlock(brkBlock, brkBlockSimpleFace, brkBlockFace);
-				aecDtlApplication.Recipe.ReturnStatus = status;
+				aecDtlApplication.Recipe.ReturnStatus = aecDtlApplication.Jig.BookendsBlock(brkBlock, brkBlockSimpleFace, brkBlockFace);
 			}
 			catch { throw; }
 		}

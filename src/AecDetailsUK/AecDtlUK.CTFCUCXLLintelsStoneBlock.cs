@@ -44,10 +44,9 @@ namespace AecDetailsUK
 				// The vertex count is the coordinate array length divided by 3 because each vertex
 				// carries X, Y and Z.
 				acadBlkStampBlock.AddLine(acadObjPline.get_Coordinate((acadObjPline.Coordinates as double[]).Length / 3 - 1), offsetPline.get_Coordinate((offsetPline.Coordinates as double[]).Length / 3 - 1));
-				Autodesk.AEC.Interop.Details.AecDtlPromptStatus nRCPStatus = aecDtlApp.Jig.StampBlock(acadBlkStampBlock);
 				// The jig result is handed back to the recipe so that a cancel from the user goes
 				// back to the caller.
-				aecDtlApp.Recipe.ReturnStatus = nRCPStatus;
+				aecDtlApp.Recipe.ReturnStatus = aecDtlApp.Jig.StampBlock(acadBlkStampBlock);
 			}
 			catch
 			{
@@ -143,7 +142,6 @@ namespace AecDetailsUK
 				vertices = new double[12] { dOriginX + dCatD + dCatC - dLeftBaseLen, dOriginY + dCatE - dCatF, 0, dOriginX + dCatD + dCatC + dCatB - dCatF * 0.75 + dRightBaseLen, dOriginY + dCatE - dCatF, 0, dOriginX + dCatD + dCatC + dCatB - dCatF * 0.75 + dRightBaseLen, dOriginY + dCatE - dCatF - dBaseThick, 0, dOriginX + dCatD + dCatC - dLeftBaseLen, dOriginY + dCatE - dCatF - dBaseThick, 0 };
 				acadObjPline = acadBlkStampBlock.AddPolyline(vertices);
 				acadObjPline.Closed = true;
-				Autodesk.AEC.Interop.Details.AecDtlPromptStatus nRCPStatus;
 				// The hatch boundary is assembled from the two offset faces, so it relies on the
 				// vertex counts fixed above: seven vertices in the first plate and six in the
 				// second.
@@ -189,8 +187,7 @@ namespace AecDetailsUK
 					acadHatchObj.Evaluate();
 					acadObjPline.Delete();
 				}
-				nRCPStatus = aecDtlApp.Jig.StampBlock(acadBlkStampBlock);
-				aecDtlApp.Recipe.ReturnStatus = nRCPStatus;
+				aecDtlApp.Recipe.ReturnStatus = aecDtlApp.Jig.StampBlock(acadBlkStampBlock);
 			}
 			catch
 			{
@@ -231,8 +228,7 @@ namespace AecDetailsUK
 				vertices = new double[12] { dOriginX + dCatC, dOriginY, 0, dOriginX + dCatC + dCatB, dOriginY, 0, dOriginX + dCatC + dCatB, dOriginY - dBaseThick, 0, dOriginX + dCatC, dOriginY - dBaseThick, 0 };
 				acadObjPline = acadBlkStampBlock.AddPolyline(vertices);
 				acadObjPline.Closed = true;
-				Autodesk.AEC.Interop.Details.AecDtlPromptStatus nRCPStatus = aecDtlApp.Jig.StampBlock(acadBlkStampBlock);
-				aecDtlApp.Recipe.ReturnStatus = nRCPStatus;
+				aecDtlApp.Recipe.ReturnStatus = aecDtlApp.Jig.StampBlock(acadBlkStampBlock);
 			}
 			catch
 			{
@@ -296,8 +292,7 @@ namespace AecDetailsUK
 				}
 				// The assembled block is handed to a linear array jig rather than a single stamp,
 				// so the user can repeat the wall section.
-				Autodesk.AEC.Interop.Details.AecDtlPromptStatus nRCPStatus = aecDtlApp.Jig.LinearArrayBlock(acadBlkStampBlock);
-				aecDtlApp.Recipe.ReturnStatus = nRCPStatus;
+				aecDtlApp.Recipe.ReturnStatus = aecDtlApp.Jig.LinearArrayBlock(acadBlkStampBlock);
 			}
 			catch
 			{

@@ -116,10 +116,9 @@ namespace AecDetailsUK
                 }
 
                 //Add this block def to drawing
-                AE.AecDtlPromptStatus stat = dtlApp.Jig.StampBlock(blockDef);
                 // The jig's prompt status goes back to the recipe so a cancelled placement is
                 // reported and not taken as success.
-                dtlApp.Recipe.ReturnStatus = stat;
+                dtlApp.Recipe.ReturnStatus = dtlApp.Jig.StampBlock(blockDef);
 
             }
             catch (Autodesk.AutoCAD.Runtime.Exception aiexError)
@@ -233,8 +232,7 @@ namespace AecDetailsUK
                 
 
                 //Add this block def to drawing
-                AE.AecDtlPromptStatus stat = dtlApp.Jig.StampBlock(blockDef);
-                dtlApp.Recipe.ReturnStatus = stat;
+                dtlApp.Recipe.ReturnStatus = dtlApp.Jig.StampBlock(blockDef);
 
             }
             catch (Autodesk.AutoCAD.Runtime.Exception aiexError)
@@ -422,8 +420,7 @@ namespace AecDetailsUK
                 // blockDef1 and blockDef3 are passed as the two end pieces and blockDef2 as the
                 // part that repeats between them. Each block holds one Slope-wide course, so the
                 // pieces only line up if that width stays the same in all three.
-                AE.AecDtlPromptStatus stat = dtlApp.Jig.BookendsBlock(blockDef1, blockDef3, blockDef2);
-                dtlApp.Recipe.ReturnStatus = stat;
+                dtlApp.Recipe.ReturnStatus = dtlApp.Jig.BookendsBlock(blockDef1, blockDef3, blockDef2);
             }
             catch (Autodesk.AutoCAD.Runtime.Exception aiexError)
             {
@@ -506,8 +503,7 @@ namespace AecDetailsUK
                 tempLine = blockDef.AddLine(pt2, pt4);
                 dtlApp.Recipe.SetEntityProperties("tile", (AcadEntity)tempLine);
 
-                AE.AecDtlPromptStatus stat = dtlApp.Jig.StampBlock(blockDef);
-                dtlApp.Recipe.ReturnStatus = stat;
+                dtlApp.Recipe.ReturnStatus = dtlApp.Jig.StampBlock(blockDef);
 
             }
             catch (Autodesk.AutoCAD.Runtime.Exception aiexError)
