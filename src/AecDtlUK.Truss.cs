@@ -25,7 +25,7 @@ public partial class AecDtlUK
         // intersect along.
         const double HGT = 10;
 
-        AcadLine lrafter = null, innerTie = null, ltie = null, rtie = null, lrs1 = null, rrs1 = null;
+        AcadLine tieUnderside = null, innerTie = null, ltie = null, rtie = null, lrs1 = null, rrs1 = null;
         AcadLine ltcg1 = null, rtcg1 = null, ltcg2 = null, rtcg2 = null;
         AcadLine ltcp = null, rtcp = null, btie = null, ctie = null, sleft = null, sright = null;
         AcadLine lrtg1 = null, rrtg1 = null, s1tie = null;
@@ -65,12 +65,12 @@ public partial class AecDtlUK
 
             //--rafter
             st = (double[])org.Clone();
-            // lrafter is the underside of the bottom tie, from x = 0 to x = span. It sets the span
+            // tieUnderside is the underside of the bottom tie, from x = 0 to x = span. It sets the span
             // that every later rafter and web is measured against.
             en = (double[])org.Clone();
             en[0] = span;
-            lrafter = mRecipeBlock.AddLine(st, en);
-            aecDtlApp.Recipe.SetEntityProperties("rafter", (AcadEntity)lrafter);
+            tieUnderside = mRecipeBlock.AddLine(st, en);
+            aecDtlApp.Recipe.SetEntityProperties("rafter", (AcadEntity)tieUnderside);
 
             //-depth
             if (type != "E")
@@ -99,7 +99,7 @@ public partial class AecDtlUK
             aecDtlApp.Recipe.SetEntityProperties("rafter", (AcadEntity)lrs1);
 
             //Construction line @ inner tie
-            st = (double[])((double[])lrafter.EndPoint).Clone();
+            st = (double[])((double[])tieUnderside.EndPoint).Clone();
             en = AecDtlHelper.CDLPolar(st, (180.0 - pitch) * AecDtlHelper.DegToRad, HGT);
             rrs1 = mRecipeBlock.AddLine(st, en);
             aecDtlApp.Recipe.SetEntityProperties("rafter", (AcadEntity)rrs1);
