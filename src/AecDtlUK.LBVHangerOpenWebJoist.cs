@@ -188,7 +188,7 @@ public partial class AecDtlUK
                 // line just drawn. The same offset-by-thickness rule holds for every bend arc
                 // below.
                 pjPnt1[0] += dDimT;
-                (pBlock.AddArc(pjPnt1, dDimT, 90 * AecDtlHelper.DegToRad, 180 * AecDtlHelper.DegToRad)).Mirror(pBasePnt, pPnt);
+                pBlock.AddArc(pjPnt1, dDimT, 90 * AecDtlHelper.DegToRad, 180 * AecDtlHelper.DegToRad).Mirror(pBasePnt, pPnt);
                 pjPnt2[0] += dDimT;
                 pjPnt2[1] = pjPnt2[1] + dDimT;
             }
@@ -204,7 +204,7 @@ public partial class AecDtlUK
 
             pjPnt1 = (double[])pjPnt2.Clone();
             pjPnt1[1] -= dDimT;
-            (pBlock.AddArc(pjPnt1, dDimT, 0 * AecDtlHelper.DegToRad, 90 * AecDtlHelper.DegToRad)).Mirror(pBasePnt, pPnt);
+            pBlock.AddArc(pjPnt1, dDimT, 0 * AecDtlHelper.DegToRad, 90 * AecDtlHelper.DegToRad).Mirror(pBasePnt, pPnt);
             pjPnt2[0] += dDimT;
             pjPnt2[1] -= dDimT;
 
@@ -225,7 +225,7 @@ public partial class AecDtlUK
 
             pjPnt1 = (double[])pjPnt2.Clone();
             pjPnt1[0] += dDimT;
-            (pBlock.AddArc(pjPnt1, dDimT, 90 * AecDtlHelper.DegToRad, 180 * AecDtlHelper.DegToRad)).Mirror(pBasePnt, pPnt);
+            pBlock.AddArc(pjPnt1, dDimT, 90 * AecDtlHelper.DegToRad, 180 * AecDtlHelper.DegToRad).Mirror(pBasePnt, pPnt);
 
             pjPnt2[0] += dDimT;
             pjPnt2[1] += dDimT;
@@ -241,7 +241,7 @@ public partial class AecDtlUK
 
                 pjPnt1 = (double[])pjPnt2.Clone();
                 pjPnt1[1] -= dDimT;
-                (pBlock.AddArc(pjPnt1, dDimT, 0 * AecDtlHelper.DegToRad, 90 * AecDtlHelper.DegToRad)).Mirror(pBasePnt, pPnt);
+                pBlock.AddArc(pjPnt1, dDimT, 0 * AecDtlHelper.DegToRad, 90 * AecDtlHelper.DegToRad).Mirror(pBasePnt, pPnt);
 
                 pjPnt2[0] += dDimT;
                 pjPnt2[1] -= dDimT;
@@ -285,7 +285,7 @@ public partial class AecDtlUK
 
             pjPnt1 = (double[])pjPnt2.Clone();
             pjPnt1[0] -= dDimT;
-            (pBlock.AddArc(pjPnt1 , dDimT, 270 * AecDtlHelper.DegToRad, 0 * AecDtlHelper.DegToRad)).Mirror(pBasePnt, pPnt);
+            pBlock.AddArc(pjPnt1 , dDimT, 270 * AecDtlHelper.DegToRad, 0 * AecDtlHelper.DegToRad).Mirror(pBasePnt, pPnt);
 
             pjPnt2[0] -= dDimT;
             pjPnt2[1] -= dDimT;
@@ -297,7 +297,7 @@ public partial class AecDtlUK
 
             pjPnt1 = (double[])pjPnt2.Clone();
             pjPnt1[1] += dDimT;
-            (pBlock.AddArc(pjPnt1, dDimT, 180 * AecDtlHelper.DegToRad, 270 * AecDtlHelper.DegToRad)).Mirror(pBasePnt, pPnt);
+            pBlock.AddArc(pjPnt1, dDimT, 180 * AecDtlHelper.DegToRad, 270 * AecDtlHelper.DegToRad).Mirror(pBasePnt, pPnt);
 
             pjPnt2[0] -= dDimT;
             pjPnt2[1] += dDimT;
